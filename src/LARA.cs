@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using System;
+using Androids;
 
 /// <summary>
 /// Swarm of small bots in a box of grid cells: X 180..199, Y 6..22, Z 240..259. Each bot occupies

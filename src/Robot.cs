@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework;
 using System;
 using Microsoft.Xna.Framework.Input;
+using Androids;
 
 class Robot
 {

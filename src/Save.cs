@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework.GamerServices;
+using Androids;
 
 public class Save
 {

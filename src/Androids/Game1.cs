@@ -331,7 +331,10 @@ namespace Androids
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
             graphics.PreferMultiSampling = true;
-            
+            // MonoGame asks for 32 samples, more than drivers offer, so 4 are asked for. The
+            // handler has to be in place before ApplyChanges creates the device.
+            graphics.PreparingDeviceSettings += (sender, e) =>
+                e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
 
             graphics.ApplyChanges();
             Components.Add(new GamerServicesComponent(this));
@@ -1672,12 +1675,12 @@ namespace Androids
 
                 // The end-sequence robot guns sit at robot 1's parts 9 (right) and 13 (left). This
                 // matches DrawRobotGuns.
-                effect.World = mesh.ParentBone.Index*Matrix.CreateRotationZ(RobotAI.RgunZrotation[1]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[1]) * Matrix.CreateRotationY(Gun.robotRGunRotationY[1]) *
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateRotationZ(RobotAI.RgunZrotation[1]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[1]) * Matrix.CreateRotationY(Gun.robotRGunRotationY[1]) *
                     Matrix.CreateTranslation(botModelPosition[1, 9]);
                 mesh.Draw();
 
 
-                effect.World = mesh.ParentBone.Index*Matrix.CreateRotationZ(RobotAI.LgunZrotation[1]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[1]) * Matrix.CreateRotationY(Gun.robotLGunRotationY[1]) *
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateRotationZ(RobotAI.LgunZrotation[1]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[1]) * Matrix.CreateRotationY(Gun.robotLGunRotationY[1]) *
                     Matrix.CreateTranslation(botModelPosition[1, 13]);
                 mesh.Draw();
 
@@ -1706,7 +1709,7 @@ namespace Androids
 
             // The end chest panel uses a fixed 135 degree Y turn in place of the robot's upper
             // rotation.
-            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[1, 3]) * Matrix.CreateRotationY(MathHelper.ToRadians(135)) *
+            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[1, 3]) * Matrix.CreateRotationY(MathHelper.ToRadians(135)) *
                     Matrix.CreateTranslation(botModelPosition[1, 3]);
             mesh.Draw();
         }
@@ -1748,7 +1751,7 @@ namespace Androids
                 {
                     effect.DiffuseColor = botModelDiffuseColour[1, i];
                     effect.EmissiveColor = botModelEmmisiveColour[1, i];
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[1, i]) *
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[1, i]) *
                         Matrix.CreateTranslation(botModelPosition[1, i]);
                 }
                 mesh.Draw();
@@ -1757,7 +1760,7 @@ namespace Androids
 
             effect.DiffuseColor = new Vector3(0);
             effect.EmissiveColor = new Vector3(1f, 0, 0);
-            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(2, 0.7f, 2)) *
+            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(2, 0.7f, 2)) *
                 Matrix.CreateTranslation(eyeScannerPosition[1]);
             mesh.Draw();
 
@@ -1826,7 +1829,7 @@ namespace Androids
                                 // i in the Y rotation array.
                                 if (i != 259)
                                 {
-                                    effect.World = mesh.ParentBone.Index*
+                                    effect.World = mesh.ParentBone.Transform*
                                         Matrix.CreateScale(sceneryObjectScale[i]) *
                                         Matrix.CreateRotationX(sceneryObjectRotationY[LevelEditor.maxObjectNum - i]) *
                                         Matrix.CreateRotationY(sceneryObjectRotationY[i]) *
@@ -1838,7 +1841,7 @@ namespace Androids
                                     // This emissive value stays on the shared effect for every
                                     // object drawn after 259 in the same model pass.
                                     effect.EmissiveColor = new Vector3(1);
-                                    effect.World = mesh.ParentBone.Index*
+                                    effect.World = mesh.ParentBone.Transform*
                                         Matrix.CreateScale(sceneryObjectScale[i]) *
                                         Matrix.CreateTranslation(sceneryObjectPosition[i]);
                                 }
@@ -1894,10 +1897,10 @@ namespace Androids
             {
                 // A negative scale turns the sphere inside out, so its inner faces can be seen
                 // from inside. It turns with LevelModifier.floatVar2.
-                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(-220f, -130f, -220f)) * Matrix.CreateRotationY(LevelModifier.floatVar2) * Matrix.CreateTranslation(skyLookAtVector);
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(-220f, -130f, -220f)) * Matrix.CreateRotationY(LevelModifier.floatVar2) * Matrix.CreateTranslation(skyLookAtVector);
 
             }
-            else effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(-400f)) * Matrix.CreateTranslation(skyLookAtVector);
+            else effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(-400f)) * Matrix.CreateTranslation(skyLookAtVector);
 
             mesh.Draw();
         }
@@ -1972,24 +1975,24 @@ namespace Androids
                                 // everything is also multiplied by sceneryOverallScale.
                                 if (RobotAI.robotOperational[j])
                                 {
-                                    if (i < 2) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, i]) *
+                                    if (i < 2) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, i]) *
                                         Matrix.CreateRotationY(headAngleRadians) *
                                         Matrix.CreateRotationX(botModelRotationX[j, i]) *
                                         Matrix.CreateRotationZ(botModelRotationZ[j, i]) *
                                         Matrix.CreateTranslation(botModelPosition[j, i]);
                                     else
                                     {
-                                        if (i < 14) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, i]) *
+                                        if (i < 14) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, i]) *
                                             Matrix.CreateRotationY(headAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
-                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, i]) *
+                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, i]) *
                                             Matrix.CreateRotationY(feetAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
                                     }
                                 }
                                 else //no rotation if disabled
                                 {
-                                    if (i < 2) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                    if (i < 2) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] *RobotAI.botOverallScale[j]) *
                                             Matrix.CreateRotationY(headAngleRadians) *
                                             Matrix.CreateRotationX(botModelRotationX[j, i]) *
@@ -1997,11 +2000,11 @@ namespace Androids
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
                                     else
                                     {
-                                        if (i < 14) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                        if (i < 14) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] * RobotAI.botOverallScale[j]) *
                                             Matrix.CreateRotationY(headAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
-                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] * RobotAI.botOverallScale[j]) *
                                             Matrix.CreateRotationY(feetAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
@@ -2012,7 +2015,7 @@ namespace Androids
                             {
                                 if (RobotAI.robotOperational[j])
                                 {
-                                    if (i < 2) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                    if (i < 2) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                         botModelScale[j, i] * sceneryOverallScale) *
                                         Matrix.CreateRotationY(headAngleRadians) *
                                         Matrix.CreateRotationX(botModelRotationX[j, i]) *
@@ -2020,11 +2023,11 @@ namespace Androids
                                         Matrix.CreateTranslation(botModelPosition[j, i]);
                                     else
                                     {
-                                        if (i < 14) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                        if (i < 14) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] * sceneryOverallScale) *
                                             Matrix.CreateRotationY(headAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
-                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] * sceneryOverallScale) *
                                             Matrix.CreateRotationY(feetAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
@@ -2032,7 +2035,7 @@ namespace Androids
                                 }
                                 else //no rotation if disabled
                                 {
-                                    if (i < 2) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                    if (i < 2) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                         botModelScale[j, i] * RobotAI.botOverallScale[j] * sceneryOverallScale) *
                                         Matrix.CreateRotationY(headAngleRadians) *
                                         Matrix.CreateRotationX(botModelRotationX[j, i]) *
@@ -2040,11 +2043,11 @@ namespace Androids
                                         Matrix.CreateTranslation(botModelPosition[j, i]);
                                     else
                                     {
-                                        if (i < 14) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                        if (i < 14) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] * RobotAI.botOverallScale[j] * sceneryOverallScale) *
                                             Matrix.CreateRotationY(headAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
-                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Index*Matrix.CreateScale(
+                                        if (i > 13 || i == 5) effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(
                                             botModelScale[j, i] * RobotAI.botOverallScale[j] * sceneryOverallScale) *
                                             Matrix.CreateRotationY(feetAngleRadians) *
                                             Matrix.CreateTranslation(botModelPosition[j, i]);
@@ -2065,7 +2068,7 @@ namespace Androids
                     {
                         if (RobotAI.robotOperational[j])
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(2, 0.7f, 2))
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(2, 0.7f, 2))
                                * Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j]))
                                * Matrix.CreateRotationX(botModelRotationX[j, 1])
                                         * Matrix.CreateRotationZ(botModelRotationZ[j, 1])
@@ -2073,7 +2076,7 @@ namespace Androids
                         }
                         else
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(2, 0.7f, 2) *
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(2, 0.7f, 2) *
                                 RobotAI.botOverallScale[j])
                                * Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j]))
                                * Matrix.CreateRotationX(botModelRotationX[j, 1])
@@ -2085,7 +2088,7 @@ namespace Androids
                     {
                         if (RobotAI.robotOperational[j])
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(2, 0.7f, 2)* sceneryOverallScale)
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(2, 0.7f, 2)* sceneryOverallScale)
                                * Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j]))
                                * Matrix.CreateRotationX(botModelRotationX[j, 1])
                                         * Matrix.CreateRotationZ(botModelRotationZ[j, 1])
@@ -2093,7 +2096,7 @@ namespace Androids
                         }
                         else
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(new Vector3(2, 0.7f, 2) *
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(2, 0.7f, 2) *
                                 RobotAI.botOverallScale[j] * sceneryOverallScale)
                                * Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j]))
                                * Matrix.CreateRotationX(botModelRotationX[j, 1])
@@ -2156,23 +2159,23 @@ namespace Androids
                         {
                             if (RobotAI.robotOperational[j])
                             {
-                                effect.World = mesh.ParentBone.Index*Matrix.CreateRotationZ(RobotAI.RgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[j]) * Matrix.CreateRotationY(Gun.robotRGunRotationY[j]) *
+                                effect.World = mesh.ParentBone.Transform*Matrix.CreateRotationZ(RobotAI.RgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[j]) * Matrix.CreateRotationY(Gun.robotRGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 9]);
                                 mesh.Draw();
 
-                                effect.World = mesh.ParentBone.Index*Matrix.CreateRotationZ(RobotAI.LgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[j]) * Matrix.CreateRotationY(Gun.robotLGunRotationY[j]) *
+                                effect.World = mesh.ParentBone.Transform*Matrix.CreateRotationZ(RobotAI.LgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[j]) * Matrix.CreateRotationY(Gun.robotLGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 13]);
                                 mesh.Draw();
                             }
                             else
                             {
-                                effect.World = mesh.ParentBone.Index* Matrix.CreateScale(RobotAI.botOverallScale[j]) *
+                                effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(RobotAI.botOverallScale[j]) *
                                     Matrix.CreateRotationZ(RobotAI.RgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[j]) *
                                     Matrix.CreateRotationY(Gun.robotRGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 9]);
                                 mesh.Draw();
 
-                                effect.World = mesh.ParentBone.Index* Matrix.CreateScale(RobotAI.botOverallScale[j]) *
+                                effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(RobotAI.botOverallScale[j]) *
                                     Matrix.CreateRotationZ(RobotAI.LgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[j]) *
                                     Matrix.CreateRotationY(Gun.robotLGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 13]);
@@ -2184,13 +2187,13 @@ namespace Androids
 
                             if (RobotAI.robotOperational[j])
                             {
-                                effect.World = mesh.ParentBone.Index* Matrix.CreateScale(sceneryOverallScale) *
+                                effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(sceneryOverallScale) *
                                     Matrix.CreateRotationZ(RobotAI.RgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[j]) *
                                     Matrix.CreateRotationY(Gun.robotRGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 9]);
                                 mesh.Draw();
 
-                                effect.World = mesh.ParentBone.Index* Matrix.CreateScale(sceneryOverallScale) *
+                                effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(sceneryOverallScale) *
                                     Matrix.CreateRotationZ(RobotAI.LgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[j]) *
                                     Matrix.CreateRotationY(Gun.robotLGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 13]);
@@ -2198,13 +2201,13 @@ namespace Androids
                             }
                             else
                             {
-                                effect.World = mesh.ParentBone.Index* Matrix.CreateScale(RobotAI.botOverallScale[j] * sceneryOverallScale) *
+                                effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(RobotAI.botOverallScale[j] * sceneryOverallScale) *
                                     Matrix.CreateRotationZ(RobotAI.RgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotRGunRotationX[j]) *
                                     Matrix.CreateRotationY(Gun.robotRGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 9]);
                                 mesh.Draw();
 
-                                effect.World = mesh.ParentBone.Index* Matrix.CreateScale(RobotAI.botOverallScale[j] * sceneryOverallScale) *
+                                effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(RobotAI.botOverallScale[j] * sceneryOverallScale) *
                                     Matrix.CreateRotationZ(RobotAI.LgunZrotation[j]) * Matrix.CreateRotationX(Gun.robotLGunRotationX[j]) *
                                     Matrix.CreateRotationY(Gun.robotLGunRotationY[j]) *
                                     Matrix.CreateTranslation(botModelPosition[j, 13]);
@@ -2253,14 +2256,14 @@ namespace Androids
                     {
                         if (RobotAI.robotOperational[j])
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, 3]) *
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, 3]) *
                                 Matrix.CreateRotationX(botModelRotationX[j, 3]) *
                                 Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j])) *
                                 Matrix.CreateTranslation(botModelPosition[j, 3]);
                         }
                         else
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, 3] *
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, 3] *
                                 RobotAI.botOverallScale[j]) *
                                 Matrix.CreateRotationX(botModelRotationX[j, 3]) *
                                 Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j])) *
@@ -2271,7 +2274,7 @@ namespace Androids
                     {
                         if (RobotAI.robotOperational[j])
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, 3] * 
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, 3] * 
                                 sceneryOverallScale) *
                                 Matrix.CreateRotationX(botModelRotationX[j, 3]) *
                                 Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j])) *
@@ -2279,7 +2282,7 @@ namespace Androids
                         }
                         else
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(botModelScale[j, 3] *
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[j, 3] *
                                 RobotAI.botOverallScale[j] * sceneryOverallScale) *
                                 Matrix.CreateRotationX(botModelRotationX[j, 3]) *
                                 Matrix.CreateRotationY(MathHelper.ToRadians(Robot.robotUpperRotation[j])) *
@@ -2300,7 +2303,7 @@ namespace Androids
                     effect.TextureEnabled = false;
                     effect.DiffuseColor = new Vector3(0f);
                     effect.EmissiveColor = Grenade.grenadeColour[i];
-                    effect.World = mesh.ParentBone.Index* Matrix.CreateScale(0.2f) * Matrix.CreateTranslation(Grenade.grenadePosition[i]);
+                    effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(0.2f) * Matrix.CreateTranslation(Grenade.grenadePosition[i]);
                     mesh.Draw();
                 }
             }
@@ -2384,9 +2387,9 @@ namespace Androids
                                     // Rotation is only applied above 1 radian in this pass. The
                                     // in-game passes use 0.001, so small editor rotations show
                                     // flat here.
-                                    if (sceneryObjectRotationY[i] > 1) drawMatrix = mesh.ParentBone.Index* Matrix.CreateScale(sceneryObjectScale[i]) *
+                                    if (sceneryObjectRotationY[i] > 1) drawMatrix = mesh.ParentBone.Transform* Matrix.CreateScale(sceneryObjectScale[i]) *
                                         Matrix.CreateRotationY(sceneryObjectRotationY[i]);
-                                    else drawMatrix = mesh.ParentBone.Index* Matrix.CreateScale(sceneryObjectScale[i]);
+                                    else drawMatrix = mesh.ParentBone.Transform* Matrix.CreateScale(sceneryObjectScale[i]);
 
                                     effect.World = drawMatrix * Matrix.CreateTranslation(sceneryObjectPosition[i]);
                                     mesh.Draw();
@@ -2435,13 +2438,13 @@ namespace Androids
                 effect.Projection = projectionMatrix;
                 if (playMode)
                 {
-                    effect.World = mesh.ParentBone.Index* Matrix.CreateScale(Gun.gunScale) * Matrix.CreateRotationZ(Gun.gunRotationZ) * Matrix.CreateRotationX(Gun.gunRotationX) *
+                    effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(Gun.gunScale) * Matrix.CreateRotationZ(Gun.gunRotationZ) * Matrix.CreateRotationX(Gun.gunRotationX) *
                         Matrix.CreateRotationY(Gun.gunRotationY) *
                         Matrix.CreateTranslation(sceneryObjectPosition[9]);
                 }
                 else
                 {
-                    effect.World = mesh.ParentBone.Index* Matrix.CreateScale(Gun.gunScale * sceneryOverallScale) *
+                    effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(Gun.gunScale * sceneryOverallScale) *
                         Matrix.CreateRotationZ(Gun.gunRotationZ) * Matrix.CreateRotationX(Gun.gunRotationX) *
                         Matrix.CreateRotationY(Gun.gunRotationY) *
                         Matrix.CreateTranslation(sceneryObjectPosition[9]);
@@ -2480,14 +2483,14 @@ namespace Androids
                     effect.Projection = projectionMatrix;
                     if (playMode)
                     {
-                        effect.World = mesh.ParentBone.Index* Matrix.CreateScale(0.2f) * Matrix.CreateRotationZ(Gun.cycloneBarrelRotation) *
+                        effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(0.2f) * Matrix.CreateRotationZ(Gun.cycloneBarrelRotation) *
                             Matrix.CreateRotationX(Gun.gunRotationX) *
                             Matrix.CreateRotationY(Gun.gunRotationY) *
                             Matrix.CreateTranslation(sceneryObjectPosition[9]);
                     }
                     else
                     {
-                        effect.World = mesh.ParentBone.Index* Matrix.CreateScale(0.2f * sceneryOverallScale) * Matrix.CreateRotationZ(Gun.cycloneBarrelRotation) *
+                        effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(0.2f * sceneryOverallScale) * Matrix.CreateRotationZ(Gun.cycloneBarrelRotation) *
                             Matrix.CreateRotationX(Gun.gunRotationX) *
                             Matrix.CreateRotationY(Gun.gunRotationY) *
                             Matrix.CreateTranslation(sceneryObjectPosition[9]);
@@ -2561,18 +2564,18 @@ namespace Androids
 
                                 if (playMode)
                                 {
-                                    if (sceneryObjectRotationY[i] > 0.001f) drawMatrix = mesh.ParentBone.Index *
+                                    if (sceneryObjectRotationY[i] > 0.001f) drawMatrix = mesh.ParentBone.Transform *
                                         Matrix.CreateScale(sceneryObjectScale[i]) *
                                         Matrix.CreateRotationY(sceneryObjectRotationY[i]);
-                                    else drawMatrix = mesh.ParentBone.Index *
+                                    else drawMatrix = mesh.ParentBone.Transform *
                                         Matrix.CreateScale(sceneryObjectScale[i]);
                                 }
                                 else
                                 {
-                                    if (sceneryObjectRotationY[i] > 0.001f) drawMatrix = mesh.ParentBone.Index *
+                                    if (sceneryObjectRotationY[i] > 0.001f) drawMatrix = mesh.ParentBone.Transform *
                                         Matrix.CreateScale(sceneryObjectScale[i] * sceneryOverallScale) *
                                         Matrix.CreateRotationY(sceneryObjectRotationY[i]);
-                                    else drawMatrix = mesh.ParentBone.Index *
+                                    else drawMatrix = mesh.ParentBone.Transform *
                                         Matrix.CreateScale(sceneryObjectScale[i] * sceneryOverallScale);
                                 }
 
@@ -2674,13 +2677,13 @@ namespace Androids
                         {
                             if (sceneryObjectRotationY[i] > 0.001f)
                             {
-                                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(sceneryObjectScale[i])
+                                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(sceneryObjectScale[i])
                                       * Matrix.CreateRotationY(sceneryObjectRotationY[i]) *
                                         Matrix.CreateTranslation(sceneryObjectPosition[i]);
                             }
                             else
                             {
-                                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(sceneryObjectScale[i])
+                                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(sceneryObjectScale[i])
                                         * Matrix.CreateTranslation(sceneryObjectPosition[i]);
                             }
                         }
@@ -2688,14 +2691,14 @@ namespace Androids
                         {
                             if (sceneryObjectRotationY[i] > 0.001f)
                             {
-                                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(sceneryObjectScale[i] *
+                                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(sceneryObjectScale[i] *
                                     sceneryOverallScale)
                                       * Matrix.CreateRotationY(sceneryObjectRotationY[i]) *
                                         Matrix.CreateTranslation(sceneryObjectPosition[i]);
                             }
                             else
                             {
-                                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(sceneryObjectScale[i] *
+                                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(sceneryObjectScale[i] *
                                     sceneryOverallScale)
                                         * Matrix.CreateTranslation(sceneryObjectPosition[i]);
                             }
@@ -2750,13 +2753,13 @@ namespace Androids
                         else effect.TextureEnabled = false;
                         if (playMode)
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.
+                            effect.World = mesh.ParentBone.Transform*Matrix.
                                 CreateScale(sceneryObjectScale[i]) *
                                 Matrix.CreateTranslation(sceneryObjectPosition[i]);
                         }
                         else
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(sceneryObjectScale[i] *
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(sceneryObjectScale[i] *
                                 sceneryOverallScale) *
                                 Matrix.CreateTranslation(sceneryObjectPosition[i]);
                         }
@@ -2811,7 +2814,7 @@ namespace Androids
                     
 
                     
-                    effect.World = mesh.ParentBone.Index*Matrix.
+                    effect.World = mesh.ParentBone.Transform*Matrix.
                         CreateScale(Glass.shardScale[j]) * Matrix.CreateRotationZ(Glass.shardRotation[j].Z) *
                         Matrix.CreateRotationX(Glass.shardRotation[j].X) * Matrix.CreateRotationY(Glass.shardRotation[j].Y)
                             * Matrix.CreateTranslation(Glass.shardPosition[j]);
@@ -2846,7 +2849,7 @@ namespace Androids
                 if (Gun.bulletEnabled[j])
                 {
                     effect.EmissiveColor = Gun.bulletColour[j];
-                    effect.World =mesh.ParentBone.Index* Matrix.CreateScale(Gun.bulletScale[j]) * Matrix.CreateRotationX(Gun.bulletRotationX[j])
+                    effect.World =mesh.ParentBone.Transform* Matrix.CreateScale(Gun.bulletScale[j]) * Matrix.CreateRotationX(Gun.bulletRotationX[j])
                                         * Matrix.CreateRotationY(Gun.bulletRotationY[j])
                                         * Matrix.CreateTranslation(Gun.bulletPos[j]);
                     mesh.Draw();
@@ -2922,7 +2925,7 @@ namespace Androids
                             effect.EmissiveColor = new Vector3(0);
                         }
 
-                        effect.World = mesh.ParentBone.Index *
+                        effect.World = mesh.ParentBone.Transform *
                             Matrix.CreateScale(Gun.bulletHoleScale[j]) * Matrix.CreateRotationX
                                      (Gun.bulletHoleRotationX[j]) * Matrix.CreateRotationZ(Gun.bulletHoleRotationZ[j])
                                      * Matrix.CreateRotationY(Gun.bulletHoleRotationY[j])
@@ -2948,7 +2951,7 @@ namespace Androids
             effect.View = viewMatrix;
             effect.Projection = projectionMatrix;
             // The sight is turned with the camera's Y angle, so it always faces the player.
-            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(0.04f) * Matrix.CreateRotationY(Camera.camAngle2Radians) *
+            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(0.04f) * Matrix.CreateRotationY(Camera.camAngle2Radians) *
                 Matrix.CreateTranslation(Gun.gunSightPosition);
             mesh.Draw();
 
@@ -2980,7 +2983,7 @@ namespace Androids
             {
 
                 effect.Texture = gunFlareTexture[Gun.gunFlareTextureNum];
-                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(Gun.gunFlareScale) *
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(Gun.gunFlareScale) *
                     Matrix.CreateRotationZ(Gun.gunFlareZrotation)
                               * Matrix.CreateRotationX(Gun.gunRotationX)
                               * Matrix.CreateRotationY(Gun.gunRotationY)
@@ -2999,7 +3002,7 @@ namespace Androids
                     // The scale runs from 2.0 to 5.0, and the Z spin is a 0, 120 or 240 degree
                     // step plus up to 10 degrees either way. A new value each frame makes the
                     // flare flicker.
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateScale(RobotAI.rand.Next(11) * 0.3f + 2f) *
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(RobotAI.rand.Next(11) * 0.3f + 2f) *
                         Matrix.CreateRotationZ(MathHelper.ToRadians(RobotAI.rand.Next(3) * 120 + (RobotAI.rand.Next(21) - 10)))
                               * Matrix.CreateRotationX(Gun.robotGunFlareRotationX[j])
                               * Matrix.CreateRotationY(Gun.robotGunFlareRotationY[j])
@@ -3021,7 +3024,7 @@ namespace Androids
                 {
                     // Five random quads are layered at 10 units below the grenade position. Each
                     // axis scale runs from 0.1 to 1.5 of grenadeFlareScale.
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateScale(Grenade.grenadeFlareScale * new Vector3(rand.Next(15) * 0.1f + 0.1f, rand.Next(15) * 0.1f + 0.1f, 1f))
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(Grenade.grenadeFlareScale * new Vector3(rand.Next(15) * 0.1f + 0.1f, rand.Next(15) * 0.1f + 0.1f, 1f))
                                 * Matrix.CreateRotationZ(RobotAI.rand.Next(63) * 0.1f)
                                   * Matrix.CreateRotationY(RobotAI.rand.Next(63) * 0.1f)
                                   * Matrix.CreateTranslation(Gun.inputGrenadePosition - new Vector3(0, 10f, 0));
@@ -3061,7 +3064,7 @@ namespace Androids
                 if (Gun.bulletSmokeUsed[j])
                 {
 
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateScale(1f, 2f, Gun.bulletSmokeZscale[j])
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(1f, 2f, Gun.bulletSmokeZscale[j])
                                  * Matrix.CreateRotationZ(Gun.bulletSmokeRotationZ[j])
                                     * Matrix.CreateRotationX(Gun.bulletSmokeRotationX[j])
                                     * Matrix.CreateRotationY(Gun.bulletSmokeRotationY[j])
@@ -3096,7 +3099,7 @@ namespace Androids
                     effect.EmissiveColor = new Vector3(Smoke.smokeAlpha[j] * 0.65f);
                     // Z rotation comes before scale, so the spin stays in the quad's own plane.
                     // The Y turn by the camera angle then faces each puff toward the player.
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateRotationZ(Smoke.smokeZrotation[j]) * Matrix.CreateScale(new Vector3(
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateRotationZ(Smoke.smokeZrotation[j]) * Matrix.CreateScale(new Vector3(
                         Smoke.smokeScaleX[j], Smoke.smokeScaleY[j], 1f)) *
                     Matrix.CreateRotationY(Camera.camAngle2Radians) *
                     Matrix.CreateTranslation(Smoke.smokeFinalPos[j]);
@@ -3149,7 +3152,7 @@ namespace Androids
                         effect.EmissiveColor = Gun.debrisDiffuseColour[j];
                     }
 
-                    effect.World =mesh.ParentBone.Index* Matrix.CreateScale(Gun.debrisScale[j]) * Matrix.CreateRotationX(Gun.debrisRotationX[j])
+                    effect.World =mesh.ParentBone.Transform* Matrix.CreateScale(Gun.debrisScale[j]) * Matrix.CreateRotationX(Gun.debrisRotationX[j])
                                         * Matrix.CreateRotationY(Gun.debrisRotationY[j])
                                         * Matrix.CreateTranslation(Gun.debrisPosition[j]);
                     mesh.Draw();
@@ -3181,7 +3184,7 @@ namespace Androids
                     else effect.DiffuseColor = new Vector3(0, 1f, 0);
 
 
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateTranslation(RobotAI.waypointPosition[i]);
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateTranslation(RobotAI.waypointPosition[i]);
                     mesh.Draw();
 
                 }
@@ -3209,10 +3212,10 @@ namespace Androids
                 
                 effect.DiffuseColor = new Vector3(1f, 0, 0);
 
-                effect.World = mesh.ParentBone.Index*Matrix.CreateScale(1f, 30f, 1f) * Matrix.CreateTranslation(RobotAI.waypointPosition[RobotAI.botTargetWaypoint[1]]);
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(1f, 30f, 1f) * Matrix.CreateTranslation(RobotAI.waypointPosition[RobotAI.botTargetWaypoint[1]]);
                 mesh.Draw();
 
-                effect.World = mesh.ParentBone.Index*Matrix.CreateTranslation(RobotAI.waypointPosition[RobotAI.waypointNearestToPlayer]);
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateTranslation(RobotAI.waypointPosition[RobotAI.waypointNearestToPlayer]);
                 mesh.Draw();
 
             }
@@ -3234,7 +3237,7 @@ namespace Androids
 
             effect.DiffuseColor = new Vector3(1f, 0.5f, 0);
 
-            effect.World = mesh.ParentBone.Index* Matrix.CreateScale(0.05f, 10f, 0.05f) * Matrix.CreateTranslation(CollectableItems.itemOriginPosition[LevelEditor.deleteCollectableNum]);
+            effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(0.05f, 10f, 0.05f) * Matrix.CreateTranslation(CollectableItems.itemOriginPosition[LevelEditor.deleteCollectableNum]);
             mesh.Draw();
         }
 
@@ -3269,7 +3272,7 @@ namespace Androids
                     if (i == 0) effect.EmissiveColor = new Vector3(1f);
 
 
-                    effect.World = mesh.ParentBone.Index* Matrix.CreateScale(1.5f, 3f, 1.5f) * Matrix.CreateRotationX(MathHelper.ToRadians(90))
+                    effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(1.5f, 3f, 1.5f) * Matrix.CreateRotationX(MathHelper.ToRadians(90))
                         * Matrix.CreateRotationY(MathHelper.ToRadians(LevelEditor.respawnRotation[i])) * Matrix.CreateTranslation(LevelEditor.respawnPosition[i]);
                     mesh.Draw();
 
@@ -3281,7 +3284,7 @@ namespace Androids
                     if (LevelEditor.respawnRobotRank[i] == 3) effect.EmissiveColor = new Vector3(0.4f, 1f, 0.4f);
                     if (LevelEditor.respawnRobotRank[i] == 4) effect.EmissiveColor = new Vector3(0f);
 
-                    effect.World = mesh.ParentBone.Index* Matrix.CreateScale(0.75f, 1.5f, 0.75f) * Matrix.CreateRotationX(MathHelper.ToRadians(90))
+                    effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(0.75f, 1.5f, 0.75f) * Matrix.CreateRotationX(MathHelper.ToRadians(90))
                         * Matrix.CreateRotationY(MathHelper.ToRadians(LevelEditor.respawnRotation[i])) * Matrix.CreateTranslation(LevelEditor.respawnPosition[i] + new Vector3(0, 10f, 0));
                     mesh.Draw();
                     
@@ -3324,7 +3327,7 @@ namespace Androids
                     // the numbers read correctly while the bar follows the gun.
                     if (j < 2 || j > 4)
                         {
-                        effect.World = mesh.ParentBone.Index*Matrix.CreateScale(infoModelScale[j]) *
+                        effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(infoModelScale[j]) *
                             Matrix.CreateRotationZ(Gun.gunRotationZ) *
                             Matrix.CreateRotationX(Gun.gunRotationX) *
                             Matrix.CreateRotationY(Gun.gunRotationY) *
@@ -3332,7 +3335,7 @@ namespace Androids
                     }
                     else
                         {
-                        effect.World = mesh.ParentBone.Index*Matrix.CreateScale(infoModelScale[j]) *
+                        effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(infoModelScale[j]) *
                             Matrix.CreateRotationZ(-Gun.gunRotationZ) *
                             Matrix.CreateRotationX(-Gun.gunRotationX) *
                             Matrix.CreateRotationY(Gun.gunRotationY + 3.141592f) *
@@ -3380,7 +3383,7 @@ namespace Androids
                         effect.EmissiveColor = CollectableItems.itemColour[CollectableItems.itemType[j]] * 0.2f;
 
 
-                        effect.World = mesh.ParentBone.Index* Matrix.CreateScale(CollectableItems.itemScale[j]) * Matrix.CreateRotationY(CollectableItems.itemYrotation)
+                        effect.World = mesh.ParentBone.Transform* Matrix.CreateScale(CollectableItems.itemScale[j]) * Matrix.CreateRotationY(CollectableItems.itemYrotation)
                                         * Matrix.CreateTranslation(CollectableItems.itemPosition[j]);
                         mesh.Draw();
 
@@ -3388,7 +3391,7 @@ namespace Androids
                         // which makes a cross.
                         if (CollectableItems.itemType[j] == 0 || CollectableItems.itemType[j] >= 11)
                         {
-                            effect.World = mesh.ParentBone.Index*Matrix.CreateScale(CollectableItems.itemScale[j])
+                            effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(CollectableItems.itemScale[j])
                             * Matrix.CreateRotationZ(1.5708f) * Matrix.CreateRotationY(CollectableItems.itemYrotation)
                                 * Matrix.CreateTranslation(CollectableItems.itemPosition[j]);
                             mesh.Draw();
@@ -3427,7 +3430,7 @@ namespace Androids
                     effect.EmissiveColor = LARA.LARAbotColour[i];
                     // Each LARA sprite gets a random scale from 1.0 to 2.0 every frame, which
                     // makes it shimmer.
-                    effect.World = mesh.ParentBone.Index*Matrix.CreateScale((rand.Next(101) * 0.01f + 1f))
+                    effect.World = mesh.ParentBone.Transform*Matrix.CreateScale((rand.Next(101) * 0.01f + 1f))
                     * Matrix.CreateTranslation(LARA.LARAbotPos[i]);
                     mesh.Draw();
                 }
