@@ -12,7 +12,7 @@ public class MenuTests
     public MenuTests(GameFixture fixture) { this.fixture = fixture; }
 
     /// <summary>One press and release on the menu shown, handled as Draw handles it each frame.</summary>
-    public static void Menu(bool a = false, bool b = false, byte udlr = 0)
+    internal static void Menu(bool a = false, bool b = false, byte udlr = 0)
     {
         Kboard.A = a; Kboard.B = b; Game1.udlr = udlr;
         Modes.SetMenuData();
