@@ -2,9 +2,9 @@
 """Generator of blank placeholder content for the game's missing art and sound.
 
 Writes every asset the game loads as a plain MonoGame .xnb (format 5, platform 'd' = DesktopGL)
-under Content/: flat-colour Texture2Ds, a white 10-unit cube Model (centred on the origin,
--5..+5, one mesh, one part, one BasicEffect), 0.1 s silent SoundEffects, and the Song
-Audio/AndroidTheme (.xnb pointing at a silent AndroidTheme.ogg, made with oggenc from Debian
+under Content/: flat-colour Texture2Ds, a white cube Model (centred on the origin, 10 units
+wide like a wall cell, 1 unit for the gun and info bar models; one mesh, one part, one
+BasicEffect), 0.1 s silent SoundEffects, and the Song Audio/AndroidTheme (.xnb pointing at a silent AndroidTheme.ogg, made with oggenc from Debian
 vorbis-tools). Run: python3 tools/make_content.py
 
 FontB.xnb (DejaVu Sans, size 100, characters 32..126, Color texture) is built by the MonoGame
@@ -43,7 +43,7 @@ def texture(name, w, h, rgb):
         v7(0) + v7(1) + struct.pack('<iIIII', 0, w, h, 1, w * h * 4) + px * (w * h))
 
 
-def cube_body():
+def cube_body(h):
     f = lambda *a: struct.pack('<%df' % len(a), *a)
     vb, ib = b'', b''
     for i in range(3):
@@ -53,7 +53,7 @@ def cube_body():
             v = [0, 0, 0]; v[(i + 2) % 3] = 1
             base = len(vb) // 32
             for a, b, tu, tv in ((-1, -1, 0, 1), (1, -1, 1, 1), (1, 1, 1, 0), (-1, 1, 0, 0)):
-                p = [5 * (n[k] + a * u[k] + b * v[k]) for k in range(3)]
+                p = [h * (n[k] + a * u[k] + b * v[k]) for k in range(3)]
                 vb += f(*p) + f(*n) + f(tu, tv)
             # corners 0..3 run counter-clockwise seen from outside; XNA front faces are clockwise
             ib += struct.pack('<6H', *[base + k for k in (0, 3, 2, 0, 2, 1)])
@@ -61,7 +61,7 @@ def cube_body():
     model = (struct.pack('<I', 1) + v7(6) + s7('Root') + ident           # bones: name, transform
              + b'\x00' + struct.pack('<I', 0)                            # parent none, no children
              + struct.pack('<i', 1) + v7(6) + s7('Cube') + b'\x01'       # one mesh, parent bone 0
-             + f(0, 0, 0, 5 * math.sqrt(3)) + v7(0)                      # bounding sphere, tag
+             + f(0, 0, 0, h * math.sqrt(3)) + v7(0)                      # bounding sphere, tag
              + struct.pack('<5i', 1, 0, 24, 0, 12) + v7(0)               # one part, tag
              + v7(1) + v7(2) + v7(3)                                     # vb, ib, effect
              + b'\x01' + v7(0))                                          # root bone 0, tag
@@ -87,6 +87,8 @@ idont arrrrr'''.split()
 MODELS = '''1 2 4 sc3 sc1 robgun blltsmk gun5 PAR2 gun4 cycbody gun6 cycbarr shardModel ammoclip
 grenade pickUpGun1 pickUpGun2 pickUpGun3 pickUpGun4 pickUpGun10 shells powerCell cycAmmo health
 healthbar'''.split() + [str(n) for n in range(11, 348)]
+# the first-person gun and the info bar on it, drawn just in front of the camera: a 1-unit cube
+HELD = 'gun5 PAR2 gun4 cycbody gun6 cycbarr healthbar 13'.split() + [str(n) for n in range(320, 330)]
 # Textures\0, \1 and every N with textureUsed[N] = true in Game1.Initialize (includes 63 and 597)
 NUMBERED = '''0 1 4 8 11 12 13 14 15 16 17 23 24 25 26 27 28 29 30 36 39 47 53 56 60 63 87 91 92 93
 95 97 98 113 114 126 190 191 193 195 196 206 207 208 215 219 221 223 226 295 548 549 554 555 558
@@ -108,9 +110,8 @@ def main():
     for i in range(1, 9):
         texture('level %d' % i, 64, 36, (48, 48, 48))
 
-    body = cube_body()
     for m in MODELS:
-        xnb('Models/' + m, MODEL_READERS, body)
+        xnb('Models/' + m, MODEL_READERS, cube_body(0.5 if m in HELD else 5))
 
     rate, count = 22050, 2205  # 0.1 s, mono, 16-bit PCM silence
     fmt = struct.pack('<HHIIHHH', 1, 1, rate, rate * 2, 2, 16, 0)
