@@ -4,8 +4,8 @@
 Writes every asset the game loads as a plain MonoGame .xnb (format 5, platform 'd' = DesktopGL)
 under Content/: flat-colour Texture2Ds, a white cube Model (centred on the origin, 10 units
 wide like a wall cell, 1 unit for the gun and info bar models; one mesh, one part, one
-BasicEffect), 0.1 s silent SoundEffects, and the Song Audio/AndroidTheme (.xnb pointing at a silent AndroidTheme.ogg, made with oggenc from Debian
-vorbis-tools). Run: python3 tools/make_content.py
+BasicEffect), 0.1 s silent SoundEffects, and the Song Audio/AndroidTheme (.xnb pointing at a
+silent AndroidTheme.ogg, made with oggenc from Debian vorbis-tools). Run: python3 tools/make_content.py
 
 FontB.xnb (DejaVu Sans, size 100, characters 32..126, Color texture) is built by the MonoGame
 content builder only with --font (needs Debian fonts-dejavu-core and libfreetype-dev):
