@@ -1543,7 +1543,7 @@ class Gun
                         //form bullet holes at hit location (test in 6 directions)
                         BulletHoles();
 
-                        if (Game1.gameGrid[scanX, scanY, scanZ] < -9)
+                        if (glassHit)
                         {
                             Glass.glassSmashForce = bulletMoveVector[bullet];
                             Glass.smashPoint = bulletPos[bullet];

@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using Androids;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[Collection("game")]
+public class LevelTests
+{
+    readonly GameFixture fixture;
+
+    public LevelTests(GameFixture fixture) { this.fixture = fixture; }
+
+    /// <summary>Loads a level as the level-select menu does and waits for "A TO CONTINUE".</summary>
+    void Load(byte level)
+    {
+        LevelEditor.loadLevelNum = level;
+        LevelEditor.levelRestart = false;
+        Game1.mode = 101;
+        fixture.RunUntil(() => Game1.mode == 104);
+    }
+
+    void StartPlay()
+    {
+        Kboard.A = true;
+        Modes.CheckForLevelStart();
+        Kboard.A = false;
+        fixture.RunUntil(() => Game1.mode == 150);
+    }
+
+    void GoToTransmat()
+    {
+        int block = Enumerable.Range(10, LevelEditor.maxObjectNum - 9).First(i => Game1.sceneryObjectType[i] == 4);
+        Vector3 position = Game1.sceneryObjectPosition[block];
+        Game1.camx = position.X; Game1.camy = position.Y; Game1.camz = position.Z; Camera.camy2 = position.Y;
+    }
+
+    [Fact]
+    public void LevelSelectLoadsAnOpenLevelWithRobotsAndThePlayerOnTheFloor()
+    {
+        Game1.levelUnlocked[7] = false;
+        Game1.mode = 93;
+        OverlayDisplay.menuPosition = 7;
+        MenuTests.Menu(a: true);
+        Assert.Equal(93, Game1.mode);
+
+        OverlayDisplay.menuPosition = 1;
+        MenuTests.Menu(a: true);
+        Assert.Equal(101, Game1.mode);
+        Assert.Equal(4, LevelEditor.loadLevelNum);
+        fixture.RunUntil(() => Game1.mode == 104);
+
+        Assert.True(Game1.displayAtoContinue);
+        Assert.Equal(Game1.robots, RobotAI.robotOperational.Count(operational => operational));
+        Vector3 player = Game1.cameraPosition;
+        Assert.Equal(LevelEditor.playerStartPosition.X, player.X);
+        Assert.Equal(LevelEditor.playerStartPosition.Z, player.Z);
+        Assert.Equal(-1, Game1.gameGrid[(int)player.X / 10, (int)player.Y / 10 - 7, (int)player.Z / 10]);
+    }
+
+    [Fact]
+    public void AMissingLevelFileLeavesTheModeUnchanged()
+    {
+        LevelEditor.loadLevelNum = 3;
+        Game1.mode = 101;
+        Save.DoLoadLevelTitleContainer();
+        Assert.Equal(101, Game1.mode);
+    }
+
+    [Fact]
+    public void APressGrowsTheSceneryInAndStartsPlay()
+    {
+        Load(4);
+        StartPlay();
+        Assert.True(Game1.playMode);
+        Assert.True(Kboard.controllerEnabled);
+        Assert.Equal(1f, Game1.sceneryOverallScale);
+    }
+
+    [Fact]
+    public void DyingAndRestartingShrinksResetsAndGrowsBackIntoPlay()
+    {
+        Load(5);
+        StartPlay();
+        Gun.PlayerDeathInitialization();
+        fixture.RunUntil(() => Game1.displayYouAreDead);
+        Kboard.A = true;
+        Modes.CheckForLevelRestart();
+        Kboard.A = false;
+        Assert.Equal(106, Game1.mode);
+        fixture.RunUntil(() => Game1.mode == 150);
+        Assert.False(Game1.playerDeadOrDying);
+        Assert.Equal(100, Gun.playerHealth);
+    }
+
+    [Fact]
+    public void TheTransmatCompletesTheLevelOpensTheNextEntryAndLoadsTheNextLevel()
+    {
+        Game1.levelUnlocked[2] = false;
+        Load(4);
+        StartPlay();
+        GoToTransmat();
+        fixture.RunUntil(() => Game1.mode == 104);
+        Assert.Equal(5, LevelEditor.loadLevelNum);
+        Assert.True(Game1.levelUnlocked[2]);
+    }
+
+    [Fact]
+    public void TheWinStationSpeechSequenceCompletesLevel10()
+    {
+        Load(10);
+        StartPlay();
+        LevelModifier.gameLogic[2] = true;
+        fixture.RunUntil(() => Game1.mode == 104);
+        Assert.Equal(11, LevelEditor.loadLevelNum);
+        Assert.True(Game1.levelUnlocked[8]);
+    }
+
+    [Fact]
+    public void BeatingLARAStartsTheCountdownAndEscapingEndsTheGame()
+    {
+        Load(11);
+        StartPlay();
+        fixture.RunUntil(() => LevelModifier.gameLogic[3]);
+
+        LevelModifier.byteVar1 = 10;
+        fixture.RunUntil(() => LevelModifier.gameLogic[4]);
+        Assert.False(LevelModifier.gameLogic[3]);
+        Assert.DoesNotContain(true, Doors.doorLocked.Skip(1).Take(Doors.maxDoorNum));
+
+        GoToTransmat();
+        fixture.RunUntil(() => LevelModifier.spaceCam);
+        Assert.False(Game1.playMode);
+
+        LevelModifier.seconds = 1;
+        fixture.RunUntil(() => Game1.endSequence);
+        fixture.RunUntil(() => Game1.displayTheEnd);
+        Assert.False(Game1.playerDeadOrDying);
+
+        Kboard.B = true;
+        Modes.CheckForLevelRestart();
+        Kboard.B = false;
+        Assert.Equal(100, Game1.mode);
+        Assert.False(Game1.endSequence);
+        Assert.False(LevelModifier.spaceCam);
+    }
+}
