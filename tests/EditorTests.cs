@@ -23,9 +23,7 @@ public class EditorTests
     [Fact]
     public void ALevelEditedAndSavedToTheContainerLoadsBackWithTheChange()
     {
-        LevelEditor.loadLevelNum = 4;
-        Game1.mode = 101;
-        fixture.RunUntil(() => Game1.mode == 104);
+        fixture.Load(4);
         int objects = LevelEditor.maxObjectNum;
 
         LevelEditor.editMode = true;

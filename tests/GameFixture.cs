@@ -50,6 +50,15 @@ public class GameFixture : IDisposable
         Assert.True(condition(), "condition not reached, mode " + Game1.mode);
     }
 
+    /// <summary>Loads a level as the level-select menu does and waits for "A TO CONTINUE".</summary>
+    public void Load(byte level)
+    {
+        LevelEditor.loadLevelNum = level;
+        LevelEditor.levelRestart = false;
+        Game1.mode = 101;
+        RunUntil(() => Game1.mode == 104);
+    }
+
     public void Dispose()
     {
         Game.Dispose();

@@ -11,15 +11,6 @@ public class LevelTests
 
     public LevelTests(GameFixture fixture) { this.fixture = fixture; }
 
-    /// <summary>Loads a level as the level-select menu does and waits for "A TO CONTINUE".</summary>
-    void Load(byte level)
-    {
-        LevelEditor.loadLevelNum = level;
-        LevelEditor.levelRestart = false;
-        Game1.mode = 101;
-        fixture.RunUntil(() => Game1.mode == 104);
-    }
-
     void StartPlay()
     {
         Kboard.A = true;
@@ -70,7 +61,7 @@ public class LevelTests
     [Fact]
     public void APressGrowsTheSceneryInAndStartsPlay()
     {
-        Load(4);
+        fixture.Load(4);
         StartPlay();
         Assert.True(Game1.playMode);
         Assert.True(Kboard.controllerEnabled);
@@ -80,7 +71,7 @@ public class LevelTests
     [Fact]
     public void DyingAndRestartingShrinksResetsAndGrowsBackIntoPlay()
     {
-        Load(5);
+        fixture.Load(5);
         StartPlay();
         Gun.PlayerDeathInitialization();
         fixture.RunUntil(() => Game1.displayYouAreDead);
@@ -97,7 +88,7 @@ public class LevelTests
     public void TheTransmatCompletesTheLevelOpensTheNextEntryAndLoadsTheNextLevel()
     {
         Game1.levelUnlocked[2] = false;
-        Load(4);
+        fixture.Load(4);
         StartPlay();
         GoToTransmat();
         fixture.RunUntil(() => Game1.mode == 104);
@@ -108,7 +99,7 @@ public class LevelTests
     [Fact]
     public void TheWinStationSpeechSequenceCompletesLevel10()
     {
-        Load(10);
+        fixture.Load(10);
         StartPlay();
         LevelModifier.gameLogic[2] = true;
         fixture.RunUntil(() => Game1.mode == 104);
@@ -119,7 +110,7 @@ public class LevelTests
     [Fact]
     public void BeatingLARAStartsTheCountdownAndEscapingEndsTheGame()
     {
-        Load(11);
+        fixture.Load(11);
         StartPlay();
         fixture.RunUntil(() => LevelModifier.gameLogic[3]);
 
