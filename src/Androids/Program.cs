@@ -13,6 +13,10 @@ namespace Androids
             using (Game1 game = new Game1())
             {
                 game.Components.Add(new KeyboardGamePad(game));
+                // The menus read the controller in Draw. Where drawing is slower than the 30 Hz
+                // step (a software renderer), MonoGame would run several updates per draw and
+                // the menus would miss D-pad presses, so the game slows down instead.
+                game.MaxElapsedTime = game.TargetElapsedTime;
                 game.Run();
             }
         }
