@@ -1,0 +1,122 @@
+using System.Linq;
+using Androids;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+/// <summary>Play on level 4 of the shipped layout, through the game's own per-frame code.</summary>
+[Collection("game")]
+public class GameplayTests
+{
+    readonly GameFixture fixture;
+
+    public GameplayTests(GameFixture fixture)
+    {
+        this.fixture = fixture;
+        fixture.Load(4);
+        Kboard.A = true;
+        Modes.CheckForLevelStart();
+        Kboard.A = false;
+        fixture.RunUntil(() => Game1.mode == 150);
+    }
+
+    static int[] ObjectsOfType(byte type)
+    {
+        return Enumerable.Range(10, LevelEditor.maxObjectNum - 9).Where(i => Game1.sceneryObjectType[i] == type).ToArray();
+    }
+
+    static void StandAt(Vector3 position)
+    {
+        Game1.camx = position.X; Game1.camy = position.Y; Game1.camz = position.Z; Camera.camy2 = position.Y;
+        Camera.Position();
+    }
+
+    [Fact]
+    public void TheLeftStickWalksThePlayerForward()
+    {
+        float start = Game1.camz;
+        for (int i = 0; i < 20; i++)
+        {
+            Kboard.LjoyY = 1;
+            Kboard.Response();
+            Camera.Position();
+        }
+        Kboard.LjoyY = 0;
+        Assert.True(Game1.camz > start + 50);
+    }
+
+    [Fact]
+    public void WalkingOverAGrenadeCollectsIt()
+    {
+        int grenade = Enumerable.Range(0, 40).First(i => CollectableItems.itemType[i] == 2 && CollectableItems.itemUsed[i]);
+        byte before = Grenade.grenades;
+        StandAt(CollectableItems.itemPosition[grenade] + new Vector3(0, 30, 0));
+        fixture.RunUntil(() => !CollectableItems.itemUsed[grenade]);
+        Assert.Equal(before + 1, Grenade.grenades);
+    }
+
+    [Fact]
+    public void OnLevel4SwitchesOneAndTwoTogetherUnlockDoorOne()
+    {
+        int[] switches = ObjectsOfType(6);
+        Assert.True(Doors.doorLocked[1]);
+        for (int s = 0; s < 2; s++)
+        {
+            StandAt(Game1.sceneryObjectPosition[switches[s]] + new Vector3(0, 5, 55));
+            Kboard.X = true;
+            Switches.MainSwitchLoop();
+            Kboard.X = false;
+            Switches.MainSwitchLoop();
+            Assert.True(Switches.switchON[s + 1]);
+            Assert.Equal(s == 0, Doors.doorLocked[1]);
+        }
+    }
+
+    [Fact]
+    public void ShootingTheGlassPaneShattersIt()
+    {
+        int pane = ObjectsOfType(8).First();
+        Vector3 glass = Game1.sceneryObjectPosition[pane];
+        StandAt(glass - new Vector3(0, 0, 150));
+        Camera.camAngle = 0; Camera.camAngle2 = 0; Camera.camAngle3 = 0; Camera.camAngle4 = 0;
+        Camera.Position();
+        Camera.CalculateCameraRotationMatrix();
+        for (int i = 0; i < 300 && Game1.sceneryObjectUsed[pane]; i++)
+        {
+            Kboard.Rtrigger = true;
+            Gun.MainGunLoop();
+        }
+        Kboard.Rtrigger = false;
+        Assert.False(Game1.sceneryObjectUsed[pane]);
+        Assert.True(Glass.glassSmashed);
+    }
+
+    [Fact]
+    public void StartingRobotsMoveAboutDuringPlay()
+    {
+        Vector3[] start = (Vector3[])Game1.robotPosition.Clone();
+        fixture.RunUntil(() => Enumerable.Range(1, Game1.robots).Any(r => Vector3.Distance(start[r], Game1.robotPosition[r]) > 20));
+    }
+
+    [Fact]
+    public void ThePauseMenuResumesRestartsAndQuitsToTheMainMenu()
+    {
+        Kboard.pause = true; Kboard.pauseCounter = 1; Kboard.controllerEnabled = false; Game1.mode = 85;
+        OverlayDisplay.menuPosition = 1;
+        MenuTests.Menu(a: true);
+        Assert.Equal(150, Game1.mode);
+        Assert.False(Kboard.pause);
+        Assert.True(Kboard.controllerEnabled);
+
+        Kboard.pause = true; Kboard.pauseCounter = 1; Game1.mode = 85;
+        OverlayDisplay.menuPosition = 5;
+        MenuTests.Menu(a: true);
+        Assert.Equal(106, Game1.mode);
+        fixture.RunUntil(() => Game1.mode == 150);
+
+        Kboard.pause = true; Kboard.pauseCounter = 1; Game1.mode = 85;
+        OverlayDisplay.menuPosition = 6;
+        MenuTests.Menu(a: true);
+        Assert.Equal(100, Game1.mode);
+        Assert.False(Game1.playMode);
+    }
+}
