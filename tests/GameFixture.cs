@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Androids;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
 
@@ -57,6 +59,27 @@ public class GameFixture : IDisposable
         LevelEditor.levelRestart = false;
         Game1.mode = 101;
         RunUntil(() => Game1.mode == 104);
+    }
+
+    /// <summary>Presses A on "A TO CONTINUE" and waits until the scenery has grown in and play runs.</summary>
+    public void StartPlay()
+    {
+        Kboard.A = true;
+        Modes.CheckForLevelStart();
+        Kboard.A = false;
+        RunUntil(() => Game1.mode == 150);
+    }
+
+    public static int[] ObjectsOfType(byte type)
+    {
+        return Enumerable.Range(10, LevelEditor.maxObjectNum - 9).Where(i => Game1.sceneryObjectType[i] == type).ToArray();
+    }
+
+    /// <summary>Puts the player's eye at the position.</summary>
+    public static void StandAt(Vector3 position)
+    {
+        Game1.camx = position.X; Game1.camy = position.Y; Game1.camz = position.Z; Camera.camy2 = position.Y;
+        Camera.Position();
     }
 
     public void Dispose()

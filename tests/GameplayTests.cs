@@ -13,21 +13,7 @@ public class GameplayTests
     {
         this.fixture = fixture;
         fixture.Load(4);
-        Kboard.A = true;
-        Modes.CheckForLevelStart();
-        Kboard.A = false;
-        fixture.RunUntil(() => Game1.mode == 150);
-    }
-
-    static int[] ObjectsOfType(byte type)
-    {
-        return Enumerable.Range(10, LevelEditor.maxObjectNum - 9).Where(i => Game1.sceneryObjectType[i] == type).ToArray();
-    }
-
-    static void StandAt(Vector3 position)
-    {
-        Game1.camx = position.X; Game1.camy = position.Y; Game1.camz = position.Z; Camera.camy2 = position.Y;
-        Camera.Position();
+        fixture.StartPlay();
     }
 
     [Fact]
@@ -49,7 +35,7 @@ public class GameplayTests
     {
         int grenade = Enumerable.Range(0, 40).First(i => CollectableItems.itemType[i] == 2 && CollectableItems.itemUsed[i]);
         byte before = Grenade.grenades;
-        StandAt(CollectableItems.itemPosition[grenade] + new Vector3(0, 30, 0));
+        GameFixture.StandAt(CollectableItems.itemPosition[grenade] + new Vector3(0, 30, 0));
         fixture.RunUntil(() => !CollectableItems.itemUsed[grenade]);
         Assert.Equal(before + 1, Grenade.grenades);
     }
@@ -57,11 +43,11 @@ public class GameplayTests
     [Fact]
     public void OnLevel4SwitchesOneAndTwoTogetherUnlockDoorOne()
     {
-        int[] switches = ObjectsOfType(6);
+        int[] switches = GameFixture.ObjectsOfType(6);
         Assert.True(Doors.doorLocked[1]);
         for (int s = 0; s < 2; s++)
         {
-            StandAt(Game1.sceneryObjectPosition[switches[s]] + new Vector3(0, 5, 55));
+            GameFixture.StandAt(Game1.sceneryObjectPosition[switches[s]] + new Vector3(0, 5, 55));
             Kboard.X = true;
             Switches.MainSwitchLoop();
             Kboard.X = false;
@@ -74,9 +60,9 @@ public class GameplayTests
     [Fact]
     public void ShootingTheGlassPaneShattersIt()
     {
-        int pane = ObjectsOfType(8).First();
+        int pane = GameFixture.ObjectsOfType(8).First();
         Vector3 glass = Game1.sceneryObjectPosition[pane];
-        StandAt(glass - new Vector3(0, 0, 150));
+        GameFixture.StandAt(glass - new Vector3(0, 0, 150));
         Camera.camAngle = 0; Camera.camAngle2 = 0; Camera.camAngle3 = 0; Camera.camAngle4 = 0;
         Camera.Position();
         Camera.CalculateCameraRotationMatrix();

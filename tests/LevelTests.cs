@@ -11,21 +11,6 @@ public class LevelTests
 
     public LevelTests(GameFixture fixture) { this.fixture = fixture; }
 
-    void StartPlay()
-    {
-        Kboard.A = true;
-        Modes.CheckForLevelStart();
-        Kboard.A = false;
-        fixture.RunUntil(() => Game1.mode == 150);
-    }
-
-    void GoToTransmat()
-    {
-        int block = Enumerable.Range(10, LevelEditor.maxObjectNum - 9).First(i => Game1.sceneryObjectType[i] == 4);
-        Vector3 position = Game1.sceneryObjectPosition[block];
-        Game1.camx = position.X; Game1.camy = position.Y; Game1.camz = position.Z; Camera.camy2 = position.Y;
-    }
-
     [Fact]
     public void LevelSelectLoadsAnOpenLevelWithRobotsAndThePlayerOnTheFloor()
     {
@@ -62,7 +47,7 @@ public class LevelTests
     public void APressGrowsTheSceneryInAndStartsPlay()
     {
         fixture.Load(4);
-        StartPlay();
+        fixture.StartPlay();
         Assert.True(Game1.playMode);
         Assert.True(Kboard.controllerEnabled);
         Assert.Equal(1f, Game1.sceneryOverallScale);
@@ -72,7 +57,7 @@ public class LevelTests
     public void DyingAndRestartingShrinksResetsAndGrowsBackIntoPlay()
     {
         fixture.Load(5);
-        StartPlay();
+        fixture.StartPlay();
         Gun.PlayerDeathInitialization();
         fixture.RunUntil(() => Game1.displayYouAreDead);
         Kboard.A = true;
@@ -89,8 +74,8 @@ public class LevelTests
     {
         Game1.levelUnlocked[2] = false;
         fixture.Load(4);
-        StartPlay();
-        GoToTransmat();
+        fixture.StartPlay();
+        GameFixture.StandAt(Game1.sceneryObjectPosition[GameFixture.ObjectsOfType(4).First()]);
         fixture.RunUntil(() => Game1.mode == 104);
         Assert.Equal(5, LevelEditor.loadLevelNum);
         Assert.True(Game1.levelUnlocked[2]);
@@ -100,7 +85,7 @@ public class LevelTests
     public void TheWinStationSpeechSequenceCompletesLevel10()
     {
         fixture.Load(10);
-        StartPlay();
+        fixture.StartPlay();
         LevelModifier.gameLogic[2] = true;
         fixture.RunUntil(() => Game1.mode == 104);
         Assert.Equal(11, LevelEditor.loadLevelNum);
@@ -111,7 +96,7 @@ public class LevelTests
     public void BeatingLARAStartsTheCountdownAndEscapingEndsTheGame()
     {
         fixture.Load(11);
-        StartPlay();
+        fixture.StartPlay();
         fixture.RunUntil(() => LevelModifier.gameLogic[3]);
 
         LevelModifier.byteVar1 = 10;
@@ -119,7 +104,7 @@ public class LevelTests
         Assert.False(LevelModifier.gameLogic[3]);
         Assert.DoesNotContain(true, Doors.doorLocked.Skip(1).Take(Doors.maxDoorNum));
 
-        GoToTransmat();
+        GameFixture.StandAt(Game1.sceneryObjectPosition[GameFixture.ObjectsOfType(4).First()]);
         fixture.RunUntil(() => LevelModifier.spaceCam);
         Assert.False(Game1.playMode);
 
