@@ -1,6 +1,7 @@
 using System;
 
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Androids;
 
 /// <summary>
@@ -76,6 +77,7 @@ class LevelModifier
     /// Called every play frame, and every frame of the space view. Levels 4 to 9 end at their
     /// transmat station, a data block (grid value 101 to 127) in the player's grid cell. Level 10
     /// ends through its win station and level 11 through LARA's defeat and the destruct countdown.
+    /// A trial game completes no level, so it stays on level 4 (menu entry 1).
     /// </summary>
     public static void LevelModifications()
     {
@@ -99,10 +101,17 @@ class LevelModifier
     /// <summary>
     /// Opens the next level's menu entry (entry n holds level n + 3), saves progress through the
     /// options save countdown and loads the next level through the shrink, load and continue
-    /// screens.
+    /// screens. A game that is not bought (trial) stops here instead: it shows "TRIAL GAME
+    /// LIMITED TO LEVEL 1" and play goes on, until the pause menu's quit clears it.
     /// </summary>
     static void CompleteLevel()
     {
+        if (Guide.IsTrialMode)
+        {
+            Game1.displayTrialMode = true;
+            return;
+        }
+
         Game1.transmatAc.Play(1f, 0f, 0f);
 
         Game1.levelUnlocked[LevelEditor.loadLevelNum - 2] = true;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Androids;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 [Collection("game")]
@@ -70,15 +71,25 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheTransmatCompletesTheLevelOpensTheNextEntryAndLoadsTheNextLevel()
+    public void TheTransmatStopsATrialGameAndInABoughtOneCompletesTheLevelAndLoadsTheNext()
     {
         Game1.levelUnlocked[2] = false;
         fixture.Load(4);
         fixture.StartPlay();
         GameFixture.StandAt(Game1.sceneryObjectPosition[GameFixture.ObjectsOfType(4).First()]);
-        fixture.RunUntil(() => Game1.mode == 104);
-        Assert.Equal(5, LevelEditor.loadLevelNum);
-        Assert.True(Game1.levelUnlocked[2]);
+        fixture.RunUntil(() => Game1.displayTrialMode);
+        Assert.Equal(150, Game1.mode);
+        Assert.Equal(4, LevelEditor.loadLevelNum);
+        Assert.False(Game1.levelUnlocked[2]);
+
+        Guide.IsTrialMode = false;
+        try
+        {
+            fixture.RunUntil(() => Game1.mode == 104);
+            Assert.Equal(5, LevelEditor.loadLevelNum);
+            Assert.True(Game1.levelUnlocked[2]);
+        }
+        finally { Guide.IsTrialMode = true; }
     }
 
     [Fact]
@@ -87,9 +98,14 @@ public class LevelTests
         fixture.Load(10);
         fixture.StartPlay();
         LevelModifier.gameLogic[2] = true;
-        fixture.RunUntil(() => Game1.mode == 104);
-        Assert.Equal(11, LevelEditor.loadLevelNum);
-        Assert.True(Game1.levelUnlocked[8]);
+        Guide.IsTrialMode = false;
+        try
+        {
+            fixture.RunUntil(() => Game1.mode == 104);
+            Assert.Equal(11, LevelEditor.loadLevelNum);
+            Assert.True(Game1.levelUnlocked[8]);
+        }
+        finally { Guide.IsTrialMode = true; }
     }
 
     [Fact]
