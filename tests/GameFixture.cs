@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Xml.Serialization;
 using Androids;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
 
@@ -50,6 +51,14 @@ public class GameFixture : IDisposable
             Game.RunOneFrame();
         }
         Assert.True(condition(), "condition not reached, mode " + Game1.mode);
+    }
+
+    /// <summary>Runs frames until the condition holds with the game counted as bought, then as not bought again.</summary>
+    public void RunUntilBought(Func<bool> condition)
+    {
+        Guide.IsTrialMode = false;
+        try { RunUntil(condition); }
+        finally { Guide.IsTrialMode = true; }
     }
 
     /// <summary>Loads a level as the level-select menu does and waits for "A TO CONTINUE".</summary>

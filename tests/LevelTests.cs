@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Androids;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 [Collection("game")]
@@ -82,14 +81,9 @@ public class LevelTests
         Assert.Equal(4, LevelEditor.loadLevelNum);
         Assert.False(Game1.levelUnlocked[2]);
 
-        Guide.IsTrialMode = false;
-        try
-        {
-            fixture.RunUntil(() => Game1.mode == 104);
-            Assert.Equal(5, LevelEditor.loadLevelNum);
-            Assert.True(Game1.levelUnlocked[2]);
-        }
-        finally { Guide.IsTrialMode = true; }
+        fixture.RunUntilBought(() => Game1.mode == 104);
+        Assert.Equal(5, LevelEditor.loadLevelNum);
+        Assert.True(Game1.levelUnlocked[2]);
     }
 
     [Fact]
@@ -98,14 +92,9 @@ public class LevelTests
         fixture.Load(10);
         fixture.StartPlay();
         LevelModifier.gameLogic[2] = true;
-        Guide.IsTrialMode = false;
-        try
-        {
-            fixture.RunUntil(() => Game1.mode == 104);
-            Assert.Equal(11, LevelEditor.loadLevelNum);
-            Assert.True(Game1.levelUnlocked[8]);
-        }
-        finally { Guide.IsTrialMode = true; }
+        fixture.RunUntilBought(() => Game1.mode == 104);
+        Assert.Equal(11, LevelEditor.loadLevelNum);
+        Assert.True(Game1.levelUnlocked[8]);
     }
 
     [Fact]

@@ -1,6 +1,5 @@
 using System.IO;
 using Androids;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
 
@@ -82,14 +81,9 @@ public class MenuTests
         fixture.RunUntil(() => Game1.gameDataSaveCountdownTimer == 0);
         Assert.False(File.Exists(saved));
 
-        Guide.IsTrialMode = false;
-        try
-        {
-            Game1.mode = 92;
-            Menu(b: true);
-            fixture.RunUntil(() => Game1.gameDataSaveCountdownTimer == 0);
-        }
-        finally { Guide.IsTrialMode = true; }
+        Game1.mode = 92;
+        Menu(b: true);
+        fixture.RunUntilBought(() => Game1.gameDataSaveCountdownTimer == 0);
         Assert.True(File.Exists(saved));
         Game1.optionsData = new byte[3];
         SaveData.DoLoadGame(Save.device);
