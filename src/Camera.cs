@@ -254,12 +254,12 @@ class Camera
         //Camera sway
         camRunAngle += camZmove * 0.07f;
 
-        // This wraps the sway phase into the range 0 to 360.
-        if (camRunAngle >= 360)
-        { camRunAngle -= 360; }
+        // This wraps the sway phase, in radians, into the range 0 to 2 pi.
+        if (camRunAngle >= MathHelper.TwoPi)
+        { camRunAngle -= MathHelper.TwoPi; }
 
         if (camRunAngle < 0)
-        { camRunAngle += 360; }
+        { camRunAngle += MathHelper.TwoPi; }
 
         //side to side movement based on speed.
 

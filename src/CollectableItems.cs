@@ -104,7 +104,7 @@ class CollectableItems
 
                 if (RobotAI.LOS == true)
                 {
-                    if ((itemType[itemCounter] == 0) || (itemType[itemCounter] >= 10))
+                    if ((itemType[itemCounter] == 0) || (itemType[itemCounter] >= 11))
                     {
                         // At full health a health pickup is left in place rather than wasted.
                         if (Gun.playerHealth < 100)

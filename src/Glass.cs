@@ -340,7 +340,7 @@ class Glass
 						Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
 						Vector3 helpVector2 = new Vector3(signX, 0, signY) / speedMultiplier;
 
-						shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.X);
+						shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
 						shardSpeed[shardCounter] = helpVector1 * 500 + helpVector2 * 25;
 						shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 					}
@@ -540,7 +540,7 @@ class Glass
 					Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
 					Vector3 helpVector2 = new Vector3(signX, 0, signY) / speedMultiplier;
 
-					shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.X);
+					shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
 					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
 					shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 				}

@@ -331,9 +331,10 @@ class Grenade
 
                 if (RobotAI.LOS)
                 {
-                    // Damage falls off linearly: at distance 100 it is (400-100)*0.5 = 150. Health
-                    // is sbyte, so it is clamped to 0 afterwards.
-                    RobotAI.robotHealth[n] -= (sbyte)Math.Abs((400 - actorPlayerDist) * 0.5f);
+                    // Damage falls off linearly: at distance 300 it is (400-300)*0.5 = 50, and it
+                    // is capped at 127, the most an sbyte holds. Health is sbyte, so it is clamped
+                    // to 0 afterwards.
+                    RobotAI.robotHealth[n] -= (sbyte)Math.Min(127f, Math.Abs((400 - actorPlayerDist) * 0.5f));
 
                     if (RobotAI.robotHealth[n] < 0)
                     {
@@ -431,9 +432,9 @@ class Grenade
 
             if (RobotAI.LOS)
             {
-                // Player damage uses the same falloff as robots, capped to remaining health so it
-                // cannot go negative.
-                sbyte tempbyte55 = (sbyte)((400 - actorPlayerDist) * 0.5f);
+                // Player damage uses the same falloff and cap as robots, capped to remaining
+                // health so it cannot go negative.
+                sbyte tempbyte55 = (sbyte)Math.Min(127f, (400 - actorPlayerDist) * 0.5f);
 
                 if (tempbyte55 > Gun.playerHealth)
                 {

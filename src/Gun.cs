@@ -274,7 +274,7 @@ class Gun
                 if (bulletSmokeUsed[bulletSmokeNum])
                 {
                     bulletSmokeZscale[bulletSmokeNum] *= 0.5f;
-                    bulletSmokeRotationZ[bulletSmokeCounter] = rand.Next(61) * 0.1f;
+                    bulletSmokeRotationZ[bulletSmokeNum] = rand.Next(61) * 0.1f;
 
                     //if bullet smoke is small then turn it off
                     if (bulletSmokeZscale[bulletSmokeNum] < 1)
@@ -2145,9 +2145,7 @@ class Gun
             bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
             bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians(90);
             debrisReflectionNormal = new Vector3(-1, 0, 0);
-            // This smoke rotation is given as a raw value, unlike the ToRadians calls in the other
-            // faces.
-            bulletSmokeRotationY[bulletSmokeCounter] = 90;
+            bulletSmokeRotationY[bulletSmokeCounter] = MathHelper.ToRadians(90);
             bulletSmokeRotationX[bulletSmokeCounter] = 0;
 
             //left side test

@@ -49,9 +49,8 @@ class LARA
             Androids.Game1.gameGrid[xPos, yPos, zPos] = -66;
 
             // Grid cell to world position at 10 units per cell, offset by 5. For example, cell
-            // (190,10,250) gives (1895,105,2505). The X offset is negative while Y and Z are
-            // positive.
-            LARAbotPos[i] = new Vector3(xPos * 10 - 5, yPos * 10 + 5, zPos * 10 + 5);
+            // (190,10,250) gives (1905,105,2505).
+            LARAbotPos[i] = new Vector3(xPos * 10 + 5, yPos * 10 + 5, zPos * 10 + 5);
         }
     }
 
@@ -81,8 +80,7 @@ class LARA
             {
                 if (LARAbotEnabled[i])
                 {
-                    // Recovers the grid cell by truncation. For Y and Z this undoes the +5 offset,
-                    // but for X the -5 gives xPos-1 for the stored cell.
+                    // Recovers the grid cell by truncation, which undoes the +5 offset.
                     short xPos = (short)(LARAbotPos[i].X / 10f);
                     short yPos = (short)(LARAbotPos[i].Y / 10f);
                     short zPos = (short)(LARAbotPos[i].Z / 10f);
@@ -90,10 +88,9 @@ class LARA
                     if (!unionMove) r = (byte)rand.Next(6);
                     if (r == 0)
                     {
-                        // A move is blocked by cells marked -2 or by the box limits. Bot cells
-                        // (-66) are not checked, so a bot can move into another bot's cell and
-                        // clear its mark on leaving.
-                        if (Androids.Game1.gameGrid[xPos + 1, yPos, zPos] != -2 && (xPos + 1) <= 199)
+                        // A move is blocked by cells marked -2, by another bot's cell (-66) or by
+                        // the box limits.
+                        if (Androids.Game1.gameGrid[xPos + 1, yPos, zPos] != -2 && Androids.Game1.gameGrid[xPos + 1, yPos, zPos] != -66 && (xPos + 1) <= 199)
                         {
                             Androids.Game1.gameGrid[xPos, yPos, zPos] = 0;
                             xPos += 1;
@@ -103,7 +100,7 @@ class LARA
                     }
                     if (r == 1)
                     {
-                        if (Androids.Game1.gameGrid[xPos - 1, yPos, zPos] != -2 && (xPos - 1) >= 180)
+                        if (Androids.Game1.gameGrid[xPos - 1, yPos, zPos] != -2 && Androids.Game1.gameGrid[xPos - 1, yPos, zPos] != -66 && (xPos - 1) >= 180)
                         {
                             Androids.Game1.gameGrid[xPos, yPos, zPos] = 0;
                             xPos -= 1;
@@ -113,7 +110,7 @@ class LARA
                     }
                     if (r == 2)
                     {
-                        if (Androids.Game1.gameGrid[xPos, yPos + 1, zPos] != -2 && (yPos + 1) <= 22)
+                        if (Androids.Game1.gameGrid[xPos, yPos + 1, zPos] != -2 && Androids.Game1.gameGrid[xPos, yPos + 1, zPos] != -66 && (yPos + 1) <= 22)
                         {
                             Androids.Game1.gameGrid[xPos, yPos, zPos] = 0;
                             yPos += 1;
@@ -123,7 +120,7 @@ class LARA
                     }
                     if (r == 3)
                     {
-                        if (Androids.Game1.gameGrid[xPos, yPos - 1, zPos] != -2 && (yPos - 1) >= 6)
+                        if (Androids.Game1.gameGrid[xPos, yPos - 1, zPos] != -2 && Androids.Game1.gameGrid[xPos, yPos - 1, zPos] != -66 && (yPos - 1) >= 6)
                         {
                             Androids.Game1.gameGrid[xPos, yPos, zPos] = 0;
                             yPos -= 1;
@@ -133,7 +130,7 @@ class LARA
                     }
                     if (r == 4)
                     {
-                        if (Androids.Game1.gameGrid[xPos, yPos, zPos + 1] != -2 && (zPos + 1) <= 259)
+                        if (Androids.Game1.gameGrid[xPos, yPos, zPos + 1] != -2 && Androids.Game1.gameGrid[xPos, yPos, zPos + 1] != -66 && (zPos + 1) <= 259)
                         {
                             Androids.Game1.gameGrid[xPos, yPos, zPos] = 0;
                             zPos += 1;
@@ -143,7 +140,7 @@ class LARA
                     }
                     if (r == 5)
                     {
-                        if (Androids.Game1.gameGrid[xPos, yPos, zPos - 1] != -2 && (zPos - 1) >= 240)
+                        if (Androids.Game1.gameGrid[xPos, yPos, zPos - 1] != -2 && Androids.Game1.gameGrid[xPos, yPos, zPos - 1] != -66 && (zPos - 1) >= 240)
                         {
                             Androids.Game1.gameGrid[xPos, yPos, zPos] = 0;
                             zPos -= 1;

@@ -79,13 +79,13 @@ class Lighting
     #region Methods
 
     /// <summary>
-    /// Marks which used lights can reach within drawDistance of the camera. Only indices 89 down to
-    /// 1 are scanned, so lights 90..99 keep whatever lightInScene value they last had.
+    /// Marks which used lights can reach within drawDistance of the camera. Only indices 90 down to
+    /// 1 are scanned, so lights 91..99 keep whatever lightInScene value they last had.
     /// </summary>
     public static void GetNumberOfLightsInScene()
     {
         lightsInScene = 0;
-        for (byte i = 89; i > 0; i--)
+        for (byte i = 90; i > 0; i--)
             if (lightUsed[i])
             {
                 Vector3 temp = Androids.Game1.cameraPosition - lightingPosition[i];
@@ -261,9 +261,8 @@ class Lighting
     {
         for (byte i = 1; i <= Androids.Game1.robots; i++)
         {
-            // The visibility test reads robotInCameraRange at RobotAI.currentBot, not at i, so
-            // every robot in this loop is gated by the same flag.
-            if (RobotAI.robotInCameraRange[RobotAI.currentBot])
+            // Only robots in camera range are lit.
+            if (RobotAI.robotInCameraRange[i])
             {
                 byte lighit = 0;
 

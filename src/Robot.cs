@@ -858,12 +858,12 @@ class Robot
  }
 
  /// <summary>
- /// Left and right step recordFrame up or down, from 1 to 20. A held A plus right trigger writes
- /// the current distances into that frame every call, not just once.
+ /// Left and right step recordFrame up or down, from 1 to 9, the frames a level file keeps. A held
+ /// A plus right trigger writes the current distances into that frame every call, not just once.
  /// </summary>
  static void RecordFrame()
  {
-  if (Androids.Game1.udlr == 3 && recordFrame < 20) recordFrame++;
+  if (Androids.Game1.udlr == 3 && recordFrame < 9) recordFrame++;
   if (Androids.Game1.udlr == 4 && recordFrame > 1) recordFrame--;
 
   if (Kboard.A && Kboard.Rtrigger)
@@ -880,7 +880,7 @@ class Robot
 
  static void PlaybackFrame()
  {
-  if (Androids.Game1.udlr == 3 && playbackFrame < 20) playbackFrame++;
+  if (Androids.Game1.udlr == 3 && playbackFrame < 9) playbackFrame++;
   if (Androids.Game1.udlr == 4 && playbackFrame > 1) playbackFrame--;
 
   // A frame is only accepted if its first distance is non-zero, so empty frames can't be selected
@@ -1442,7 +1442,7 @@ class Robot
 
     checkCentreCollision();
     // A buried ball is lifted a full cell (10 units) straight up, whatever its speed.
-    if (collision) Androids.Game1.botModelPosition[RobotAI.robotCounter, n].Y -= 10; // pull it out from under the floor
+    if (collision) Androids.Game1.botModelPosition[RobotAI.robotCounter, n].Y += 10; // pull it out from under the floor
     else
     {
      probeVector = new Vector3(0, 5, 0);

@@ -1051,7 +1051,12 @@ class RobotAI
                         {
                             robotAlerted[alertIndex] = true;
                             botTargetWaypoint[alertIndex] = waypointNearestToPlayer;
+                            // setRobotDestination works on currentBot, so the new robot stands in
+                            // for it while its destination is set.
+                            byte alertingBot = currentBot;
+                            currentBot = alertIndex;
                             setRobotDestination();
+                            currentBot = alertingBot;
                             // The new robot acts 8 frames later, and the alert then spreads onward
                             // from it.
                             botActionCountdownTimer[alertIndex] = 8;
@@ -2220,7 +2225,7 @@ class RobotAI
 
         // BFP reaching 46 means GetBotFloorPosition has just removed this robot, so no search is
         // done.
-        if (BFP <= 46)
+        if (BFP < 46)
         {
             // The first pass searches from the floor point. If nothing is visible it stops walking
             // and tries again from the body position.

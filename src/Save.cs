@@ -253,7 +253,8 @@ public class Save
             introCounter++;
             if (introCounter == 100)
             {
-                CheckMemoryDeviceIsConnected();
+                // A device skipped with B stays unused.
+                if (!noDevice) { CheckMemoryDeviceIsConnected(); }
                 if (!noDevice) { SaveData.DoLoadGame(device); }
                 Modes.SetOptions();
             }

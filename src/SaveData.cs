@@ -56,7 +56,8 @@ public class SaveData
     }
 
     /// <summary>
-    /// If no save file exists, Game1's current options and unlocks are left unchanged.
+    /// If no save file exists, or it cannot be read, Game1's current options and unlocks are left
+    /// unchanged.
     /// </summary>
     public static void DoLoadGame(StorageDevice device)
     {
@@ -79,7 +80,16 @@ public class SaveData
                 new System.Xml.Serialization.XmlSerializer(data.GetType());
 
 
-            data = (SaveData)serializer.Deserialize(stream);
+            try
+            {
+                data = (SaveData)serializer.Deserialize(stream);
+            }
+            catch (InvalidOperationException)
+            {
+                // A damaged or cut-short file keeps the current options and unlocks.
+                data.optionsData = Game1.optionsData;
+                data.levelUnlocked = Game1.levelUnlocked;
+            }
             stream.Close();
             stream.Dispose();
 

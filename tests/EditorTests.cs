@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Androids;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Storage;
@@ -48,6 +49,50 @@ public class EditorTests
         Assert.Equal(objects + 1, LevelEditor.maxObjectNum);
         Assert.Equal(moved, Game1.sceneryObjectPosition[objects + 1]);
         Game1.mode = 100;
+    }
+
+    [Fact]
+    public void TheBumpersStepThroughRespawnPointsWhileInsertingThem()
+    {
+        fixture.Load(4);
+        int selected = LevelEditor.objectNum;
+        LevelEditor.editModeNum = 24;
+        LevelEditor.respawnPosition[0] = Vector3.Zero;
+        Kboard.RB = true;
+        LevelEditor.Editor();
+        Kboard.RB = false;
+        LevelEditor.Editor();
+        Assert.NotEqual(Vector3.Zero, LevelEditor.respawnPosition[0]);
+        Assert.Equal(selected, LevelEditor.objectNum);
+    }
+
+    [Fact]
+    public void TheRobotAnimatorStopsAtTheNinthFrameThatALevelKeeps()
+    {
+        fixture.Load(4);
+        Game1.udlr = 3; Kboard.A = true; Kboard.Rtrigger = true;
+        LevelEditor.editModeNum = 43;
+        Robot.recordFrame = 9;
+        Robot.RobotAnimator();
+        LevelEditor.editModeNum = 44;
+        Robot.playbackFrame = 9;
+        Robot.RobotAnimator();
+        Game1.udlr = 0; Kboard.A = false; Kboard.Rtrigger = false;
+        Assert.Equal(9, Robot.recordFrame);
+        Assert.Equal(9, Robot.playbackFrame);
+        fixture.Load(4);
+    }
+
+    [Fact]
+    public void EveryWaypointsTrailSpreadsFromItWhicheverWayTheWaypointsAreScanned()
+    {
+        fixture.Load(4);
+        for (int pass = 0; pass < 5 * RobotAI.waypointMaxNum; pass++)
+        {
+            LevelEditor.WritePaperTrailData2();
+            for (int target = 1; target <= RobotAI.waypointMaxNum; target++)
+                Assert.Contains(Enumerable.Range(1, RobotAI.waypointMaxNum), j => j != target && RobotAI.paperTrail[j, target] != 0);
+        }
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Androids;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -38,6 +39,52 @@ public class GameplayTests
         GameFixture.StandAt(CollectableItems.itemPosition[grenade] + new Vector3(0, 30, 0));
         fixture.RunUntil(() => !CollectableItems.itemUsed[grenade]);
         Assert.Equal(before + 1, Grenade.grenades);
+    }
+
+    [Fact]
+    public void CycloneAmmoIsNotTakenAsHealth()
+    {
+        Assert.DoesNotContain((byte)4, Gun.gunNumUsed);
+        int item = Enumerable.Range(0, 40).First(i => CollectableItems.itemUsed[i]);
+        CollectableItems.itemType[item] = 10;
+        Gun.playerHealth = 50;
+        GameFixture.StandAt(CollectableItems.itemPosition[item] + new Vector3(0, 30, 0));
+        for (int i = 0; i < 20; i++) CollectableItems.MainItemsLoop();
+        Assert.True(CollectableItems.itemUsed[item]);
+        Assert.Equal(50, Gun.playerHealth);
+    }
+
+    [Fact]
+    public void AGrenadeBlastCloseByTakesHealthFromRobotsAndThePlayer()
+    {
+        // The blast of grenade slot 0, as MainGrenadeLoop sets the slot before MoveGrenade sets it off.
+        typeof(Grenade).GetField("gNum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (byte)0);
+        Vector3 blast = Game1.cameraPosition - new Vector3(0, 20, 0);
+        Grenade.grenadePosition[0] = blast;
+        Game1.botModelPosition[1, 1] = blast + new Vector3(20, 0, 0);
+        RobotAI.robotHealth[1] = 20;
+        Gun.playerHealth = 50;
+        Grenade.GrenadeBlast();
+        Assert.Equal(0, RobotAI.robotHealth[1]);
+        Assert.Equal(0, Gun.playerHealth);
+    }
+
+    [Fact]
+    public void FarFlareLightsLeaveTheSceneAndOnlyRobotsInViewAreLit()
+    {
+        Lighting.lightUsed[90] = true;
+        Lighting.lightInScene[90] = true;
+        Lighting.lightingPosition[90] = Game1.cameraPosition + new Vector3(3 * Game1.drawDistance, 0, 0);
+        Lighting.GetNumberOfLightsInScene();
+        Assert.False(Lighting.lightInScene[90]);
+        Lighting.lightUsed[90] = false;
+
+        RobotAI.robotInCameraRange[1] = true;
+        RobotAI.robotInCameraRange[2] = false;
+        RobotAI.currentBot = 2;
+        Lighting.robotLightingColour0[1] = new Vector3(9);
+        Lighting.CalculateRobotlighting();
+        Assert.NotEqual(new Vector3(9), Lighting.robotLightingColour0[1]);
     }
 
     [Fact]

@@ -35,6 +35,18 @@ public class LevelTests
     }
 
     [Fact]
+    public void AResetKeepsTheMainTextureInSlotOneBesideTheLevelsOwn()
+    {
+        fixture.Load(4);
+        Game1.textureLoadNum[2] = 63;
+        Game1.mode = 103;
+        fixture.RunUntil(() => Game1.mode == 104);
+        Game1.textureLoadNum[2] = 0;
+        Assert.Equal("Textures\\1", Game1.textureLibrary[1].Name);
+        Assert.Equal("Textures\\63", Game1.textureLibrary[2].Name);
+    }
+
+    [Fact]
     public void AMissingLevelFileLeavesTheModeUnchanged()
     {
         LevelEditor.loadLevelNum = 3;
@@ -103,6 +115,12 @@ public class LevelTests
         fixture.Load(11);
         fixture.StartPlay();
         fixture.RunUntil(() => LevelModifier.gameLogic[3]);
+        for (int i = 0; i < 100; i++) LARA.AnimateLARA();
+        foreach (int bot in Enumerable.Range(0, Game1.numLaraBots).Where(bot => LARA.LARAbotEnabled[bot]))
+        {
+            Vector3 position = LARA.LARAbotPos[bot];
+            Assert.Equal(-66, Game1.gameGrid[(int)(position.X / 10), (int)(position.Y / 10), (int)(position.Z / 10)]);
+        }
 
         LevelModifier.byteVar1 = 10;
         fixture.RunUntil(() => LevelModifier.gameLogic[4]);

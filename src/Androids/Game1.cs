@@ -1105,6 +1105,7 @@ namespace Androids
                         }
                     }
                     //Need to reload the main texture even if not required for the level
+                    LevelEditor.textureNum = 1;
                     textureLibrary[1] = LoadTextures();
                     tempTexture = textureLibrary[1];
 
@@ -1829,6 +1830,7 @@ namespace Androids
                                 // i in the Y rotation array.
                                 if (i != 259)
                                 {
+                                    effect.EmissiveColor = new Vector3(0);
                                     effect.World = mesh.ParentBone.Transform*
                                         Matrix.CreateScale(sceneryObjectScale[i]) *
                                         Matrix.CreateRotationX(sceneryObjectRotationY[LevelEditor.maxObjectNum - i]) *
@@ -1838,8 +1840,6 @@ namespace Androids
                                 }
                                 else
                                 {
-                                    // This emissive value stays on the shared effect for every
-                                    // object drawn after 259 in the same model pass.
                                     effect.EmissiveColor = new Vector3(1);
                                     effect.World = mesh.ParentBone.Transform*
                                         Matrix.CreateScale(sceneryObjectScale[i]) *

@@ -130,15 +130,16 @@ namespace Androids
                 Camera.camDestZmove = 0;
             }
 
+            // A pause menu opened with Start (pauseCounter 1) stays open when the pad returns.
             if (gpstate.IsConnected && gamePadConnected == false)
             {
                 gamePadConnected = true;
-                pause = false;
-                controllerEnabled = true;
+                pause = pauseCounter == 1;
+                controllerEnabled = !pause;
             }
 
             // Opening the system guide pauses the game the same way a disconnect does; closing it
-            // undoes that.
+            // undoes that, unless the pause menu is open.
             if (Guide.IsVisible && guideIsVisible == false) {
             
                 guideIsVisible = true;
@@ -152,8 +153,8 @@ namespace Androids
             if (!Guide.IsVisible && guideIsVisible == true) {
             
                 guideIsVisible = false;
-                pause = false;
-                controllerEnabled = true;
+                pause = pauseCounter == 1;
+                controllerEnabled = !pause;
             }
 
             // A and B are read even while the controller is disabled, so the menus still work

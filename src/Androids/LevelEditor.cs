@@ -108,9 +108,9 @@ namespace Androids
         public static void Editor()
         {
             ChangeMode();
-            // Modes 18, 23, 25 and 29 use the bumpers for waypoints, respawn points and
+            // Modes 18, 23, 24, 25 and 29 use the bumpers for waypoints, respawn points and
             // collectables, so object selection is turned off there.
-            if (editModeNum < 40 && editModeNum != 18 && editModeNum != 23 && editModeNum != 25 && editModeNum != 29)
+            if (editModeNum < 40 && editModeNum != 18 && editModeNum != 23 && editModeNum != 24 && editModeNum != 25 && editModeNum != 29)
             { SelectObject(); }
 
             FlyMode();
@@ -846,7 +846,7 @@ namespace Androids
 
 
 
-                    for (sbyte i = loopStart; i != loopFinish; i += loopDirection)
+                    for (sbyte i = loopStart; i != loopFinish + loopDirection; i += loopDirection)
                     {
 
                         // Only waypoints already reached (non-zero entry) spread outwards. Each
@@ -980,7 +980,7 @@ namespace Androids
                 }
 
 
-                for (sbyte i = loopStart; i != loopFinish; i += loopDirection)
+                for (sbyte i = loopStart; i != loopFinish + loopDirection; i += loopDirection)
                 {
 
                     if (RobotAI.paperTrail[i, trailCount] != 0)
@@ -1259,8 +1259,10 @@ namespace Androids
                 {
                     textureCounter++;
                     // textureCounter stops at 50, so once the library is full each new texture
-                    // goes into slot 50 and replaces what was there.
+                    // goes into slot 50 and replaces what was there. Slot 1 is the preview slot,
+                    // so the first new texture goes into slot 2.
                     if (textureCounter > 50) { textureCounter = 50; }
+                    if (textureCounter < 2) { textureCounter = 2; }
                     Game1.sceneryTextureNum[objectNum] = textureCounter;
                     Game1.textureLoadNum[textureCounter] = textureNum;
                     Game1.textureLibrary[textureCounter] = Game1.tempTexture;
