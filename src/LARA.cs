@@ -17,7 +17,7 @@ class LARA
     public static bool[] LARAbotEnabled = new bool[Androids.Game1.numLaraBots];
 
     static byte count = 0;
-    static float colurDecay = 0.9f;
+    static float colourDecay = 0.9f;
     static byte randomness = 30;
     static bool moveOn = true;
     static bool unionMove = false;
@@ -162,9 +162,9 @@ class LARA
             if (rand.Next(60) == 0)
             {
                 dir = (byte)rand.Next(3);
-                if (dir == 0) colurDecay = 0.85f;
-                if (dir == 1) colurDecay = 0.89f;
-                if (dir == 2) colurDecay = 0.93f;
+                if (dir == 0) colourDecay = 0.85f;
+                if (dir == 1) colourDecay = 0.89f;
+                if (dir == 2) colourDecay = 0.93f;
             }
             if (rand.Next(60) == 0)
             {
@@ -177,7 +177,7 @@ class LARA
             // Only bot 0 gets a new colour, chosen from the levels 0, 0.5 and 1. The loop then
             // shifts each colour one bot along, so colours travel through the swarm over
             // successive calls.
-            LARAbotColour[0] *= colurDecay;
+            LARAbotColour[0] *= colourDecay;
             if (rand.Next(randomness) == 0) LARAbotColour[0] = new Vector3(rand.Next(3) * 0.5f, rand.Next(3) * 0.5f, rand.Next(3) * 0.5f);
 
             Vector3 averageColour = new Vector3(0, 0, 0);
