@@ -16,7 +16,7 @@ class LARA
     public static Vector3[] LARAbotColour = new Vector3[Androids.Game1.numLaraBots];
     public static bool[] LARAbotEnabled = new bool[Androids.Game1.numLaraBots];
 
-    static byte count = 0;
+    static byte batchStart = 0;
     static float colourDecay = 0.9f;
     static byte randomness = 30;
     static bool moveOn = true;
@@ -58,8 +58,8 @@ class LARA
     {
         // Each call moves one batch of 20 bots, cycling through the swarm. This assumes
         // numLaraBots is a multiple of 20 and below 255.
-        count += 20;
-        if (count > Androids.Game1.numLaraBots - 20) count = 0;
+        batchStart += 20;
+        if (batchStart > Androids.Game1.numLaraBots - 20) batchStart = 0;
 
         if (rand.Next(30) == 0)
         {
@@ -76,7 +76,7 @@ class LARA
 
         if (unionMove || moveOn)
         {
-            for (byte i = count; i < count + 20; i++)
+            for (byte i = batchStart; i < batchStart + 20; i++)
             {
                 if (LARAbotEnabled[i])
                 {
