@@ -22,7 +22,7 @@ class LARA
     static bool moveOn = true;
     static bool unionMove = false;
     static bool colourOn = true;
-    static byte r = 0;
+    static byte moveDirection = 0;
 
     #endregion
 
@@ -63,10 +63,10 @@ class LARA
 
         if (rand.Next(30) == 0)
         {
-            // In union mode every bot in the batch moves in the same direction r. Otherwise each
+            // In union mode every bot in the batch moves in the same moveDirection. Otherwise each
             // bot rolls its own direction.
             unionMove = true;
-            r = (byte)rand.Next(6);
+            moveDirection = (byte)rand.Next(6);
         }
 
         if (rand.Next(15) == 0) unionMove = false;
@@ -85,8 +85,8 @@ class LARA
                     short yPos = (short)(LARAbotPos[i].Y / 10f);
                     short zPos = (short)(LARAbotPos[i].Z / 10f);
 
-                    if (!unionMove) r = (byte)rand.Next(6);
-                    if (r == 0)
+                    if (!unionMove) moveDirection = (byte)rand.Next(6);
+                    if (moveDirection == 0)
                     {
                         // A move is blocked by cells marked -2, by another bot's cell (-66) or by
                         // the box limits.
@@ -98,7 +98,7 @@ class LARA
                             LARAbotPos[i].X += 10;
                         }
                     }
-                    if (r == 1)
+                    if (moveDirection == 1)
                     {
                         if (Androids.Game1.gameGrid[xPos - 1, yPos, zPos] != -2 && Androids.Game1.gameGrid[xPos - 1, yPos, zPos] != -66 && (xPos - 1) >= 180)
                         {
@@ -108,7 +108,7 @@ class LARA
                             LARAbotPos[i].X -= 10;
                         }
                     }
-                    if (r == 2)
+                    if (moveDirection == 2)
                     {
                         if (Androids.Game1.gameGrid[xPos, yPos + 1, zPos] != -2 && Androids.Game1.gameGrid[xPos, yPos + 1, zPos] != -66 && (yPos + 1) <= 22)
                         {
@@ -118,7 +118,7 @@ class LARA
                             LARAbotPos[i].Y += 10;
                         }
                     }
-                    if (r == 3)
+                    if (moveDirection == 3)
                     {
                         if (Androids.Game1.gameGrid[xPos, yPos - 1, zPos] != -2 && Androids.Game1.gameGrid[xPos, yPos - 1, zPos] != -66 && (yPos - 1) >= 6)
                         {
@@ -128,7 +128,7 @@ class LARA
                             LARAbotPos[i].Y -= 10;
                         }
                     }
-                    if (r == 4)
+                    if (moveDirection == 4)
                     {
                         if (Androids.Game1.gameGrid[xPos, yPos, zPos + 1] != -2 && Androids.Game1.gameGrid[xPos, yPos, zPos + 1] != -66 && (zPos + 1) <= 259)
                         {
@@ -138,7 +138,7 @@ class LARA
                             LARAbotPos[i].Z += 10;
                         }
                     }
-                    if (r == 5)
+                    if (moveDirection == 5)
                     {
                         if (Androids.Game1.gameGrid[xPos, yPos, zPos - 1] != -2 && Androids.Game1.gameGrid[xPos, yPos, zPos - 1] != -66 && (zPos - 1) >= 240)
                         {
