@@ -158,20 +158,20 @@ class LARA
         if (rand.Next(30) == 0) colourOn = false;
         if (colourOn)
         {
-            byte dir;
+            byte choice;
             if (rand.Next(60) == 0)
             {
-                dir = (byte)rand.Next(3);
-                if (dir == 0) colourDecay = 0.85f;
-                if (dir == 1) colourDecay = 0.89f;
-                if (dir == 2) colourDecay = 0.93f;
+                choice = (byte)rand.Next(3);
+                if (choice == 0) colourDecay = 0.85f;
+                if (choice == 1) colourDecay = 0.89f;
+                if (choice == 2) colourDecay = 0.93f;
             }
             if (rand.Next(60) == 0)
             {
-                dir = (byte)rand.Next(3);
-                if (dir == 0) randomness = 10;
-                if (dir == 1) randomness = 20;
-                if (dir == 2) randomness = 30;
+                choice = (byte)rand.Next(3);
+                if (choice == 0) randomness = 10;
+                if (choice == 1) randomness = 20;
+                if (choice == 2) randomness = 30;
             }
 
             // Only bot 0 gets a new colour, chosen from the levels 0, 0.5 and 1. The loop then
