@@ -282,7 +282,7 @@ public class Save
             {
                 for (i = 1; i <= Doors.maxDoorNum; i++)
                 {
-                    Androids.Game1.sceneryObjectPosition[(int)Doors.doorObjectNumber[i]].Y = Doors.doorStartYposition[i];
+                    Androids.Game1.sceneryObjectPosition[Doors.doorObjectNumber[i]].Y = Doors.doorStartYposition[i];
                 }
             }
 
