@@ -224,8 +224,7 @@ class Smoke
                 // facing it as the camera moves.
                 Matrix rotationMatrix = Matrix.CreateRotationY(smokeOriginYrotation[smokeOriginNum[smokeNum]] + (float)Math.PI);
                 smokePos[smokeNum] += smokeMoveVector[smokeNum];
-                Vector3 harmonizedSmokePos = Vector3.Transform(smokePos[smokeNum], rotationMatrix);
-                smokeFinalPos[smokeNum] = smokeOrigin[smokeOriginNum[smokeNum]] + harmonizedSmokePos;
+                smokeFinalPos[smokeNum] = smokeOrigin[smokeOriginNum[smokeNum]] + Vector3.Transform(smokePos[smokeNum], rotationMatrix);
                 smokeZrotation[smokeNum] += smokeZrotationSpeed[smokeNum];
             }
         }
