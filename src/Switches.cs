@@ -67,14 +67,14 @@ class Switches
 				{
 					// Aims the sight test at a point 10 units out from the switch toward the
 					// camera, so the switch's own object doesn't block the ray. With the camera 50
-					// units away along +X, toolSpot is the switch position plus (10, 0, 0).
-					Vector3 toolSpot = Game1.cameraPosition - Game1.sceneryObjectPosition[switchObjectNum[i]];
-					toolSpot.Normalize();
-					toolSpot = toolSpot * 10f;
-					toolSpot = Game1.sceneryObjectPosition[switchObjectNum[i]] + toolSpot;
+					// units away along +X, sightTarget is the switch position plus (10, 0, 0).
+					Vector3 sightTarget = Game1.cameraPosition - Game1.sceneryObjectPosition[switchObjectNum[i]];
+					sightTarget.Normalize();
+					sightTarget = sightTarget * 10f;
+					sightTarget = Game1.sceneryObjectPosition[switchObjectNum[i]] + sightTarget;
 
 					RobotAI.LOSpos1 = Game1.cameraPosition;
-					RobotAI.LOSpos2 = toolSpot;
+					RobotAI.LOSpos2 = sightTarget;
 					RobotAI.PerformAbsoluteLOScheck();
 
 					// On level 8 the sight test result is overridden, so any switch within range
