@@ -590,7 +590,7 @@ class Switches
 				LevelModifier.gameLogic[2] = true;//mark as found
 				LevelModifier.byteVar1 = 0;//reset speech sequencer
 				LevelModifier.byteVar2 = 0;//reset speech sequencer
-				LevelModifier.floatVar1 = 0f;//reset speach sequencer
+				LevelModifier.floatVar1 = 0f;//reset speech sequencer
 			}
 
 			if (switchThrownNum == 11)
