@@ -20,7 +20,7 @@ public class Save
     public static bool GameSaveRequested = false, GameLoadRequested = false;
     public static StorageDevice device = null;
     public static bool noDevice = true, signedIn = false;
-    static bool SkipSignIn = false;
+    static bool signInPaneShown = false;
     static short introCounter = 0;
     static IAsyncResult result; // This is for handling storage returns
 
@@ -187,19 +187,19 @@ public class Save
     public static void SignIn()
     {
         Boolean isVisible = Guide.IsVisible;
-        if (!isVisible && !SkipSignIn)
+        if (!isVisible && !signInPaneShown)
         {
             // Shows one sign-in pane. The false argument means the account does not have to be an
             // online one.
             Guide.ShowSignIn(1, false);
-            SkipSignIn = true;
+            signInPaneShown = true;
         }
 
-        if (!isVisible && SkipSignIn)
+        if (!isVisible && signInPaneShown)
         {
             introCounter = 0;
             Androids.Game1.mode = 37;
-            SkipSignIn = false;
+            signInPaneShown = false;
         }
     }
 
