@@ -44,7 +44,7 @@ class Camera
     public static Matrix cameraRotationMatrix;
     public static float camAngle4Radians;
     public static float camAngle2Radians;
-    private static bool footstpPlaying = false;
+    private static bool footstepPlaying = false;
     public static bool wallDetected = false;
     public static bool crouch = false;
     private static bool crouchInterlock = false;
@@ -281,23 +281,23 @@ class Camera
 
             //to stop sound repeating when stopping
             if (footsteps < 0.95f && footsteps > -0.95f)
-            { footstpPlaying = false; }
+            { footstepPlaying = false; }
 
             // A step plays at each peak of the sine, once per peak. The flag is reset only once
             // the sine leaves the ±0.95 band. The two feet are panned slightly left and right.
-            if (footsteps > 0.95f && !footstpPlaying)
+            if (footsteps > 0.95f && !footstepPlaying)
             {
                 // Volume scales with speed and reaches 1 at camZmove 12.5.
                 Game1.footstep.Play((Math.Abs(camZmove) / 12.5f), -0.97f, -0.1f);
 
-                footstpPlaying = true;
+                footstepPlaying = true;
 
             }
 
-            if (footsteps < -0.95f && !footstpPlaying)
+            if (footsteps < -0.95f && !footstepPlaying)
             {
                 Game1.footstep.Play((Math.Abs(camZmove) / 12.5f), -1, 0.1f);
-                footstpPlaying = true;
+                footstepPlaying = true;
             }
         }
 
