@@ -486,14 +486,14 @@ class Camera
             float radians = MathHelper.ToRadians(c);
 
             float circlex = (float)Math.Sin(radians);
-            float circley = (float)Math.Cos(radians);
+            float circlez = (float)Math.Cos(radians);
 
             byte timeOut = 0;
 
             do
             {
                 float lookx = circlex * 20 + Game1.camx;
-                float lookz = circley * 20 + Game1.camz;
+                float lookz = circlez * 20 + Game1.camz;
 
                 camGridX = (short)(lookx * 0.1f);
                 camGridZ = (short)(lookz * 0.1f);
@@ -503,7 +503,7 @@ class Camera
                 else
                 {
                     Game1.camx -= circlex * 0.1f;
-                    Game1.camz -= circley * 0.1f;
+                    Game1.camz -= circlez * 0.1f;
                 }
 
                 timeOut++;
