@@ -518,8 +518,8 @@ class Camera
         camFinalPosX = Game1.camx + camLeanX;
         camFinalPosZ = Game1.camz + camLeanZ;
 
-        camRotationX = -(float)(camAngle4Radians * cos);
-        camRotationZ = (float)(camAngle4Radians * sin);
+        camRotationX = -(camAngle4Radians * cos);
+        camRotationZ = camAngle4Radians * sin;
 
         // The projection is rebuilt only while the zoom is still easing. In edit mode it is
         // rebuilt every frame.
