@@ -88,11 +88,11 @@ class CollectableItems
     {
         if (itemUsed[itemCounter])
         {
-            Vector3 dummy = Game1.cameraPosition;
+            Vector3 reachPoint = Game1.cameraPosition;
             // Distance is measured from a point 30 units below the camera, so pickups lying on the
             // floor fall within range.
-            dummy.Y -= 30f;
-            float distance = Vector3.Distance(dummy, itemPosition[itemCounter]);
+            reachPoint.Y -= 30f;
+            float distance = Vector3.Distance(reachPoint, itemPosition[itemCounter]);
 
             if (distance < 70f)
             {
@@ -501,9 +501,9 @@ class CollectableItems
     /// </summary>
     public static void ThrowItems()
     {
-        byte doubleCounter = (byte)rand.Next(3);
+        byte extraDrops = (byte)rand.Next(3);
 
-        for (byte j = 0; j <= doubleCounter; j++)
+        for (byte j = 0; j <= extraDrops; j++)
         {
             for (byte i = 0; i < 40; i++)
             {
