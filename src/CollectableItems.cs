@@ -140,9 +140,9 @@ class CollectableItems
                             // The health bar is derived from health. At 100 the scale X is -0.3,
                             // green is 0.77 and red is 0. At 50 both colour channels are 0.385.
                             Gun.playerHealth = Math.Abs(Gun.playerHealth);
-                            Game1.infoModelScale[1].X = ((float)Gun.playerHealth) * -0.003f;
-                            Game1.infoModelColour[1].Y = ((float)Gun.playerHealth) * 0.0077f;
-                            Game1.infoModelColour[1].X = ((float)(100 - Gun.playerHealth)) * 0.0077f;
+                            Game1.infoModelScale[1].X = Gun.playerHealth * -0.003f;
+                            Game1.infoModelColour[1].Y = Gun.playerHealth * 0.0077f;
+                            Game1.infoModelColour[1].X = (100 - Gun.playerHealth) * 0.0077f;
 
                             OverlayDisplay.AddToOutputStack();
                         }
@@ -605,9 +605,9 @@ class CollectableItems
                     itemPosition[i] = Game1.robotPosition[RobotAI.currentBot];
                     // Initial speed: X and Z are 2.0 to 6.0 in 0.1 steps, and Y is 4.0 to 6.0
                     // upward. X and Z signs are then randomised.
-                    itemMoveVector[i] = new Vector3((((float)rand.Next(41)) * 0.1f) + 2f,
-                                                     (((float)rand.Next(21)) * 0.1f) + 4f,
-                                                     (((float)rand.Next(41)) * 0.1f) + 2f);
+                    itemMoveVector[i] = new Vector3((rand.Next(41) * 0.1f) + 2f,
+                                                     (rand.Next(21) * 0.1f) + 4f,
+                                                     (rand.Next(41) * 0.1f) + 2f);
 
                     // On level 11, non-permanent items get no gravity in MoveItems. A zero Y keeps
                     // them at drop height.
@@ -827,7 +827,7 @@ class CollectableItems
             short tempZ = (short)(tempPos.Z * 0.1f);
 
             // Y is clamped to cell 1 to 47 so probes above or below the grid still index it.
-            tempY = (short)MathHelper.Clamp((float)tempY, 1f, 47f);
+            tempY = (short)MathHelper.Clamp(tempY, 1f, 47f);
 
             sbyte wallValue = Game1.gameGrid[tempX, tempY, tempZ];
 
