@@ -112,7 +112,7 @@ class Robot
    Androids.Game1.botModelPosition[n, 1] = Androids.Game1.robotPosition[n];
    Androids.Game1.botModelRotationX[n, 3] = 0.785f;
    walkFrameCounter[n] = 3;
-   RobotAI.eyeScannerDirection[n] = 6.0f + ((float)(n) * 0.02f);
+   RobotAI.eyeScannerDirection[n] = 6.0f + (n * 0.02f);
 
    for (byte a = 1; a <= 44; a++)
    {
@@ -642,10 +642,10 @@ class Robot
     if (Audio.AudioEmitterVolume > 0.05f) 
     {
      // The pan is jittered by up to ±0.2 and then kept inside ±0.99.
-     Audio.AudioEmitterPan += ((float)(rand.Next(21) - 10) * 0.02f); float whirrPan = MathHelper.Clamp(Audio.AudioEmitterPan, -0.99f, 0.99f);
+     Audio.AudioEmitterPan += ((rand.Next(21) - 10) * 0.02f); float whirrPan = MathHelper.Clamp(Audio.AudioEmitterPan, -0.99f, 0.99f);
 
      // Whirr pitch is 0.7 to 1.0 in steps of 0.03. Squeal pitch below is 0.0 to 0.5.
-     float whirrPitch = ((float)(rand.Next(11)) * 0.03f) + 0.7f;
+     float whirrPitch = (rand.Next(11) * 0.03f) + 0.7f;
 
      Androids.Game1.motionWhirr.Play(twitchVolume, whirrPitch, whirrPan);
     }
@@ -660,9 +660,9 @@ class Robot
 
     if (Audio.AudioEmitterVolume > 0.05f)
     {
-     Audio.AudioEmitterPan += ((float)(rand.Next(21) - 10) * 0.02f); float squealPan = MathHelper.Clamp(Audio.AudioEmitterPan, -0.99f, 0.99f);
+     Audio.AudioEmitterPan += ((rand.Next(21) - 10) * 0.02f); float squealPan = MathHelper.Clamp(Audio.AudioEmitterPan, -0.99f, 0.99f);
 
-     float squealPitch = ((float)(rand.Next(11)) * 0.05f);
+     float squealPitch = (rand.Next(11) * 0.05f);
 
      Androids.Game1.roboSqueal[rand.Next(5)].Play(twitchVolume, squealPitch, squealPan);
     } 
@@ -982,7 +982,7 @@ class Robot
   if (Gun.robotShoot[RobotAI.robotCounter])
   {
    doGunKick = true;
-   destGunKick = new Vector3(((float)(rand.Next(21))*0.05f)-0.5f, ((float)(rand.Next(21))*0.05f)-0.5f,((float)(rand.Next(21))*0.05f)-0.5f);
+   destGunKick = new Vector3((rand.Next(21)*0.05f)-0.5f, (rand.Next(21)*0.05f)-0.5f,(rand.Next(21)*0.05f)-0.5f);
   }
   else doGunKick = false;
  
@@ -1534,7 +1534,7 @@ class Robot
        Audio.GetVolumeAndPan();
        Audio.AudioEmitterVolume *= 0.32f;
 
-       Androids.Game1.robCrash.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[RobotAI.robotCounter], (float)(rand.Next(51))*0.01f + 0.5f, Audio.AudioEmitterPan);
+       Androids.Game1.robCrash.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[RobotAI.robotCounter], rand.Next(51)*0.01f + 0.5f, Audio.AudioEmitterPan);
       }
      }
 
@@ -1686,7 +1686,7 @@ class Robot
        Audio.GetVolumeAndPan();
        Audio.AudioEmitterVolume *= 0.32f;
 
-       Androids.Game1.robCrash.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[RobotAI.robotCounter], (float)(rand.Next(51))*0.01f + 0.5f, Audio.AudioEmitterPan);
+       Androids.Game1.robCrash.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[RobotAI.robotCounter], rand.Next(51)*0.01f + 0.5f, Audio.AudioEmitterPan);
       }
      }
 
