@@ -114,7 +114,7 @@ class Robot
    walkFrameCounter[n] = 3;
    RobotAI.eyeScannerDirection[n] = 6.0f + (n * 0.02f);
 
-   for (byte a = 1; a <= 44; a++)
+   for (byte a = 1; a <= posStiffnessNum; a++)
    {
     // Every robot starts from recorded frame 1.
     actualPosStiffnessDistance[n, a] = posStiffnessDistance[1, a];
@@ -956,7 +956,7 @@ class Robot
  /// </summary>
  static void MeasureIndividualPositionalStiffnessDistances()
  {
-  for (byte n = 1; n <= 44; n++) 
+  for (byte n = 1; n <= posStiffnessNum; n++) 
   {
    if (posStiffnessStart[n] == pullJointBotNum[pullJoint])
    {
