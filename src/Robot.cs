@@ -1303,46 +1303,46 @@ class Robot
  /// </summary>
  public static void BallCollision()
  {
-  byte n = RobotAI.robotCounter;
+  byte bot1 = RobotAI.robotCounter;
  
   for (byte bot2 = 1; bot2 <= Androids.Game1.robots; bot2++)
   {
-   if (!RobotAI.botCollisionChecked[bot2, n]) // don't check bots with themselves, or ones you've already checked
+   if (!RobotAI.botCollisionChecked[bot2, bot1]) // don't check bots with themselves, or ones you've already checked
    {
-    RobotAI.botCollisionChecked[n, bot2] = true;
+    RobotAI.botCollisionChecked[bot1, bot2] = true;
 
-    float tempDistance = Vector3.Distance(Androids.Game1.robotPosition[n], Androids.Game1.robotPosition[bot2]);
+    float tempDistance = Vector3.Distance(Androids.Game1.robotPosition[bot1], Androids.Game1.robotPosition[bot2]);
 
-    if (tempDistance < 100.0f || n == bot2)
+    if (tempDistance < 100.0f || bot1 == bot2)
     {
-     for (byte nball = 1; nball <= 21; nball += 2)
+     for (byte ball1 = 1; ball1 <= 21; ball1 += 2)
      {
-      for (byte n2ball = 1; n2ball <= 21; n2ball+=2)
+      for (byte ball2 = 1; ball2 <= 21; ball2+=2)
       { 
-       if (n != bot2 || n2ball != nball)
+       if (bot1 != bot2 || ball2 != ball1)
        {
-        Vector3 tempVector = Androids.Game1.botModelPosition[n, nball] - Androids.Game1.botModelPosition[bot2, n2ball];
+        Vector3 tempVector = Androids.Game1.botModelPosition[bot1, ball1] - Androids.Game1.botModelPosition[bot2, ball2];
 
         if (tempVector.Length() < 14.95f)
         {
-         Vector3 newCenter = Androids.Game1.botModelPosition[bot2, n2ball] + (tempVector * 0.5f);
+         Vector3 newCenter = Androids.Game1.botModelPosition[bot2, ball2] + (tempVector * 0.5f);
 
          tempVector.Normalize();
          tempVector *= 7.50f; 
 
          if (!RobotAI.robotOperational[bot2]) // only the live one gets the live wire, so when the robot shorts out it runs into the... remains
          {
-          Androids.Game1.botModelPosition[bot2, n2ball] = newCenter - tempVector;
+          Androids.Game1.botModelPosition[bot2, ball2] = newCenter - tempVector;
 
-          if (!RobotAI.robotOperational[n])
+          if (!RobotAI.robotOperational[bot1])
           {
-           Androids.Game1.botModelPosition[n, nball] = newCenter + tempVector;
+           Androids.Game1.botModelPosition[bot1, ball1] = newCenter + tempVector;
           }
          }
 
-         if (RobotAI.robotOperational[bot2] && !RobotAI.robotOperational[n])
+         if (RobotAI.robotOperational[bot2] && !RobotAI.robotOperational[bot1])
          {
-          Androids.Game1.botModelPosition[n, nball] = newCenter + tempVector;
+          Androids.Game1.botModelPosition[bot1, ball1] = newCenter + tempVector;
          }
         }
        }
