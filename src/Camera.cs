@@ -160,10 +160,10 @@ class Camera
             camGridY = (short)MathHelper.Clamp(camGridY, 2, 47);
             camGridZ = (short)MathHelper.Clamp(camGridZ, 2, 397);
 
-            sbyte testPosition = Game1.gameGrid[camGridX, camGridY, camGridZ];
+            sbyte probeCell = Game1.gameGrid[camGridX, camGridY, camGridZ];
             // Only grid values from -1 to -8 count as walls for the slow-down test. Other negative
             // values do not slow the player.
-            if (testPosition < 0 && testPosition > -9)
+            if (probeCell < 0 && probeCell > -9)
             {
                 wallMiddle = true;
 
@@ -176,8 +176,8 @@ class Camera
             camGridX = (short)(wallX * 0.1f);
             camGridZ = (short)(wallZ * 0.1f);
 
-            testPosition = Game1.gameGrid[camGridX, camGridY, camGridZ];
-            if (testPosition < 0 && testPosition > -9)
+            probeCell = Game1.gameGrid[camGridX, camGridY, camGridZ];
+            if (probeCell < 0 && probeCell > -9)
             {
                 wallBottom = true;
             }
