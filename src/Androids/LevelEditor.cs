@@ -97,7 +97,7 @@ namespace Androids
         private static int flashCounter = 0;
         private static float specularPower;
         private static Vector3 objectColour;
-        private static Vector3 emmisiveColour;
+        private static Vector3 emissiveColour;
         private static float alpha;
         private static bool RBLBPress = false;
         private static byte repeatCounter2 = 0;
@@ -181,7 +181,7 @@ namespace Androids
 
             if (editModeNum == 9)
             {
-                EmmisiveColourObject();
+                EmissiveColourObject();
             }
 
             if (editModeNum == 10 && Kboard.A)
@@ -1596,7 +1596,7 @@ namespace Androids
                 if (Game1.sceneryObjectcolour[objectNum].Z < 0) { Game1.sceneryObjectcolour[objectNum].Z = 0; }
             }
         }
-        public static void EmmisiveColourObject()
+        public static void EmissiveColourObject()
         {
             if (Kboard.Rtrigger == true)
             {
@@ -1890,12 +1890,12 @@ namespace Androids
                 {
                     specularPower = Game1.scenerySpecularPower[objectNum];
                     objectColour = Game1.sceneryObjectcolour[objectNum];
-                    emmisiveColour = Lighting.objectEmmisiveColour[objectNum];
+                    emissiveColour = Lighting.objectEmmisiveColour[objectNum];
                     alpha = Game1.sceneryAlpha[objectNum];
                 }
                 Game1.scenerySpecularPower[objectNum] = specularPower;
                 Game1.sceneryObjectcolour[objectNum] = objectColour;
-                Lighting.objectEmmisiveColour[objectNum] = emmisiveColour;
+                Lighting.objectEmmisiveColour[objectNum] = emissiveColour;
                 Game1.sceneryAlpha[objectNum] = alpha;
             }
         }
