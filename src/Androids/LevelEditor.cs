@@ -1061,14 +1061,14 @@ namespace Androids
             if (Kboard.A && Ainterlock == false)
             {
                 Ainterlock = true;
-                bool exit = false;
+                bool found = false;
                 // Same lookup as ApplyTexture. If the texture is already in the library, every
                 // object using the selected object's slot is moved to that slot.
                 for (int i = 2; i < 51; i++)
                 {
                     if (Game1.textureLoadNum[i] == textureNum)
                     {
-                        exit = true;
+                        found = true;
                         byte oldNum = Game1.sceneryTextureNum[objectNum];
                         for (short j = 10; j <= maxObjectNum; j++) { if (Game1.sceneryTextureNum[j] == oldNum) { Game1.sceneryTextureNum[j] = (byte)i; } }
                         break;
@@ -1076,7 +1076,7 @@ namespace Androids
                 }
                 // If the texture is not in the library, the selected slot is reloaded in place,
                 // which changes every object sharing that slot.
-                if (exit == false)
+                if (found == false)
                 {
                     Game1.textureLoadNum[Game1.sceneryTextureNum[objectNum]] = textureNum;
                     Game1.textureLibrary[Game1.sceneryTextureNum[objectNum]] = Game1.tempTexture;
@@ -1243,19 +1243,19 @@ namespace Androids
             if (Kboard.A && Ainterlock == false)
             {
                 Ainterlock = true;
-                bool exit = false;
+                bool found = false;
                 // Slots 2 to 50 are the texture library. A texture already loaded is reused, so
                 // two objects never take two slots for the same texture number.
                 for (int i = 2; i < 51; i++)
                 {
                     if (Game1.textureLoadNum[i] == textureNum)
                     {
-                        exit = true;
+                        found = true;
                         Game1.sceneryTextureNum[objectNum] = (byte)i;
                         break;
                     }
                 }
-                if (exit == false)
+                if (found == false)
                 {
                     textureCounter++;
                     // textureCounter stops at 50, so once the library is full each new texture
@@ -1283,19 +1283,19 @@ namespace Androids
                 objectNum = maxObjectNum;
                 Game1.sceneryObjectUsed[objectNum] = true;
                 Ainterlock = true;
-                bool exit = false;
+                bool found = false;
                 // Looks at the model slots of objects 10 to 59 for the same loaded model number
                 // and reuses that slot if one is found.
                 for (int i = 10; i < 60; i++)
                 {
                     if (Game1.loadModelnum[Game1.sceneryModelNum[i]] == modelNum)
                     {
-                        exit = true;
+                        found = true;
                         Game1.sceneryModelNum[objectNum] = Game1.sceneryModelNum[i];
                         break;
                     }
                 }
-                if (exit == false)
+                if (found == false)
                 {
                     // Otherwise a new model slot copies the preview model (object 3). modelCounter
                     // starts at 9, so the first new slot is 10.
@@ -1439,8 +1439,8 @@ namespace Androids
                             // with range 10 and black colour. ResetLevel turns off any light slot
                             // whose colour is close to zero.
                             Game1.sceneryObjectType[objectNum] = 1;
-                            int num1 = Game1.sceneryAdditionalData[objectNum];
-                            Lighting.lightingRange[num1] = 10; Lighting.lightColour[num1] = new Vector3(0);
+                            int lightNum = Game1.sceneryAdditionalData[objectNum];
+                            Lighting.lightingRange[lightNum] = 10; Lighting.lightColour[lightNum] = new Vector3(0);
                         }
                     }
 
