@@ -233,9 +233,9 @@ namespace Androids
                 MoveAWaypoint();
             }
 
-            if (editModeNum == 26) { MakeObjectIntoaDoorLockIndicator(); }
+            if (editModeNum == 26) { MakeObjectIntoADoorLockIndicator(); }
 
-            if (editModeNum == 27) { MakeObjectIntoaSwitch(); }
+            if (editModeNum == 27) { MakeObjectIntoASwitch(); }
 
             if (editModeNum == 28) { MakeASheetOfGlass(); }
 
@@ -531,7 +531,7 @@ namespace Androids
                 Doors.RegisterObjectAsDoor();
             }
         }
-        private static void MakeObjectIntoaDoorLockIndicator()
+        private static void MakeObjectIntoADoorLockIndicator()
         {
             if (Kboard.A == false) { Ainterlock = false; }
             // A lock indicator can only be made once at least one door exists. It starts linked to
@@ -574,7 +574,7 @@ namespace Androids
 
             }
         }
-        private static void MakeObjectIntoaSwitch()
+        private static void MakeObjectIntoASwitch()
         {
             if (Kboard.A == false) { Ainterlock = false; }
             if (Kboard.A && Ainterlock == false && Game1.sceneryObjectType[objectNum] == 1)
