@@ -313,7 +313,7 @@ namespace Androids
         /// <summary>
         /// Snaps every door back to its start height and rewrites its tiles as blocked.
         /// </summary>
-        public static void ResetAlldoorsToClosed()
+        public static void ResetAllDoorsToClosed()
         {
             if (maxDoorNum > 0)
             {

@@ -2035,7 +2035,7 @@ namespace Androids
             for (byte i = 0; i < 60; i++) { Smoke.smokeActive[i] = false; }
             for (byte i = 0; i < 10; i++) { Gun.bulletSmokeUsed[i] = false; }
 
-            Doors.ResetAlldoorsToClosed(); Doors.ResetAllDoorLocks();
+            Doors.ResetAllDoorsToClosed(); Doors.ResetAllDoorLocks();
 
             if (loadLevelNum > 1)
             {
