@@ -609,12 +609,12 @@ namespace Androids
                     int x2 = x1 + (int)Game1.sceneryObjectScale[objectNum].X - 1;
                     int y2 = y1 + (int)Game1.sceneryObjectScale[objectNum].Y - 1;
                     int z2 = z1 + (int)Game1.sceneryObjectScale[objectNum].Z - 1;
-                    x1 = (int)MathHelper.Clamp(x1, 0, 399);
-                    y1 = (int)MathHelper.Clamp(y1, 0, 49);
-                    z1 = (int)MathHelper.Clamp(z1, 0, 399);
-                    x2 = (int)MathHelper.Clamp(x2, 0, 399);
-                    y2 = (int)MathHelper.Clamp(y2, 0, 49);
-                    z2 = (int)MathHelper.Clamp(z2, 0, 399);
+                    x1 = MathHelper.Clamp(x1, 0, 399);
+                    y1 = MathHelper.Clamp(y1, 0, 49);
+                    z1 = MathHelper.Clamp(z1, 0, 399);
+                    x2 = MathHelper.Clamp(x2, 0, 399);
+                    y2 = MathHelper.Clamp(y2, 0, 49);
+                    z2 = MathHelper.Clamp(z2, 0, 399);
                     for (pointy = y1; pointy <= y2; pointy++)
                     {
                         for (pointx = x1; pointx <= x2; pointx++)
@@ -647,12 +647,12 @@ namespace Androids
                     int x2 = x1 + (int)Game1.sceneryObjectScale[objectNum].X - 1;
                     int y2 = y1 + (int)Game1.sceneryObjectScale[objectNum].Y - 1;
                     int z2 = z1 + (int)Game1.sceneryObjectScale[objectNum].Z - 1;
-                    x1 = (int)MathHelper.Clamp(x1, 0, 399);
-                    y1 = (int)MathHelper.Clamp(y1, 0, 49);
-                    z1 = (int)MathHelper.Clamp(z1, 0, 399);
-                    x2 = (int)MathHelper.Clamp(x2, 0, 399);
-                    y2 = (int)MathHelper.Clamp(y2, 0, 49);
-                    z2 = (int)MathHelper.Clamp(z2, 0, 399);
+                    x1 = MathHelper.Clamp(x1, 0, 399);
+                    y1 = MathHelper.Clamp(y1, 0, 49);
+                    z1 = MathHelper.Clamp(z1, 0, 399);
+                    x2 = MathHelper.Clamp(x2, 0, 399);
+                    y2 = MathHelper.Clamp(y2, 0, 49);
+                    z2 = MathHelper.Clamp(z2, 0, 399);
                     for (pointy = y1; pointy <= y2; pointy++)
                     {
                         for (pointx = x1; pointx <= x2; pointx++)
