@@ -439,7 +439,7 @@ namespace Androids
             // Adding 5 before dividing by 10 rounds to the nearest tile for non-negative
             // coordinates, so 104 becomes tile 10 and 105 becomes tile 11.
             int tileX = ((int)Game1.sceneryObjectPosition[objectNum].X + 5)/10;
-            int tileY = ((int)doorStartYposition[doorNum] + 5)/10;
+            int tileY = (doorStartYposition[doorNum] + 5)/10;
             int tileZ = ((int)Game1.sceneryObjectPosition[objectNum].Z + 5)/10;
 
             int minTileX = tileX - (int)Game1.sceneryObjectScale[objectNum].X / 2; ;
