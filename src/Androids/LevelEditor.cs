@@ -2421,8 +2421,7 @@ namespace Androids
                 }
                 if (editModeNum == 4 || editModeNum == 15)
                 {
-                    Rectangle textureRec = new Rectangle(886, 10, 128, 128);
-                    Game1.spriteBatch.Draw(Game1.tempTexture, textureRec, Color.White);
+                    Game1.spriteBatch.Draw(Game1.tempTexture, new Rectangle(886, 10, 128, 128), Color.White);
                     // Lists the texture numbers loaded in slots 0 to 50.
                     for (byte i = 0; i < 51; i++)
                     {
@@ -2440,20 +2439,17 @@ namespace Androids
                 {
 
                     Game1.spriteBatch.DrawString(Game1.fontB, Convert.ToString(i), new Vector2(Game1.xCentre + 400, Game1.yCentre + 220 - (i * 20)), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
-                    string N = Convert.ToString(RobotAI.paperTrail[RobotAI.waypointCounter, i]);
-                    Game1.spriteBatch.DrawString(Game1.fontB, N, new Vector2(Game1.xCentre + 450, Game1.yCentre + 220 - (i * 20)), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
+                    Game1.spriteBatch.DrawString(Game1.fontB, Convert.ToString(RobotAI.paperTrail[RobotAI.waypointCounter, i]), new Vector2(Game1.xCentre + 450, Game1.yCentre + 220 - (i * 20)), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
                 }
             }
             if (editModeNum == 34)
             {
-                string w1 = Convert.ToString(Lighting.ambientLight);
-                Game1.spriteBatch.DrawString(Game1.fontB, "Ambient Light  " + w1, new Vector2(Game1.xCentre - 500, Game1.yCentre + 160), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
+                Game1.spriteBatch.DrawString(Game1.fontB, "Ambient Light  " + Convert.ToString(Lighting.ambientLight), new Vector2(Game1.xCentre - 500, Game1.yCentre + 160), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
             }
 
             if (editModeNum == 35)
             {
-                string w1 = Convert.ToString(Game1.fogOriginColour);
-                Game1.spriteBatch.DrawString(Game1.fontB, "Fog Colour  " + w1, new Vector2(Game1.xCentre - 500, Game1.yCentre + 160), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
+                Game1.spriteBatch.DrawString(Game1.fontB, "Fog Colour  " + Convert.ToString(Game1.fogOriginColour), new Vector2(Game1.xCentre - 500, Game1.yCentre + 160), Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
             }
             if (editModeNum == 42)
             {
