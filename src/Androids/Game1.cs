@@ -913,7 +913,7 @@ namespace Androids
             {
                 //data is the 3d model to be loaded
 
-                string data2 = Convert.ToString(LevelEditor.modelNum);
+                string fileName = Convert.ToString(LevelEditor.modelNum);
                 Model data = null;
                
                 // Each call makes its own ContentManager. Unload on it only clears that new, empty
@@ -924,7 +924,7 @@ namespace Androids
                 cm.Unload();
 
                 data = null;
-                data = cm.Load<Model>("Models\\" + data2);
+                data = cm.Load<Model>("Models\\" + fileName);
 
                 return data;
             }
@@ -955,8 +955,8 @@ namespace Androids
                 }
             }
 
-            string data2 = Convert.ToString(LevelEditor.textureNum);
-            data = cm.Load<Texture2D>("Textures\\" + data2);
+            string fileName = Convert.ToString(LevelEditor.textureNum);
+            data = cm.Load<Texture2D>("Textures\\" + fileName);
             return data;
         }
 
@@ -1580,8 +1580,8 @@ namespace Androids
             if (mode > 0 && mode < 40)
             {
                 spriteBatch.Begin();
-                Vector2 star = new Vector2(0);
-                spriteBatch.Draw(startScreen, star, Color.White);
+                Vector2 start = new Vector2(0);
+                spriteBatch.Draw(startScreen, start, Color.White);
 
                 Vector2 m = fontB.MeasureString("L.A.R.A") / 2;
                 // Each title string is drawn twice, a black copy offset by a few pixels and a
@@ -1876,16 +1876,16 @@ namespace Androids
             effect.DiffuseColor = new Vector3(1f);
             effect.EmissiveColor = new Vector3(1f);
 
-            Vector3 skyLookAtVector;
+            Vector3 skyCentre;
             // On level 11 the sky is centred on the camera. Other levels centre it 800 units
             // below.
             if (LevelEditor.loadLevelNum == 11)
             {
-                skyLookAtVector = cameraPosition;
+                skyCentre = cameraPosition;
             }
             else
             {
-                skyLookAtVector = cameraPosition + new Vector3(0, -800, 0);
+                skyCentre = cameraPosition + new Vector3(0, -800, 0);
             }
 
 
@@ -1897,10 +1897,10 @@ namespace Androids
             {
                 // A negative scale turns the sphere inside out, so its inner faces can be seen
                 // from inside. It turns with LevelModifier.floatVar2.
-                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(-220f, -130f, -220f)) * Matrix.CreateRotationY(LevelModifier.floatVar2) * Matrix.CreateTranslation(skyLookAtVector);
+                effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(-220f, -130f, -220f)) * Matrix.CreateRotationY(LevelModifier.floatVar2) * Matrix.CreateTranslation(skyCentre);
 
             }
-            else effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(-400f)) * Matrix.CreateTranslation(skyLookAtVector);
+            else effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(new Vector3(-400f)) * Matrix.CreateTranslation(skyCentre);
 
             mesh.Draw();
         }
