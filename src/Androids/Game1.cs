@@ -1328,7 +1328,7 @@ namespace Androids
                 // goes 620, 638, 654, and so on. The short cast cuts off fractions, so fogStart
                 // can stop a few units short of its target.
                 fogColour = Vector3.Lerp(fogColour, fogDestColour, 0.1f);
-                fogStart = (short)MathHelper.Lerp((float)fogStart, (float)fogDestStart, 0.1f);
+                fogStart = (short)MathHelper.Lerp(fogStart, fogDestStart, 0.1f);
 
 
 
@@ -1567,7 +1567,7 @@ namespace Androids
                 
                 Color colour;
                 
-                float alpha = (float)(startCounter * 0.011f);
+                float alpha = startCounter * 0.011f;
                 if (alpha > 1) alpha = 1f;
                 colour = new Color(255, 255, 255) * alpha;
                 spriteBatch.Begin();
@@ -1603,7 +1603,7 @@ namespace Androids
                 overlaySine += 4;
                 if (overlaySine >= 360) overlaySine -= 360;
 
-                overlayAlpha = (float)(Math.Abs(Math.Sin(MathHelper.ToRadians((float)overlaySine)) * 0.5) + 0.5);
+                overlayAlpha = (float)(Math.Abs(Math.Sin(MathHelper.ToRadians(overlaySine)) * 0.5) + 0.5);
 
 
                 Color colour = new Color(0, 0, 0) * overlayAlpha;
@@ -1627,7 +1627,7 @@ namespace Androids
                 overlaySine += 4;
                 if (overlaySine >= 360) overlaySine -= 360;
 
-                overlayAlpha = (float)(Math.Abs(Math.Sin(MathHelper.ToRadians((float)overlaySine)) * 0.5) + 0.5);
+                overlayAlpha = (float)(Math.Abs(Math.Sin(MathHelper.ToRadians(overlaySine)) * 0.5) + 0.5);
 
                 Color colour = new Color(0, 0, 0) * overlayAlpha;
                 spriteBatch.DrawString(fontB, "LOADING ...", new Vector2(799, 611), colour, 0f, m, 0.25f, SpriteEffects.None, 0.5f);
@@ -1792,8 +1792,8 @@ namespace Androids
                     if (fogEnabled)
                     {
                         effect.FogEnabled = true;
-                        effect.FogStart = (float)fogStart;
-                        effect.FogEnd = (float)fogEnd;
+                        effect.FogStart = fogStart;
+                        effect.FogEnd = fogEnd;
                         effect.FogColor = fogColour;
                     }
                     else effect.FogEnabled = false;
@@ -1918,8 +1918,8 @@ namespace Androids
             if (fogEnabled)
             {
                 effect.FogEnabled = true;
-                effect.FogStart = (float)fogStart;
-                effect.FogEnd = (float)fogEnd;
+                effect.FogStart = fogStart;
+                effect.FogEnd = fogEnd;
                 effect.FogColor = fogColour;
             }
 
@@ -2128,8 +2128,8 @@ namespace Androids
                 if (fogEnabled)
                 {
                     effect.FogEnabled = true;
-                    effect.FogStart = (float)fogStart;
-                    effect.FogEnd = (float)fogEnd;
+                    effect.FogStart = fogStart;
+                    effect.FogEnd = fogEnd;
                     effect.FogColor = fogColour;
                 }
 
@@ -2231,8 +2231,8 @@ namespace Androids
             if (fogEnabled)
             {
                 effect.FogEnabled = true;
-                effect.FogStart = (float)fogStart;
-                effect.FogEnd = (float)fogEnd;
+                effect.FogStart = fogStart;
+                effect.FogEnd = fogEnd;
                 effect.FogColor = fogColour;
             }
 
@@ -2334,8 +2334,8 @@ namespace Androids
                             if (fogEnabled)
                             {
                                 effect.FogEnabled = true;
-                                effect.FogStart = (float)fogStart;
-                                effect.FogEnd = (float)fogEnd;
+                                effect.FogStart = fogStart;
+                                effect.FogEnd = fogEnd;
                                 effect.FogColor = fogColour;
                             }
                             else effect.FogEnabled = false;
@@ -2529,8 +2529,8 @@ namespace Androids
                         if (fogEnabled)
                         {
                             effect.FogEnabled = true;
-                            effect.FogStart = (float)fogStart;
-                            effect.FogEnd = (float)fogEnd;
+                            effect.FogStart = fogStart;
+                            effect.FogEnd = fogEnd;
                             effect.FogColor = fogColour;
                         }
                         else effect.FogEnabled = false;
@@ -2633,8 +2633,8 @@ namespace Androids
                 if (fogEnabled)
                 {
                     effect.FogEnabled = true;
-                    effect.FogStart = (float)fogStart;
-                    effect.FogEnd = (float)fogEnd;
+                    effect.FogStart = fogStart;
+                    effect.FogEnd = fogEnd;
                     effect.FogColor = fogColour;
                 }
                 else effect.FogEnabled = false;
@@ -2726,8 +2726,8 @@ namespace Androids
             if (fogEnabled)
             {
                 effect.FogEnabled = true;
-                effect.FogStart = (float)fogStart;
-                effect.FogEnd = (float)fogEnd;
+                effect.FogStart = fogStart;
+                effect.FogEnd = fogEnd;
                 effect.FogColor = fogColour;
             }
             else effect.FogEnabled = false;
@@ -2784,8 +2784,8 @@ namespace Androids
             if (fogEnabled)
             {
                 effect.FogEnabled = true;
-                effect.FogStart = (float)fogStart;
-                effect.FogEnd = (float)fogEnd;
+                effect.FogStart = fogStart;
+                effect.FogEnd = fogEnd;
                 effect.FogColor = fogColour;
             }
             else effect.FogEnabled = false;
@@ -2876,8 +2876,8 @@ namespace Androids
             if (fogEnabled)
             {
                 effect.FogEnabled = true;
-                effect.FogStart = (float)fogStart;
-                effect.FogEnd = (float)fogEnd;
+                effect.FogStart = fogStart;
+                effect.FogEnd = fogEnd;
                 effect.FogColor = fogColour;
             }
             else effect.FogEnabled = false;
@@ -3122,8 +3122,8 @@ namespace Androids
             if (fogEnabled)
             {
                 effect.FogEnabled = true;
-                effect.FogStart = (float)fogStart;
-                effect.FogEnd = (float)fogEnd;
+                effect.FogStart = fogStart;
+                effect.FogEnd = fogEnd;
                 effect.FogColor = fogColour;
             }
             else effect.FogEnabled = false;
@@ -3368,8 +3368,8 @@ namespace Androids
                         if (fogEnabled)
                         {
                             effect.FogEnabled = true;
-                            effect.FogStart = (float)fogStart;
-                            effect.FogEnd = (float)fogEnd;
+                            effect.FogStart = fogStart;
+                            effect.FogEnd = fogEnd;
                             effect.FogColor = fogColour;
                         }
                         else effect.FogEnabled = false;
