@@ -919,8 +919,7 @@ namespace Androids
                 // Each call makes its own ContentManager. Unload on it only clears that new, empty
                 // manager, so models loaded earlier stay alive until their own manager is
                 // collected.
-                ContentManager builder = new ContentManager(this.Services, "Content");
-                ContentManager cm = builder;
+                ContentManager cm = new ContentManager(this.Services, "Content");
                 cm.Unload();
 
                 data = null;
@@ -938,8 +937,7 @@ namespace Androids
         {
             //data is the texture 2d to be loaded
             Texture2D data = null;
-            ContentManager builder = new ContentManager(this.Services, "Content");
-            ContentManager cm = builder;
+            ContentManager cm = new ContentManager(this.Services, "Content");
             cm.Unload();
             
             data = null;
