@@ -1303,7 +1303,7 @@ namespace Androids
 
                       
 
-                        for (byte i = 2; i <= 6; i++)
+                        for (byte i = 2; i <= robots; i++)
                         {
                             RobotAI.robotOperational[i] = false;
                         }
