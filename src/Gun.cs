@@ -16,7 +16,7 @@ class Gun
       public static float gunRotationY;
       public static float gunRotationZ;
       public static float cycloneBarrelRotation;
-      static byte cyloneBarrelSpeed;
+      static byte cycloneBarrelSpeed;
       static float gunKickRotX = 0;
       static float gunKickRotY = 0;
       static float destGunKickRotX = 0;
@@ -194,27 +194,27 @@ class Gun
                 {
                     if (Kboard.Rtrigger && reloadMode == 0 && swapWeaponsMode == 0)
                     {
-                        if (cyloneBarrelSpeed < 30)
+                        if (cycloneBarrelSpeed < 30)
                         {
-                            cyloneBarrelSpeed++;
+                            cycloneBarrelSpeed++;
                         }
                     }
-                    else if (cyloneBarrelSpeed > 0)
+                    else if (cycloneBarrelSpeed > 0)
                     {
-                        cyloneBarrelSpeed--;
+                        cycloneBarrelSpeed--;
                     }
 
-                    if (cyloneBarrelSpeed > 0)
+                    if (cycloneBarrelSpeed > 0)
                     {
                         // Speed is capped at 30, so the barrel turns at most 0.5 radians per
                         // frame. The motor pitch rises from -1 to 1. Firing starts above pitch
                         // 0.9, which means a speed of at least 29.
-                        cycloneBarrelRotation += cyloneBarrelSpeed / 60.0f;
+                        cycloneBarrelRotation += cycloneBarrelSpeed / 60.0f;
                         if (cycloneBarrelRotation > 6.283f)
                         {
                             cycloneBarrelRotation -= 6.283f;
                         }
-                        float cycloneMotorPitch = -1 + cyloneBarrelSpeed / 15.0f;
+                        float cycloneMotorPitch = -1 + cycloneBarrelSpeed / 15.0f;
                         Game1.cycloneMotor.Play(0.32f, cycloneMotorPitch, 0);
                         //run fire pulse too if motors are running full pelt..
                         if (cycloneMotorPitch > 0.9f)
