@@ -143,7 +143,7 @@ class Gun
     
     
     public static byte BCnum = 40;
-    static byte blltCount;
+    static byte bulletCounter;
     static byte debrisCounter;
     public static byte GDnum = 130;
    
@@ -1378,36 +1378,36 @@ class Gun
             {
 
                 //ensure bullets used cycles around to start once reached 50 bullets - this assumes grenades cannit be used at end sequence
-                blltCount++;
-                if (blltCount > 49)
+                bulletCounter++;
+                if (bulletCounter > 49)
                 {
-                    blltCount = 0;
+                    bulletCounter = 0;
                 }
 
-                bulletEnabled[blltCount] = true;
-                firstBulletPosition[blltCount] = false;
-                bulletStillNearPlayer[blltCount] = false;
-                bulletIsBombBlast[blltCount] = true;
+                bulletEnabled[bulletCounter] = true;
+                firstBulletPosition[bulletCounter] = false;
+                bulletStillNearPlayer[bulletCounter] = false;
+                bulletIsBombBlast[bulletCounter] = true;
 
-                bulletMoveVector[blltCount] = new Vector3(rand.Next(101) - 50, rand.Next(101) - 25, rand.Next(101) - 50);
+                bulletMoveVector[bulletCounter] = new Vector3(rand.Next(101) - 50, rand.Next(101) - 25, rand.Next(101) - 50);
 
-                bulletMoveVector[blltCount].Normalize();
-                bulletMoveVector[blltCount] = bulletMoveVector[blltCount] * 4;
+                bulletMoveVector[bulletCounter].Normalize();
+                bulletMoveVector[bulletCounter] = bulletMoveVector[bulletCounter] * 4;
 
 
-                bulletPos[blltCount] = inputGrenadePosition;
+                bulletPos[bulletCounter] = inputGrenadePosition;
 
-                float bulX = bulletMoveVector[blltCount].X;
-                float bulY = bulletMoveVector[blltCount].Y;
-                float bulZ = bulletMoveVector[blltCount].Z;
+                float bulX = bulletMoveVector[bulletCounter].X;
+                float bulY = bulletMoveVector[bulletCounter].Y;
+                float bulZ = bulletMoveVector[bulletCounter].Z;
 
                 hyp = (float)Math.Sqrt((double)(bulX * bulX + bulZ * bulZ));
-                bulletRotationX[blltCount] = -(float)Math.Atan2((double)bulY, (double)hyp);
-                bulletRotationY[blltCount] = (float)Math.Atan2((double)bulX, (double)bulZ);
+                bulletRotationX[bulletCounter] = -(float)Math.Atan2((double)bulY, (double)hyp);
+                bulletRotationY[bulletCounter] = (float)Math.Atan2((double)bulX, (double)bulZ);
 
 
-                bulletColour[blltCount] = new Vector3(1f, rand.Next(7) * 0.1f + 0.3f, 0);
-                bulletScale[blltCount] = new Vector3(rand.Next(101) * 0.001f + 0.06f, rand.Next(101) * 0.001f + 0.06f, rand.Next(5) + 1);
+                bulletColour[bulletCounter] = new Vector3(1f, rand.Next(7) * 0.1f + 0.3f, 0);
+                bulletScale[bulletCounter] = new Vector3(rand.Next(101) * 0.001f + 0.06f, rand.Next(101) * 0.001f + 0.06f, rand.Next(5) + 1);
 
 
             }
