@@ -467,11 +467,11 @@ class Gun
 
                 if (reloadXangle >= 45)
                 {
-                    byte tempByte = gunNumUsed[gunYnum];
+                    byte droppedGunNum = gunNumUsed[gunYnum];
                     // Item type = gun number + 2. Example: an item of type 6 gives gun 4, and the
                     // dropped gun 1 becomes item 3.
                     gunNumUsed[gunYnum] = (byte)(CollectableItems.itemType[CollectableItems.exportedItemCounter] - 2);
-                    CollectableItems.itemType[CollectableItems.exportedItemCounter] = (byte)(tempByte + 2); // make sure correct frame of item model is used for this gun
+                    CollectableItems.itemType[CollectableItems.exportedItemCounter] = (byte)(droppedGunNum + 2); // make sure correct frame of item model is used for this gun
                     SetGunParameters();
                     pickUpWeaponsMode = 2;
                     Game1.reload.Play(0.4f, -1, 0);
@@ -1783,9 +1783,9 @@ class Gun
                                     if (RobotAI.robotHealth[i] <= 0)
                                     {
                                         //even body segments move up one so the whole part is affected
-                                        float tempf = ((float)j / 2.0f);
-                                        float tempf2 = tempf - (j / 2);
-                                        if (tempf2 < 0.3f)
+                                        float halfPart = ((float)j / 2.0f);
+                                        float halfPartFraction = halfPart - (j / 2);
+                                        if (halfPartFraction < 0.3f)
                                         {
                                             j++;
                                         }
@@ -1960,7 +1960,7 @@ class Gun
         bulletHoleTextureNumber[bulletHoleCounter] = (byte)rand.Next(3);
 
         //micro adjust to locate bullet hole away from wall towards bullet direction to avoid over-lapping textures - check 100 times to move back enough to stop issue
-        short tempShort;
+        short gridCell;
         // The hole is walked back along the bullet path in 0.1-move steps, for at most 101 steps,
         // until it sits in an empty cell. One more step follows so it does not sit on the wall
         // face. Example: with a move length of 10, each step is 1 unit.
@@ -1974,9 +1974,9 @@ class Gun
             scanX = (int)MathHelper.Clamp(scanX, 1, 398);
             scanY = (int)MathHelper.Clamp(scanY, 1, 48);
             scanZ = (int)MathHelper.Clamp(scanZ, 1, 398);
-            tempShort = Game1.gameGrid[scanX, scanY, scanZ];
+            gridCell = Game1.gameGrid[scanX, scanY, scanZ];
             c++;
-        } while (c <= 100 && tempShort < 0);
+        } while (c <= 100 && gridCell < 0);
         bulletHolePos[bulletHoleCounter] -= bulletMoveVector[bullet] * 0.1f;
         scanX = (int)bulletHolePos[bulletHoleCounter].X / 10;
         scanY = (int)bulletHolePos[bulletHoleCounter].Y / 10;
@@ -2627,9 +2627,9 @@ class Gun
         Camera.camXaxisDeathSpeed = (rand.Next(21) * 0.1f);
         Game1.fogDestStart = Game1.fogStartOrigin;
         gunFlareEnabled = false;
-        for (byte bulletNum = 0; bulletNum < 10; bulletNum++)
+        for (byte bulletSmokeNum = 0; bulletSmokeNum < 10; bulletSmokeNum++)
         {
-            bulletSmokeUsed[bulletNum] = false;
+            bulletSmokeUsed[bulletSmokeNum] = false;
         }
 
         byte deathSound = (byte)(rand.Next(3));
@@ -2673,9 +2673,9 @@ class Gun
         }
 
         // Debris flies along the bullet reflected about the face normal set by BulletHoles.
-        Vector3 tempVector3 = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);
+        Vector3 debrisDirection = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);
 
-        tempVector3.Normalize();
+        debrisDirection.Normalize();
         int debrisNum = rand.Next(8) + 3;
 
        if (bulletIsBombBlast[bullet])
@@ -2720,14 +2720,14 @@ class Gun
                 debrisYspeed[debrisCounter] = (float)rand.Next(100) * 0.2f;
                 // With gravity, only X and Z are scaled, by 10 to 29, and vertical motion comes
                 // from debrisYspeed.
-                debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(20) + 10), 0, (float)(rand.Next(20) + 10)) * tempVector3;
+                debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(20) + 10), 0, (float)(rand.Next(20) + 10)) * debrisDirection;
             }
             else
             {
                 debrisYspeed[debrisCounter] = 0;
                 // Without gravity, only Y is overwritten and a random drift of ±5 is added on top
                 // of the slot's previous movement vector.
-                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(20) + 10) * tempVector3.Y;
+                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(20) + 10) * debrisDirection.Y;
                 debrisMovementVector[debrisCounter] += new Vector3((float)(rand.Next(101) - 50) * 0.1f, (float)(rand.Next(101) - 50) * 0.1f, (float)(rand.Next(101) - 50) * 0.1f);
 
 
@@ -2782,12 +2782,12 @@ class Gun
             // part's surface.
             debrisReflectionNormal = Vector3.Subtract(bulletPos[bullet], Game1.botModelPosition[robotHitNum, botHitNum]);
             debrisReflectionNormal.Normalize(); //normal from any element to bullet
-            Vector3 tempVector3 = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);//incoming bullet vector reflected from normal
-            tempVector3.Normalize(); //normal of debris movement
+            Vector3 debrisDirection = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);//incoming bullet vector reflected from normal
+            debrisDirection.Normalize(); //normal of debris movement
 
             // X and Z are scaled by 0 to 7.8 and by the blast factor. Y stays 0, and vertical
             // motion comes from debrisYspeed.
-            debrisMovementVector[debrisCounter] = new Vector3(rand.Next(40) * 0.2f, 0, rand.Next(40) * 0.2f) * tempVector3 * (float)debrisBlastFactor;
+            debrisMovementVector[debrisCounter] = new Vector3(rand.Next(40) * 0.2f, 0, rand.Next(40) * 0.2f) * debrisDirection * (float)debrisBlastFactor;
 
                 if (Game1.gravityEnabled)
                 {
@@ -2809,18 +2809,18 @@ class Gun
     {
 
         //initialize trajectory for all sparks - random and same for all
-        Vector3 calcSparks = new Vector3((float)(rand.Next(51) - 25), 0, (float)(rand.Next(51) - 25));
-        calcSparks.Normalize();
-        calcSparks = calcSparks * ((float)(rand.Next(81) * 0.1f + 4));
+        Vector3 sparkTrajectory = new Vector3((float)(rand.Next(51) - 25), 0, (float)(rand.Next(51) - 25));
+        sparkTrajectory.Normalize();
+        sparkTrajectory = sparkTrajectory * ((float)(rand.Next(81) * 0.1f + 4));
  
-        byte sparksNum;
+        byte sparkPartNum;
 
         //initialize smoke
-        sparksNum = (byte)(rand.Next(21) + 1);
+        sparkPartNum = (byte)(rand.Next(21) + 1);
 
         if (robotSpark)
         {
-            Smoke.BHSMKpos = Game1.botModelPosition[RobotAI.robotCounter, sparksNum];
+            Smoke.BHSMKpos = Game1.botModelPosition[RobotAI.robotCounter, sparkPartNum];
             debrisReflectionNormal = new Vector3(0, 1, 0);
         }
         else
@@ -2838,7 +2838,7 @@ class Gun
             float adjustedVolume;
             if (robotSpark)
             {
-                Audio.AudioEmitterPosition = Game1.botModelPosition[RobotAI.robotCounter, sparksNum];
+                Audio.AudioEmitterPosition = Game1.botModelPosition[RobotAI.robotCounter, sparkPartNum];
                 Audio.AudiovolumeRange = 800;
                 Audio.GetVolumeAndPan();
                 adjustedVolume = Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[RobotAI.currentBot];
@@ -2875,7 +2875,7 @@ class Gun
         Lighting.lightingRange[Lighting.AvailableLightNum] = 200;
         if (robotSpark)
         {
-            Lighting.lightingPosition[Lighting.AvailableLightNum] = Game1.botModelPosition[RobotAI.robotCounter, sparksNum];
+            Lighting.lightingPosition[Lighting.AvailableLightNum] = Game1.botModelPosition[RobotAI.robotCounter, sparkPartNum];
         }
         else
         {
@@ -2898,7 +2898,7 @@ class Gun
             debrisType[debrisCounter] = 2;
             if (robotSpark)
             {
-                debrisPosition[debrisCounter] = Game1.botModelPosition[RobotAI.robotCounter, sparksNum];
+                debrisPosition[debrisCounter] = Game1.botModelPosition[RobotAI.robotCounter, sparkPartNum];
             }
             else
             {
@@ -2915,8 +2915,8 @@ class Gun
             Lighting.lightColour[Lighting.AvailableLightNum] = new Vector3(0, 0, 1);
 
             //start direction of spark
-            debrisMovementVector[debrisCounter].X = calcSparks.X + ((float)(rand.Next(21) - 10) * 0.1f);
-            debrisMovementVector[debrisCounter].Z = calcSparks.Z + ((float)(rand.Next(21) - 10) * 0.1f);
+            debrisMovementVector[debrisCounter].X = sparkTrajectory.X + ((float)(rand.Next(21) - 10) * 0.1f);
+            debrisMovementVector[debrisCounter].Z = sparkTrajectory.Z + ((float)(rand.Next(21) - 10) * 0.1f);
 
             if (Game1.gravityEnabled)
             {
@@ -2947,14 +2947,14 @@ class Gun
         float pan = rand.Next(50) * 0.01f;
         Game1.rico[rand.Next(2) + 4].Play(Audio.AudioEmitterVolume * 0.64f, pan, Audio.AudioEmitterPan);
 
-        Vector3 tempVector3 = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);
+        Vector3 ricochetDirection = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);
         // The reflected ricochet gets up to ±3 jitter per axis, then is renormalised to a speed of
         // 10. It is advanced 2 moves so the next substep starts clear of the steel.
-        tempVector3.X += (float)(rand.Next(61) - 30) * 0.1f;
-        tempVector3.Y += (float)(rand.Next(61) - 30) * 0.1f;
-        tempVector3.Z += (float)(rand.Next(61) - 30) * 0.1f;
-        tempVector3.Normalize();
-        bulletMoveVector[bullet] = tempVector3 * 10;
+        ricochetDirection.X += (float)(rand.Next(61) - 30) * 0.1f;
+        ricochetDirection.Y += (float)(rand.Next(61) - 30) * 0.1f;
+        ricochetDirection.Z += (float)(rand.Next(61) - 30) * 0.1f;
+        ricochetDirection.Normalize();
+        bulletMoveVector[bullet] = ricochetDirection * 10;
         bulletPos[bullet] += bulletMoveVector[bullet] * 2;
 
         //set bullet to have new rotation
@@ -2985,7 +2985,7 @@ class Gun
             debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(51) * 0.01f + 0.5f, (float)rand.Next(51) * 0.01f); //colour burnt component
 
             // Steel debris is scaled in X and Z by 2 to 41 along the ricochet direction.
-            debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(40) + 2), 0, (float)(rand.Next(40) + 2)) * tempVector3;
+            debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(40) + 2), 0, (float)(rand.Next(40) + 2)) * ricochetDirection;
 
             if (Game1.gravityEnabled)
             {
@@ -2994,7 +2994,7 @@ class Gun
             else
             {
                 debrisYspeed[debrisCounter] = 0;
-                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(40) + 2) * tempVector3.Y;
+                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(40) + 2) * ricochetDirection.Y;
             }
         }
     }
