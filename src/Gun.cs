@@ -2744,10 +2744,10 @@ class Gun
             Audio.AudioEmitterPosition = Game1.robotPosition[robotHitNum];
             Audio.AudiovolumeRange = 1500;
             Audio.GetVolumeAndPan();
-            float pan = rand.Next(50) * 0.01f;
+            float pitch = rand.Next(50) * 0.01f;
             Audio.AudioEmitterPan += ((rand.Next(21) - 10) * 0.02f);
             Audio.AudioEmitterPan = MathHelper.Clamp(Audio.AudioEmitterPan, -1, 1);
-            Game1.rico[rand.Next(2) + 4].Play(Audio.AudioEmitterVolume * 0.8f, pan, Audio.AudioEmitterPan);
+            Game1.rico[rand.Next(2) + 4].Play(Audio.AudioEmitterVolume * 0.8f, pitch, Audio.AudioEmitterPan);
         }
 
 
@@ -2944,8 +2944,8 @@ class Gun
         Audio.AudioEmitterPosition = bulletHolePos[bulletHoleCounter];
         Audio.AudiovolumeRange = 1500;
         Audio.GetVolumeAndPan();
-        float pan = rand.Next(50) * 0.01f;
-        Game1.rico[rand.Next(2) + 4].Play(Audio.AudioEmitterVolume * 0.64f, pan, Audio.AudioEmitterPan);
+        float pitch = rand.Next(50) * 0.01f;
+        Game1.rico[rand.Next(2) + 4].Play(Audio.AudioEmitterVolume * 0.64f, pitch, Audio.AudioEmitterPan);
 
         Vector3 ricochetDirection = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);
         // The reflected ricochet gets up to ±3 jitter per axis, then is renormalised to a speed of
