@@ -296,18 +296,18 @@ class Gun
                 diffX = Game1.botModelPosition[i, 9].X - Game1.botModelPosition[i, 7].X;
                 diffY = Game1.botModelPosition[i, 9].Y - Game1.botModelPosition[i, 7].Y;
                 diffZ = Game1.botModelPosition[i, 9].Z - Game1.botModelPosition[i, 7].Z;
-                float hyp = (float)Math.Sqrt((double)(diffX * diffX + diffZ * diffZ));
-                robotRGunRotationX[i] = -(float)Math.Atan2((double)diffY, (double)hyp);
-                robotRGunRotationY[i] = (float)Math.Atan2((double)diffX, (double)diffZ);
+                float hyp = (float)Math.Sqrt(diffX * diffX + diffZ * diffZ);
+                robotRGunRotationX[i] = -(float)Math.Atan2(diffY, hyp);
+                robotRGunRotationY[i] = (float)Math.Atan2(diffX, diffZ);
 
 
                 diffX = Game1.botModelPosition[i, 13].X - Game1.botModelPosition[i, 11].X;
                 diffY = Game1.botModelPosition[i, 13].Y - Game1.botModelPosition[i, 11].Y;
                 diffZ = Game1.botModelPosition[i, 13].Z - Game1.botModelPosition[i, 11].Z;
 
-                hyp = (float)Math.Sqrt((double)(diffX * diffX + diffZ * diffZ));
-                robotLGunRotationX[i] = -(float)Math.Atan2((double)diffY, (double)hyp);
-                robotLGunRotationY[i] = (float)Math.Atan2((double)diffX, (double)diffZ);
+                hyp = (float)Math.Sqrt(diffX * diffX + diffZ * diffZ);
+                robotLGunRotationX[i] = -(float)Math.Atan2(diffY, hyp);
+                robotLGunRotationY[i] = (float)Math.Atan2(diffX, diffZ);
             }
         }
 
@@ -1290,9 +1290,9 @@ class Gun
                         float bulY = bulletMoveVector[bs].Y;
                         float bulZ = bulletMoveVector[bs].Z;
 
-                        hyp = (float)Math.Sqrt((double)(bulX * bulX + bulZ * bulZ));
-                        bulletRotationX[bs] = -(float)Math.Atan2((double)bulY, (double)hyp);
-                        bulletRotationY[bs] = (float)Math.Atan2((double)bulX, (double)bulZ);
+                        hyp = (float)Math.Sqrt(bulX * bulX + bulZ * bulZ);
+                        bulletRotationX[bs] = -(float)Math.Atan2(bulY, hyp);
+                        bulletRotationY[bs] = (float)Math.Atan2(bulX, bulZ);
 
 
                         bulletColour[bs] = new Vector3(1f, rand.Next(7) * 0.1f + 0.3f, 0);
@@ -1347,9 +1347,9 @@ class Gun
                         float bulY = bulletMoveVector[bs].Y;
                         float bulZ = bulletMoveVector[bs].Z;
 
-                        hyp = (float)Math.Sqrt((double)(bulX * bulX + bulZ * bulZ));
-                        bulletRotationX[bs] = -(float)Math.Atan2((double)bulY, (double)hyp);
-                        bulletRotationY[bs] = (float)Math.Atan2((double)bulX, (double)bulZ);
+                        hyp = (float)Math.Sqrt(bulX * bulX + bulZ * bulZ);
+                        bulletRotationX[bs] = -(float)Math.Atan2(bulY, hyp);
+                        bulletRotationY[bs] = (float)Math.Atan2(bulX, bulZ);
 
 
                         bulletColour[bs] = new Vector3(1f, rand.Next(7) * 0.1f + 0.3f, 0);
@@ -1401,9 +1401,9 @@ class Gun
                 float bulY = bulletMoveVector[bulletCounter].Y;
                 float bulZ = bulletMoveVector[bulletCounter].Z;
 
-                hyp = (float)Math.Sqrt((double)(bulX * bulX + bulZ * bulZ));
-                bulletRotationX[bulletCounter] = -(float)Math.Atan2((double)bulY, (double)hyp);
-                bulletRotationY[bulletCounter] = (float)Math.Atan2((double)bulX, (double)bulZ);
+                hyp = (float)Math.Sqrt(bulX * bulX + bulZ * bulZ);
+                bulletRotationX[bulletCounter] = -(float)Math.Atan2(bulY, hyp);
+                bulletRotationY[bulletCounter] = (float)Math.Atan2(bulX, bulZ);
 
 
                 bulletColour[bulletCounter] = new Vector3(1f, rand.Next(7) * 0.1f + 0.3f, 0);
@@ -1671,9 +1671,9 @@ class Gun
                                     diffX = bulletPos[bs].X - Game1.botModelPosition[i, j].X;
                                     diffY = bulletPos[bs].Y - Game1.botModelPosition[i, j].Y;
                                     diffZ = bulletPos[bs].Z - Game1.botModelPosition[i, j].Z;
-                                    float hyp = (float)Math.Sqrt((double)(diffX * diffX + diffZ * diffZ));
-                                    bulletSmokeRotationX[bulletSmokeCounter] = (float)Math.Atan2((double)diffY, (double)hyp);
-                                    bulletSmokeRotationY[bulletSmokeCounter] = (float)Math.Atan2((double)diffX, (double)diffZ);
+                                    float hyp = (float)Math.Sqrt(diffX * diffX + diffZ * diffZ);
+                                    bulletSmokeRotationX[bulletSmokeCounter] = (float)Math.Atan2(diffY, hyp);
+                                    bulletSmokeRotationY[bulletSmokeCounter] = (float)Math.Atan2(diffX, diffZ);
                                     bulletSmokeZscale[bulletSmokeCounter] = (float)rand.Next(6) + 10;
                                     bulletSmokePos[bulletSmokeCounter] = Game1.botModelPosition[i, j];
 
@@ -2961,9 +2961,9 @@ class Gun
         float bulX = bulletMoveVector[bullet].X;
         float bulY = bulletMoveVector[bullet].Y;
         float bulZ = bulletMoveVector[bullet].Z;
-        float hyp = (float)Math.Sqrt((double)(bulX * bulX + bulZ * bulZ));
-        bulletRotationX[bullet] = -(float)Math.Atan2((double)bulY, (double)hyp);
-        bulletRotationY[bullet] = (float)Math.Atan2((double)bulX, (double)bulZ);
+        float hyp = (float)Math.Sqrt(bulX * bulX + bulZ * bulZ);
+        bulletRotationX[bullet] = -(float)Math.Atan2(bulY, hyp);
+        bulletRotationY[bullet] = (float)Math.Atan2(bulX, bulZ);
 
         int debrisNum = rand.Next(12) + 6; //6-17
         for (byte i = 1; i <= debrisNum; i++)
