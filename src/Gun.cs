@@ -373,8 +373,8 @@ class Gun
                     reloadXangle = 0;
 
                 }
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
             }
 
@@ -383,8 +383,8 @@ class Gun
             if (swapWeaponsMode == 2)
             {
 
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
                 reloadTimer++;
                 if (reloadTimer > 25)
@@ -400,8 +400,8 @@ class Gun
             {
 
                 reloadXangle += 5;
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
                 if (reloadXangle >= 45)
                 {
@@ -435,8 +435,8 @@ class Gun
                     reloadXangle = 0;
 
                 }
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
             }
 
@@ -445,8 +445,8 @@ class Gun
             if (pickUpWeaponsMode == 2)
             {
 
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
                 reloadTimer++;
                 if (reloadTimer > 25)
@@ -462,8 +462,8 @@ class Gun
             {
 
                 reloadXangle += 5;
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
                 if (reloadXangle >= 45)
                 {
@@ -583,8 +583,8 @@ class Gun
                     reloadXangle = 0;
                   
                 }
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
             }
 
@@ -593,8 +593,8 @@ class Gun
             if (reloadMode == 2)
             {
 
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
 
                 reloadTimer++;
                 if (reloadTimer > 25)
@@ -610,8 +610,8 @@ class Gun
             {
                 
                 reloadXangle += 5;
-                gunRotationX += MathHelper.ToRadians((float)reloadXangle);
-                gunRotationY += MathHelper.ToRadians((float)reloadXangle);
+                gunRotationX += MathHelper.ToRadians(reloadXangle);
+                gunRotationY += MathHelper.ToRadians(reloadXangle);
                 
                 if (reloadXangle >= 45)
                 {
@@ -850,7 +850,7 @@ class Gun
                             }
 
                             // The flare is rolled to one of three 120° steps ±7°.
-                            gunFlareZrotation = MathHelper.ToRadians((float)(rand.Next(3) * 120 + (rand.Next(15) - 7)));
+                            gunFlareZrotation = MathHelper.ToRadians(rand.Next(3) * 120 + (rand.Next(15) - 7));
                             Kboard.leftBigMotorSpeed = 1;
                             break;
                         }
@@ -959,7 +959,7 @@ class Gun
                             bulletColour[bs] = new Vector3(1f, rand.Next(8) * 0.1f + 0.3f, 0);
                             bulletScale[bs] = new Vector3(0.00003f, 0.00003f, 0.01f);
                             gunFlareScale = new Vector3(rand.Next(150) * 0.004f + 0.8f, rand.Next(75) * 0.004f + 0.2f, 1f);
-                            gunFlareZrotation = MathHelper.ToRadians((float)(rand.Next(2) * 180 + (rand.Next(15) - 7)));
+                            gunFlareZrotation = MathHelper.ToRadians(rand.Next(2) * 180 + (rand.Next(15) - 7));
                             Smoke.BHSMKpos = gunFlarePosition;
                             debrisReflectionNormal = bulletMoveVector[bs] * 0.5f;
                             Smoke.InitializePlayerGunSmoke();
@@ -2010,7 +2010,7 @@ class Gun
         if (Game1.gameGrid[scanX, scanY, scanZ + 1] < 0)
         {
             bulletHoleRotationX[bulletHoleCounter] = 0;
-            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians(rand.Next(360));
             bulletHoleRotationY[bulletHoleCounter] = 0;
             debrisReflectionNormal = new Vector3(0, 0, -1);
             bulletSmokeRotationY[bulletSmokeCounter] = MathHelper.ToRadians(0);
@@ -2077,7 +2077,7 @@ class Gun
         else if (Game1.gameGrid[scanX, scanY, scanZ - 1] < 0)
         {
             bulletHoleRotationX[bulletHoleCounter] = 0;
-            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians(rand.Next(360));
             bulletHoleRotationY[bulletHoleCounter] = 0;
             debrisReflectionNormal = new Vector3(0, 0, 1);
             bulletSmokeRotationY[bulletSmokeCounter] = MathHelper.ToRadians(180);
@@ -2142,7 +2142,7 @@ class Gun
         else if (Game1.gameGrid[scanX + 1, scanY, scanZ] < 0)
         {
             bulletHoleRotationX[bulletHoleCounter] = 0;
-            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians(rand.Next(360));
             bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians(90);
             debrisReflectionNormal = new Vector3(-1, 0, 0);
             bulletSmokeRotationY[bulletSmokeCounter] = MathHelper.ToRadians(90);
@@ -2207,7 +2207,7 @@ class Gun
         else if (Game1.gameGrid[scanX - 1, scanY, scanZ] < 0)
         {
             bulletHoleRotationX[bulletHoleCounter] = 0;
-            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            bulletHoleRotationZ[bulletHoleCounter] = MathHelper.ToRadians(rand.Next(360));
             bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians(90);
             debrisReflectionNormal = new Vector3(1, 0, 0);
             bulletSmokeRotationY[bulletSmokeCounter] = MathHelper.ToRadians(270);
@@ -2273,7 +2273,7 @@ class Gun
         {
             bulletHoleRotationX[bulletHoleCounter] = MathHelper.ToRadians(90);
             bulletHoleRotationZ[bulletHoleCounter] = 0;
-            bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisReflectionNormal = new Vector3(0, -1, 0);
             bulletSmokeRotationY[bulletSmokeCounter] = 0;
             bulletSmokeRotationX[bulletSmokeCounter] = MathHelper.ToRadians(270);
@@ -2338,7 +2338,7 @@ class Gun
         {
             bulletHoleRotationX[bulletHoleCounter] = MathHelper.ToRadians(90);
             bulletHoleRotationZ[bulletHoleCounter] = 0;
-            bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            bulletHoleRotationY[bulletHoleCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisReflectionNormal = new Vector3(0, 1, 0); 
             bulletSmokeRotationY[bulletSmokeCounter] = 0;
             bulletSmokeRotationX[bulletSmokeCounter] = MathHelper.ToRadians(90);
@@ -2710,8 +2710,8 @@ class Gun
                 debrisScaleFactor = (float)(rand.Next(10) * 0.1f + 0.1f);
                 debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.1f + 0.2f, rand.Next(10) * 0.1f + 0.2f, rand.Next(10) * 0.1f + 0.2f) * debrisScaleFactor;
             }
-            debrisRotationX[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
-            debrisRotationY[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
+            debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationXspeed[debrisCounter] = ((float)rand.Next(21) * 0.1f - 1) / debrisScaleFactor;
             debrisRotationYspeed[debrisCounter] = ((float)rand.Next(21) * 0.1f - 1) / debrisScaleFactor;
             debrisDiffuseColour[debrisCounter] = new Vector3((float)rand.Next(101) * 0.01f);
@@ -2773,8 +2773,8 @@ class Gun
             debrisType[debrisCounter] = 2;
             debrisPosition[debrisCounter] = bulletPos[bullet];
             debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.03f + 0.06f, rand.Next(10) * 0.03f + 0.06f, rand.Next(10) * 0.03f + 0.06f) * (float)debrisScaleFactor;
-            debrisRotationX[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
-            debrisRotationY[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
+            debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationXspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
             debrisRotationYspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
             debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(76) * 0.01f + 0.25f, (float)rand.Next(51) * 0.01f); //colour burnt component
@@ -2905,8 +2905,8 @@ class Gun
                 debrisPosition[debrisCounter] = sparkEmitterPosition;
             }
             debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.02f + 0.06f, rand.Next(10) * 0.02f + 0.06f, rand.Next(10) * 0.02f + 0.06f);
-            debrisRotationX[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
-            debrisRotationY[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
+            debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationXspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
             debrisRotationYspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
             debrisDiffuseColour[debrisCounter] = new Vector3((float)rand.Next(16) * 0.01f + 0.8f, (float)rand.Next(16) * 0.01f + 0.8f, 5f);
@@ -2978,8 +2978,8 @@ class Gun
             debrisType[debrisCounter] = 2;
             debrisPosition[debrisCounter] = bulletHolePos[bulletHoleCounter];
             debrisScale[debrisCounter] = new Vector3(rand.Next(20) * 0.015f + 0.03f, rand.Next(20) * 0.015f + 0.03f, rand.Next(20) * 0.015f + 0.03f);
-            debrisRotationX[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
-            debrisRotationY[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
+            debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationXspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
             debrisRotationYspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
             debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(51) * 0.01f + 0.5f, (float)rand.Next(51) * 0.01f); //colour burnt component
@@ -3017,8 +3017,8 @@ class Gun
             debrisType[debrisCounter] = 3;
             debrisPosition[debrisCounter] = inputGrenadePosition;
             debrisScale[debrisCounter] = new Vector3(rand.Next(15) * 0.1f + 0.3f, rand.Next(15) * 0.1f + 0.3f, rand.Next(15) * 0.1f + 0.3f);
-            debrisRotationX[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
-            debrisRotationY[debrisCounter] = MathHelper.ToRadians((float)rand.Next(360));
+            debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
+            debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationXspeed[debrisCounter] = (float)rand.Next(81) * 0.1f - 4;
             debrisRotationYspeed[debrisCounter] = (float)rand.Next(81) * 0.1f - 4;
             debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(51) * 0.01f + 0.5f, (float)rand.Next(51) * 0.01f); //colour burnt component
