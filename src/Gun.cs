@@ -1094,7 +1094,7 @@ class Gun
                     }
                     if (RobotAI.robotRank[robotNumFiring] == 2)
                     {
-                        bulletColour[bs] = new Vector3((float)rand.Next(51) * 0.01f + 0.5f, (float)rand.Next(51) * 0.01f + 0.5f, 1);
+                        bulletColour[bs] = new Vector3(rand.Next(51) * 0.01f + 0.5f, rand.Next(51) * 0.01f + 0.5f, 1);
                         bulletScale[bs] = new Vector3(0.16f, 0.16f, 2.5f);
                         if (playRobotSound)
                         {
@@ -1103,7 +1103,7 @@ class Gun
                     }
                     if (RobotAI.robotRank[robotNumFiring] == 3)
                     {
-                        bulletColour[bs] = new Vector3((float)rand.Next(26) * 0.01f, 1f, (float)rand.Next(26) * 0.01f);
+                        bulletColour[bs] = new Vector3(rand.Next(26) * 0.01f, 1f, rand.Next(26) * 0.01f);
                         bulletScale[bs] = new Vector3(0.06f, 0.06f, 5f);
                         if (playRobotSound)
                         {
@@ -1112,7 +1112,7 @@ class Gun
                     }
                     if (RobotAI.robotRank[robotNumFiring] == 4)
                     {
-                        bulletColour[bs] = new Vector3(1f, (float)rand.Next(26) * 0.01f, (float)rand.Next(26) * 0.01f);
+                        bulletColour[bs] = new Vector3(1f, rand.Next(26) * 0.01f, rand.Next(26) * 0.01f);
                         bulletScale[bs] = new Vector3(0.5f, 0.5f, 2f);
 
                         if (playRobotSound)
@@ -1618,7 +1618,7 @@ class Gun
                                     }
 
                                     //play random bullet hit sound
-                                    Game1.playerBulletStrike.Play(0.8f, (float)(rand.Next(11) - 5) * 0.04f, 0);
+                                    Game1.playerBulletStrike.Play(0.8f, (rand.Next(11) - 5) * 0.04f, 0);
                                     Game1.fogDestColour = new Vector3(1, 0, 0);
                                     Game1.fogColour = Game1.fogDestColour;
                                     Game1.fogDestStart = 0;
@@ -1783,7 +1783,7 @@ class Gun
                                     if (RobotAI.robotHealth[i] <= 0)
                                     {
                                         //even body segments move up one so the whole part is affected
-                                        float halfPart = ((float)j / 2.0f);
+                                        float halfPart = (j / 2.0f);
                                         float halfPartFraction = halfPart - (j / 2);
                                         if (halfPartFraction < 0.3f)
                                         {
@@ -2438,11 +2438,11 @@ class Gun
                 {
                     // Scale ranges are 2.16 to 4.59 for blasts and 0.8 to 1.7 for bullets, with
                     // bullets tripled on glass.
-                    bulletHoleScale[bulletHoleCounter] = (float)(rand.Next(10) + 8) * 0.27f;
+                    bulletHoleScale[bulletHoleCounter] = (rand.Next(10) + 8) * 0.27f;
                 }
                 else
                 {
-                    bulletHoleScale[bulletHoleCounter] = (float)(rand.Next(10) + 8) * 0.1f;
+                    bulletHoleScale[bulletHoleCounter] = (rand.Next(10) + 8) * 0.1f;
 
                     //if glass pane increase bullet hole size
                     if (glassHit)
@@ -2707,28 +2707,28 @@ class Gun
             else
             {
                 debrisType[debrisCounter] = 1;
-                debrisScaleFactor = (float)(rand.Next(10) * 0.1f + 0.1f);
+                debrisScaleFactor = rand.Next(10) * 0.1f + 0.1f;
                 debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.1f + 0.2f, rand.Next(10) * 0.1f + 0.2f, rand.Next(10) * 0.1f + 0.2f) * debrisScaleFactor;
             }
             debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
-            debrisRotationXspeed[debrisCounter] = ((float)rand.Next(21) * 0.1f - 1) / debrisScaleFactor;
-            debrisRotationYspeed[debrisCounter] = ((float)rand.Next(21) * 0.1f - 1) / debrisScaleFactor;
-            debrisDiffuseColour[debrisCounter] = new Vector3((float)rand.Next(101) * 0.01f);
+            debrisRotationXspeed[debrisCounter] = (rand.Next(21) * 0.1f - 1) / debrisScaleFactor;
+            debrisRotationYspeed[debrisCounter] = (rand.Next(21) * 0.1f - 1) / debrisScaleFactor;
+            debrisDiffuseColour[debrisCounter] = new Vector3(rand.Next(101) * 0.01f);
             if (Game1.gravityEnabled)
             {
-                debrisYspeed[debrisCounter] = (float)rand.Next(100) * 0.2f;
+                debrisYspeed[debrisCounter] = rand.Next(100) * 0.2f;
                 // With gravity, only X and Z are scaled, by 10 to 29, and vertical motion comes
                 // from debrisYspeed.
-                debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(20) + 10), 0, (float)(rand.Next(20) + 10)) * debrisDirection;
+                debrisMovementVector[debrisCounter] = new Vector3(rand.Next(20) + 10, 0, rand.Next(20) + 10) * debrisDirection;
             }
             else
             {
                 debrisYspeed[debrisCounter] = 0;
                 // Without gravity, only Y is overwritten and a random drift of ±5 is added on top
                 // of the slot's previous movement vector.
-                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(20) + 10) * debrisDirection.Y;
-                debrisMovementVector[debrisCounter] += new Vector3((float)(rand.Next(101) - 50) * 0.1f, (float)(rand.Next(101) - 50) * 0.1f, (float)(rand.Next(101) - 50) * 0.1f);
+                debrisMovementVector[debrisCounter].Y = (rand.Next(20) + 10) * debrisDirection.Y;
+                debrisMovementVector[debrisCounter] += new Vector3((rand.Next(101) - 50) * 0.1f, (rand.Next(101) - 50) * 0.1f, (rand.Next(101) - 50) * 0.1f);
 
 
             }
@@ -2772,12 +2772,12 @@ class Gun
             debrisEnabled[debrisCounter] = true;
             debrisType[debrisCounter] = 2;
             debrisPosition[debrisCounter] = bulletPos[bullet];
-            debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.03f + 0.06f, rand.Next(10) * 0.03f + 0.06f, rand.Next(10) * 0.03f + 0.06f) * (float)debrisScaleFactor;
+            debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.03f + 0.06f, rand.Next(10) * 0.03f + 0.06f, rand.Next(10) * 0.03f + 0.06f) * debrisScaleFactor;
             debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
-            debrisRotationXspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
-            debrisRotationYspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
-            debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(76) * 0.01f + 0.25f, (float)rand.Next(51) * 0.01f); //colour burnt component
+            debrisRotationXspeed[debrisCounter] = rand.Next(21) * 0.1f - 1;
+            debrisRotationYspeed[debrisCounter] = rand.Next(21) * 0.1f - 1;
+            debrisDiffuseColour[debrisCounter] = new Vector3(1, rand.Next(76) * 0.01f + 0.25f, rand.Next(51) * 0.01f); //colour burnt component
             // The normal runs from the hit part to the bullet, so pieces reflect away from the
             // part's surface.
             debrisReflectionNormal = Vector3.Subtract(bulletPos[bullet], Game1.botModelPosition[robotHitNum, botHitNum]);
@@ -2787,15 +2787,15 @@ class Gun
 
             // X and Z are scaled by 0 to 7.8 and by the blast factor. Y stays 0, and vertical
             // motion comes from debrisYspeed.
-            debrisMovementVector[debrisCounter] = new Vector3(rand.Next(40) * 0.2f, 0, rand.Next(40) * 0.2f) * debrisDirection * (float)debrisBlastFactor;
+            debrisMovementVector[debrisCounter] = new Vector3(rand.Next(40) * 0.2f, 0, rand.Next(40) * 0.2f) * debrisDirection * debrisBlastFactor;
 
                 if (Game1.gravityEnabled)
                 {
-                    debrisYspeed[debrisCounter] = (float)(rand.Next(100) * 0.04f + 0.04f) * (float)debrisBlastFactor; //vertical speed  
+                    debrisYspeed[debrisCounter] = (rand.Next(100) * 0.04f + 0.04f) * debrisBlastFactor; //vertical speed  
                 }
                 else
                 {
-                    debrisYspeed[debrisCounter] = (float)(rand.Next(201) * 0.04f - 4) * (float)debrisBlastFactor;
+                    debrisYspeed[debrisCounter] = (rand.Next(201) * 0.04f - 4) * debrisBlastFactor;
                 }
 
         }
@@ -2809,9 +2809,9 @@ class Gun
     {
 
         //initialize trajectory for all sparks - random and same for all
-        Vector3 sparkTrajectory = new Vector3((float)(rand.Next(51) - 25), 0, (float)(rand.Next(51) - 25));
+        Vector3 sparkTrajectory = new Vector3(rand.Next(51) - 25, 0, rand.Next(51) - 25);
         sparkTrajectory.Normalize();
-        sparkTrajectory = sparkTrajectory * ((float)(rand.Next(81) * 0.1f + 4));
+        sparkTrajectory = sparkTrajectory * (rand.Next(81) * 0.1f + 4);
  
         byte sparkPartNum;
 
@@ -2907,26 +2907,26 @@ class Gun
             debrisScale[debrisCounter] = new Vector3(rand.Next(10) * 0.02f + 0.06f, rand.Next(10) * 0.02f + 0.06f, rand.Next(10) * 0.02f + 0.06f);
             debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
-            debrisRotationXspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
-            debrisRotationYspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
-            debrisDiffuseColour[debrisCounter] = new Vector3((float)rand.Next(16) * 0.01f + 0.8f, (float)rand.Next(16) * 0.01f + 0.8f, 5f);
+            debrisRotationXspeed[debrisCounter] = rand.Next(21) * 0.1f - 1;
+            debrisRotationYspeed[debrisCounter] = rand.Next(21) * 0.1f - 1;
+            debrisDiffuseColour[debrisCounter] = new Vector3(rand.Next(16) * 0.01f + 0.8f, rand.Next(16) * 0.01f + 0.8f, 5f);
             // A Z diffuse value of 5 overdrives the blue channel. The colour fades in MoveDebris
             // at 0.985 per frame.
             Lighting.lightColour[Lighting.AvailableLightNum] = new Vector3(0, 0, 1);
 
             //start direction of spark
-            debrisMovementVector[debrisCounter].X = sparkTrajectory.X + ((float)(rand.Next(21) - 10) * 0.1f);
-            debrisMovementVector[debrisCounter].Z = sparkTrajectory.Z + ((float)(rand.Next(21) - 10) * 0.1f);
+            debrisMovementVector[debrisCounter].X = sparkTrajectory.X + ((rand.Next(21) - 10) * 0.1f);
+            debrisMovementVector[debrisCounter].Z = sparkTrajectory.Z + ((rand.Next(21) - 10) * 0.1f);
 
             if (Game1.gravityEnabled)
             {
-                debrisYspeed[debrisCounter] = (float)rand.Next(31) * 0.1f + 5; //vertical speed  
+                debrisYspeed[debrisCounter] = rand.Next(31) * 0.1f + 5; //vertical speed  
             }
             else
             {
                 // Without gravity, sparks go down at 24 to 30 per frame. MoveDebris clamps this to
                 // -19.
-                debrisYspeed[debrisCounter] = (float)rand.Next(61) * 0.1f - 30f; //vertical speed  
+                debrisYspeed[debrisCounter] = rand.Next(61) * 0.1f - 30f; //vertical speed  
             }
         }
 
@@ -2950,9 +2950,9 @@ class Gun
         Vector3 ricochetDirection = Vector3.Reflect(bulletMoveVector[bullet], debrisReflectionNormal);
         // The reflected ricochet gets up to ±3 jitter per axis, then is renormalised to a speed of
         // 10. It is advanced 2 moves so the next substep starts clear of the steel.
-        ricochetDirection.X += (float)(rand.Next(61) - 30) * 0.1f;
-        ricochetDirection.Y += (float)(rand.Next(61) - 30) * 0.1f;
-        ricochetDirection.Z += (float)(rand.Next(61) - 30) * 0.1f;
+        ricochetDirection.X += (rand.Next(61) - 30) * 0.1f;
+        ricochetDirection.Y += (rand.Next(61) - 30) * 0.1f;
+        ricochetDirection.Z += (rand.Next(61) - 30) * 0.1f;
         ricochetDirection.Normalize();
         bulletMoveVector[bullet] = ricochetDirection * 10;
         bulletPos[bullet] += bulletMoveVector[bullet] * 2;
@@ -2980,21 +2980,21 @@ class Gun
             debrisScale[debrisCounter] = new Vector3(rand.Next(20) * 0.015f + 0.03f, rand.Next(20) * 0.015f + 0.03f, rand.Next(20) * 0.015f + 0.03f);
             debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
-            debrisRotationXspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
-            debrisRotationYspeed[debrisCounter] = (float)rand.Next(21) * 0.1f - 1;
-            debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(51) * 0.01f + 0.5f, (float)rand.Next(51) * 0.01f); //colour burnt component
+            debrisRotationXspeed[debrisCounter] = rand.Next(21) * 0.1f - 1;
+            debrisRotationYspeed[debrisCounter] = rand.Next(21) * 0.1f - 1;
+            debrisDiffuseColour[debrisCounter] = new Vector3(1, rand.Next(51) * 0.01f + 0.5f, rand.Next(51) * 0.01f); //colour burnt component
 
             // Steel debris is scaled in X and Z by 2 to 41 along the ricochet direction.
-            debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(40) + 2), 0, (float)(rand.Next(40) + 2)) * ricochetDirection;
+            debrisMovementVector[debrisCounter] = new Vector3(rand.Next(40) + 2, 0, rand.Next(40) + 2) * ricochetDirection;
 
             if (Game1.gravityEnabled)
             {
-                debrisYspeed[debrisCounter] = (float)rand.Next(60) * 0.1f; //vertical speed  
+                debrisYspeed[debrisCounter] = rand.Next(60) * 0.1f; //vertical speed  
             }
             else
             {
                 debrisYspeed[debrisCounter] = 0;
-                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(40) + 2) * ricochetDirection.Y;
+                debrisMovementVector[debrisCounter].Y = (rand.Next(40) + 2) * ricochetDirection.Y;
             }
         }
     }
@@ -3019,13 +3019,13 @@ class Gun
             debrisScale[debrisCounter] = new Vector3(rand.Next(15) * 0.1f + 0.3f, rand.Next(15) * 0.1f + 0.3f, rand.Next(15) * 0.1f + 0.3f);
             debrisRotationX[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
             debrisRotationY[debrisCounter] = MathHelper.ToRadians(rand.Next(360));
-            debrisRotationXspeed[debrisCounter] = (float)rand.Next(81) * 0.1f - 4;
-            debrisRotationYspeed[debrisCounter] = (float)rand.Next(81) * 0.1f - 4;
-            debrisDiffuseColour[debrisCounter] = new Vector3(1, (float)rand.Next(51) * 0.01f + 0.5f, (float)rand.Next(51) * 0.01f); //colour burnt component
-            debrisMovementVector[debrisCounter] = new Vector3((float)(rand.Next(101) - 50) * 0.3f, 0, (float)(rand.Next(101) - 50) * 0.3f); //speed & direction
+            debrisRotationXspeed[debrisCounter] = rand.Next(81) * 0.1f - 4;
+            debrisRotationYspeed[debrisCounter] = rand.Next(81) * 0.1f - 4;
+            debrisDiffuseColour[debrisCounter] = new Vector3(1, rand.Next(51) * 0.01f + 0.5f, rand.Next(51) * 0.01f); //colour burnt component
+            debrisMovementVector[debrisCounter] = new Vector3((rand.Next(101) - 50) * 0.3f, 0, (rand.Next(101) - 50) * 0.3f); //speed & direction
             if (Game1.gravityEnabled)
             {
-                debrisYspeed[debrisCounter] = (float)rand.Next(50) * 0.3f + 1; //vertical speed 
+                debrisYspeed[debrisCounter] = rand.Next(50) * 0.3f + 1; //vertical speed 
                 if (rand.Next(5) == 0)
                 {
                     // About one in five pieces gets half its sideways speed and double its lift.
@@ -3037,7 +3037,7 @@ class Gun
             else
             {
                 debrisYspeed[debrisCounter] = 0;
-                debrisMovementVector[debrisCounter].Y = (float)(rand.Next(101) - 50) * 0.3f;
+                debrisMovementVector[debrisCounter].Y = (rand.Next(101) - 50) * 0.3f;
             }
         }
     }
