@@ -2586,8 +2586,7 @@ class Gun
         // gunKick pushes the gun back toward the camera for this frame only. The fire pulses reset
         // it to 0 at the start of each call.
         gunPos.Z -= gunKick;
-        Vector3 tempVector3 = Vector3.Transform(gunPos, Camera.cameraRotationMatrix);
-        Game1.sceneryObjectPosition[9] = Game1.cameraPosition + tempVector3;
+        Game1.sceneryObjectPosition[9] = Game1.cameraPosition + Vector3.Transform(gunPos, Camera.cameraRotationMatrix);
     }
 
     public static void CalculateTheGunRotationMatrix()
