@@ -40,7 +40,7 @@ class Audio
         AudioEmitterPan = MathHelper.Clamp(AudioEmitterPan, -0.99f, 0.99f);
     }
 
-    private static byte heatbeatTimer = 0;
+    private static byte heartbeatTimer = 0;
     public static float health = 0;
 
     public static void PlayHeartBeat()
@@ -56,12 +56,12 @@ class Audio
             float hsin = (40 - health) * 0.025f;
             byte hwait = (byte)(22 - (11 * hsin));
 
-            heatbeatTimer++;
+            heartbeatTimer++;
 
-            if (heatbeatTimer >= hwait)
+            if (heartbeatTimer >= hwait)
             {
                 Game1.heartbeat.Play(hsin * 0.2f, hsin, 0);
-                heatbeatTimer = 0;
+                heartbeatTimer = 0;
             }
         }
     }
