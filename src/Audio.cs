@@ -51,16 +51,16 @@ class Audio
 
         if ((health < 40) && (health > 1))
         {
-            // hsin runs from 0 at health 40 to about 1 near death, shortening the beat interval
+            // urgency runs from 0 at health 40 to about 1 near death, shortening the beat interval
             // from 22 to 11 frames and raising volume and pitch.
-            float hsin = (40 - health) * 0.025f;
-            byte hwait = (byte)(22 - (11 * hsin));
+            float urgency = (40 - health) * 0.025f;
+            byte hwait = (byte)(22 - (11 * urgency));
 
             heartbeatTimer++;
 
             if (heartbeatTimer >= hwait)
             {
-                Game1.heartbeat.Play(hsin * 0.2f, hsin, 0);
+                Game1.heartbeat.Play(urgency * 0.2f, urgency, 0);
                 heartbeatTimer = 0;
             }
         }
