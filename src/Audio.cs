@@ -21,15 +21,13 @@ class Audio
     /// </summary>
     public static void GetVolume()
     {
-        float tempFloat = 1 / (float)AudiovolumeRange;
-        AudioEmitterVolume = (AudiovolumeRange - (Vector3.Distance(AudioEmitterPosition, Game1.cameraPosition) + 1)) * tempFloat;
+        AudioEmitterVolume = (AudiovolumeRange - (Vector3.Distance(AudioEmitterPosition, Game1.cameraPosition) + 1)) * (1 / (float)AudiovolumeRange);
         AudioEmitterVolume = MathHelper.Clamp(AudioEmitterVolume, 0, 0.99f);
     }
 
     public static void GetVolumeAndPan()
     {
-        float tempFloat = 1 / (float)AudiovolumeRange;
-        AudioEmitterVolume = (AudiovolumeRange - (Vector3.Distance(AudioEmitterPosition, Game1.cameraPosition) + 1)) * tempFloat;
+        AudioEmitterVolume = (AudiovolumeRange - (Vector3.Distance(AudioEmitterPosition, Game1.cameraPosition) + 1)) * (1 / (float)AudiovolumeRange);
         float emitterCameraDiffX = (AudioEmitterPosition.X - Game1.cameraPosition.X);
         float emitterCameraDiffZ = (AudioEmitterPosition.Z - Game1.cameraPosition.Z);
         emitterAngle = (float)Math.Atan2(emitterCameraDiffZ, emitterCameraDiffX);
