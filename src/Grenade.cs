@@ -163,26 +163,26 @@ class Grenade
             }
 
             // Pitch then yaw, so the offset and throw vector follow where the camera looks.
-            Matrix tempMatrix = Matrix.CreateRotationX(MathHelper.ToRadians(-Camera.camAngle4)) * Matrix.CreateRotationY(MathHelper.ToRadians(Camera.camAngle2));
+            Matrix aimMatrix = Matrix.CreateRotationX(MathHelper.ToRadians(-Camera.camAngle4)) * Matrix.CreateRotationY(MathHelper.ToRadians(Camera.camAngle2));
 
             // Spawns 10 right and 15 below the eye so the grenade leaves from the hand, not the
             // camera.
-            grenadePosition[gNum] = Game1.cameraPosition + Vector3.Transform(new Vector3(10, -15, 0), tempMatrix);
+            grenadePosition[gNum] = Game1.cameraPosition + Vector3.Transform(new Vector3(10, -15, 0), aimMatrix);
 
-            byte tempByte;
+            byte throwLift;
 
             if (Game1.gravityEnabled)
             {
                 // An upward component of 6 gives an arc when gravity pulls it down; with gravity
                 // off it travels straight.
-                tempByte = 6;
+                throwLift = 6;
             }
             else
             {
-                tempByte = 0;
+                throwLift = 0;
             }
 
-            grenadeMoveVector[gNum] = Vector3.Transform(new Vector3(0, tempByte, 14), tempMatrix);
+            grenadeMoveVector[gNum] = Vector3.Transform(new Vector3(0, throwLift, 14), aimMatrix);
         }
     }
 
@@ -247,9 +247,9 @@ class Grenade
 
                             // Values 0 and 1 each play a voice line; 2 leaves the robot silent
                             // though still alerted.
-                            byte tempByte55 = (byte)(rand.Next(3));
+                            byte voiceLine = (byte)(rand.Next(3));
 
-                            if (tempByte55 == 0)
+                            if (voiceLine == 0)
                             {
                                 Game1.humanoid.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[i] * 0.8f, (rand.Next(21) * 0.01f) - 0.1f, Audio.AudioEmitterPan);
                                 RobotAI.robotSpeaking[i] = true;
@@ -258,7 +258,7 @@ class Grenade
                                 RobotAI.robotSpeachTimer[i] = 78;
                             }
 
-                            if (tempByte55 == 1)
+                            if (voiceLine == 1)
                             {
                                 Game1.intruder.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[i] * 0.8f, (rand.Next(21) * 0.01f) - 0.1f, Audio.AudioEmitterPan);
                                 RobotAI.robotSpeaking[i] = true;
@@ -382,37 +382,37 @@ class Grenade
 
                     // Closer blasts sever more: at the cap of 25 the chance is 1 in 2 per limb,
                     // and at moveForce 1 it is 1 in 10. Any cut limb stops repair.
-                    byte tempByte47 = (byte)(((25 - moveForce) / 3) + 2);
+                    byte cutOdds = (byte)(((25 - moveForce) / 3) + 2);
 
-                    if (rand.Next(tempByte47) == 0)
+                    if (rand.Next(cutOdds) == 0)
                     {
                         limbCut[n, 1] = true;
                         Game1.botObjectUsed[n, 4] = false;
                         RobotAI.repairPossible[n] = false;
                     }
 
-                    if (rand.Next(tempByte47) == 0)
+                    if (rand.Next(cutOdds) == 0)
                     {
                         limbCut[n, 2] = true;
                         Game1.botObjectUsed[n, 6] = false;
                         RobotAI.repairPossible[n] = false;
                     }
 
-                    if (rand.Next(tempByte47) == 0)
+                    if (rand.Next(cutOdds) == 0)
                     {
                         limbCut[n, 3] = true;
                         Game1.botObjectUsed[n, 10] = false;
                         RobotAI.repairPossible[n] = false;
                     }
 
-                    if (rand.Next(tempByte47) == 0)
+                    if (rand.Next(cutOdds) == 0)
                     {
                         limbCut[n, 4] = true;
                         Game1.botObjectUsed[n, 14] = false;
                         RobotAI.repairPossible[n] = false;
                     }
 
-                    if (rand.Next(tempByte47) == 0)
+                    if (rand.Next(cutOdds) == 0)
                     {
                         limbCut[n, 5] = true;
                         Game1.botObjectUsed[n, 18] = false;
@@ -434,14 +434,14 @@ class Grenade
             {
                 // Player damage uses the same falloff and cap as robots, capped to remaining
                 // health so it cannot go negative.
-                sbyte tempbyte55 = (sbyte)Math.Min(127f, (400 - actorPlayerDist) * 0.5f);
+                sbyte damage = (sbyte)Math.Min(127f, (400 - actorPlayerDist) * 0.5f);
 
-                if (tempbyte55 > Gun.playerHealth)
+                if (damage > Gun.playerHealth)
                 {
-                    tempbyte55 = Gun.playerHealth;
+                    damage = Gun.playerHealth;
                 }
 
-                Gun.playerHealth -= tempbyte55;
+                Gun.playerHealth -= damage;
                 Kboard.rightSmallMotorSpeed = 1;
                 Kboard.leftBigMotorSpeed = 1;
 
