@@ -227,9 +227,9 @@ class Grenade
             {
                 if ((RobotAI.robotOperational[i]) && (!RobotAI.robotAlerted[i]))
                 {
-                    float actorPlayerDist = Vector3.Distance(Game1.robotPosition[i], grenadePosition[gNum]);
+                    float grenadeDist = Vector3.Distance(Game1.robotPosition[i], grenadePosition[gNum]);
 
-                    if (actorPlayerDist < Game1.fogEnd)
+                    if (grenadeDist < Game1.fogEnd)
                     {
                         RobotAI.LOSpos1 = Game1.robotPosition[i];
                         RobotAI.LOSpos2 = grenadePosition[gNum];
@@ -318,13 +318,13 @@ class Grenade
     public static void GrenadeBlast()
     {
         RobotAI.LOSpos1 = grenadePosition[gNum] + new Vector3(0, 20, 0);
-        float actorPlayerDist;
+        float grenadeDist;
 
         for (byte n = 1; n <= Game1.robots; n++)
         {
-            actorPlayerDist = Vector3.Distance(Game1.botModelPosition[n, 1], grenadePosition[gNum]);
+            grenadeDist = Vector3.Distance(Game1.botModelPosition[n, 1], grenadePosition[gNum]);
 
-            if (actorPlayerDist < 400)
+            if (grenadeDist < 400)
             {
                 RobotAI.LOSpos2 = Game1.botModelPosition[n, 1] + new Vector3(0, 15, 0);
                 RobotAI.PerformAbsoluteLOScheck();
@@ -334,7 +334,7 @@ class Grenade
                     // Damage falls off linearly: at distance 300 it is (400-300)*0.5 = 50, and it
                     // is capped at 127, the most an sbyte holds. Health is sbyte, so it is clamped
                     // to 0 afterwards.
-                    RobotAI.robotHealth[n] -= (sbyte)Math.Min(127f, Math.Abs((400 - actorPlayerDist) * 0.5f));
+                    RobotAI.robotHealth[n] -= (sbyte)Math.Min(127f, Math.Abs((400 - grenadeDist) * 0.5f));
 
                     if (RobotAI.robotHealth[n] < 0)
                     {
@@ -357,7 +357,7 @@ class Grenade
 
                         // Inverse-square push: at 200 units (400/200)^2 = 4; it is capped at 25,
                         // reached at 80 units or closer.
-                        moveForce = 400 / actorPlayerDist;
+                        moveForce = 400 / grenadeDist;
                         moveForce *= moveForce;
                         
                         if (moveForce > 25)
@@ -422,9 +422,9 @@ class Grenade
             }         
         }
 
-        actorPlayerDist = Vector3.Distance(Game1.cameraPosition, grenadePosition[gNum]);
+        grenadeDist = Vector3.Distance(Game1.cameraPosition, grenadePosition[gNum]);
 
-        if (actorPlayerDist < 400)
+        if (grenadeDist < 400)
         {
             RobotAI.LOSpos1 = grenadePosition[gNum];
             RobotAI.LOSpos2 = Game1.cameraPosition;
@@ -434,7 +434,7 @@ class Grenade
             {
                 // Player damage uses the same falloff and cap as robots, capped to remaining
                 // health so it cannot go negative.
-                sbyte damage = (sbyte)Math.Min(127f, (400 - actorPlayerDist) * 0.5f);
+                sbyte damage = (sbyte)Math.Min(127f, (400 - grenadeDist) * 0.5f);
 
                 if (damage > Gun.playerHealth)
                 {
@@ -468,7 +468,7 @@ class Grenade
                 tempVector.Normalize();
                 // Kick is 10 at point blank, falling to 0 at 400 units, pushing the view away from
                 // the blast.
-                float kickScale = (400 - actorPlayerDist) * 0.025f;
+                float kickScale = (400 - grenadeDist) * 0.025f;
                 Gun.camBulletKickX += tempVector.X * kickScale;
                 Gun.camBulletKickZ += tempVector.Z * kickScale;
                 Camera.camYspeed += kickScale;
