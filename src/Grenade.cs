@@ -92,7 +92,7 @@ class Grenade
         if (rand.Next(2) == 0)
         {
             Lighting.lightUsed[gNum97] = true;
-            Lighting.lightColour[gNum97] = (new Vector3(2, (float)rand.Next(101) * 0.01f, 0)) * grenadeAmbientLight[gNum];
+            Lighting.lightColour[gNum97] = (new Vector3(2, rand.Next(101) * 0.01f, 0)) * grenadeAmbientLight[gNum];
             Lighting.lightingPosition[gNum97] = grenadePosition[gNum] + new Vector3(rand.Next(401) - 200, rand.Next(151), rand.Next(401) - 200);
         }   
         else
