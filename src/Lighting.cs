@@ -149,9 +149,9 @@ class Lighting
                 if (lightUsed[loopCounter1] && lightInScene[loopCounter1])
                 {
                     TEMP = Androids.Game1.sceneryObjectPosition[9] - lightingPosition[loopCounter1];
-                    float light0dist = TEMP.Length();
+                    float lightdist = TEMP.Length();
 
-                    if (light0dist < lightingRange[loopCounter1])
+                    if (lightdist < lightingRange[loopCounter1])
                     {
                         lighit++;
                         // The count is raised before this test, so the fourth light in range ends
@@ -159,7 +159,7 @@ class Lighting
                         if (lighit > 3) break;
 
                         TEMP.Normalize();
-                        float lightIntensity = lightingRange[loopCounter1] - light0dist;
+                        float lightIntensity = lightingRange[loopCounter1] - lightdist;
                         lightIntensity /= lightingRange[loopCounter1];
                         lightIntensity *= overallLightingIntensity;
                         lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
@@ -336,15 +336,15 @@ class Lighting
                     if (lightUsed[k] && lightInScene[k])
                     {
                         TEMP = Gun.bulletHolePos[i] - lightingPosition[k];
-                        float light0dist = TEMP.Length();
+                        float lightdist = TEMP.Length();
 
-                        if (light0dist < lightingRange[k])
+                        if (lightdist < lightingRange[k])
                         // Turn Light ON
                         {
                             lighit++;
                             if (lighit > 3) break;
                             TEMP.Normalize();
-                            float lightIntensity = lightingRange[k] - light0dist;
+                            float lightIntensity = lightingRange[k] - lightdist;
                             lightIntensity /= lightingRange[k];
                             lightIntensity *= overallLightingIntensity;
                             lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
@@ -396,15 +396,15 @@ class Lighting
             if (lightUsed[k] && lightInScene[k])
             {
                 TEMP = Gun.bulletHolePos[i] - lightingPosition[k];
-                float light0dist = TEMP.Length();
+                float lightdist = TEMP.Length();
 
-                if (light0dist < lightingRange[k])
+                if (lightdist < lightingRange[k])
                 // Turn Light ON
                 {
                     lighit++;
                     if (lighit > 3) break;
                     TEMP.Normalize();
-                    float lightIntensity = lightingRange[k] - light0dist;
+                    float lightIntensity = lightingRange[k] - lightdist;
                     lightIntensity /= lightingRange[k];
                     lightIntensity *= overallLightingIntensity;
                     lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
