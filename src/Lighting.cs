@@ -134,7 +134,7 @@ class Lighting
         if (Androids.Game1.sceneryObjectUsed[9])
         {
 
-            byte lighit = 0;
+            byte lightsHit = 0;
             Vector3 TEMP;
 
             lightingColour0[9] = new Vector3(0, 0, 0);
@@ -153,10 +153,10 @@ class Lighting
 
                     if (lightdist < lightingRange[loopCounter1])
                     {
-                        lighit++;
+                        lightsHit++;
                         // The count is raised before this test, so the fourth light in range ends
                         // the scan.
-                        if (lighit > 3) break;
+                        if (lightsHit > 3) break;
 
                         TEMP.Normalize();
                         float lightIntensity = lightingRange[loopCounter1] - lightdist;
@@ -164,19 +164,19 @@ class Lighting
                         lightIntensity *= overallLightingIntensity;
                         lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
 
-                        if (lighit == 1)
+                        if (lightsHit == 1)
                         {
                             lightingVector0[9] = TEMP;
                             lightingColour0[9] += lightColour[loopCounter1] * lightIntensity;
                         }
 
-                        if (lighit == 2)
+                        if (lightsHit == 2)
                         {
                             lightingVector1[9] = TEMP;
                             lightingColour1[9] += lightColour[loopCounter1] * lightIntensity;
                         }
 
-                        if (lighit == 3)
+                        if (lightsHit == 3)
                         {
                             lightingVector2[9] = TEMP;
                             lightingColour2[9] += lightColour[loopCounter1] * lightIntensity;
@@ -201,7 +201,7 @@ class Lighting
         {
             if (!Camera.camClipping[i] && Androids.Game1.sceneryObjectUsed[i])
             {
-                byte lighit = 0;
+                byte lightsHit = 0;
 
                 lightingColour0[i] = new Vector3(0, 0, 0);
                 lightingColour1[i] = new Vector3(0, 0, 0);
@@ -217,8 +217,8 @@ class Lighting
 
                         if (lightdist < lightingRange[k])
                         {
-                            lighit++;
-                            if (lighit > 3) break;
+                            lightsHit++;
+                            if (lightsHit > 3) break;
 
                             TEMP.Normalize();
                             float lightIntensity = lightingRange[k] - lightdist;
@@ -226,19 +226,19 @@ class Lighting
                             lightIntensity *= overallLightingIntensity;
                             lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
 
-                            if (lighit == 1)
+                            if (lightsHit == 1)
                             {
                                 lightingVector0[i] = TEMP;
                                 lightingColour0[i] += lightColour[k] * lightIntensity;
                             }
 
-                            if (lighit == 2)
+                            if (lightsHit == 2)
                             {
                                 lightingVector1[i] = TEMP;
                                 lightingColour1[i] += lightColour[k] * lightIntensity;
                             }
 
-                            if (lighit == 3)
+                            if (lightsHit == 3)
                             {
                                 lightingVector2[i] = TEMP;
                                 lightingColour2[i] += lightColour[k] * lightIntensity;
@@ -264,7 +264,7 @@ class Lighting
             // Only robots in camera range are lit.
             if (RobotAI.robotInCameraRange[i])
             {
-                byte lighit = 0;
+                byte lightsHit = 0;
 
                 robotLightingColour0[i] = new Vector3(0, 0, 0);
                 robotLightingColour1[i] = new Vector3(0, 0, 0);
@@ -280,8 +280,8 @@ class Lighting
 
                         if (lightdist < lightingRange[k])
                         {
-                            lighit++;
-                            if (lighit > 3) break;
+                            lightsHit++;
+                            if (lightsHit > 3) break;
 
                             TEMP.Normalize();
                             float lightIntensity = lightingRange[k] - lightdist;
@@ -289,19 +289,19 @@ class Lighting
                             lightIntensity *= 1.5f;
                             lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
 
-                            if (lighit == 1)
+                            if (lightsHit == 1)
                             {
                                 robotLightingVector0[i] = TEMP;
                                 robotLightingColour0[i] += lightColour[k] * lightIntensity;
                             }
 
-                            if (lighit == 2)
+                            if (lightsHit == 2)
                             {
                                 robotLightingVector1[i] = TEMP;
                                 robotLightingColour1[i] += lightColour[k] * lightIntensity;
                             }
 
-                            if (lighit == 3)
+                            if (lightsHit == 3)
                             {
                                 robotLightingVector2[i] = TEMP;
                                 robotLightingColour2[i] += lightColour[k] * lightIntensity;
@@ -324,7 +324,7 @@ class Lighting
         {
             if (Gun.bulletHoleVisible[i] && Gun.bulletHoleEnabled[i])
             {
-                byte lighit = 0;
+                byte lightsHit = 0;
 
                 BHlightingColour0[i] = new Vector3(0, 0, 0);
                 BHlightingColour1[i] = new Vector3(0, 0, 0);
@@ -341,27 +341,27 @@ class Lighting
                         if (lightdist < lightingRange[k])
                         // Turn Light ON
                         {
-                            lighit++;
-                            if (lighit > 3) break;
+                            lightsHit++;
+                            if (lightsHit > 3) break;
                             TEMP.Normalize();
                             float lightIntensity = lightingRange[k] - lightdist;
                             lightIntensity /= lightingRange[k];
                             lightIntensity *= overallLightingIntensity;
                             lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
 
-                            if (lighit == 1)
+                            if (lightsHit == 1)
                             {
                                 BHlightingVector0[i] = TEMP;
                                 BHlightingColour0[i] += lightColour[k] * lightIntensity;
                             }
 
-                            if (lighit == 2)
+                            if (lightsHit == 2)
                             {
                                 BHlightingVector1[i] = TEMP;
                                 BHlightingColour1[i] += lightColour[k] * lightIntensity;
                             }
 
-                            if (lighit == 3)
+                            if (lightsHit == 3)
                             {
                                 BHlightingVector2[i] = TEMP;
                                 BHlightingColour2[i] += lightColour[k] * lightIntensity;
@@ -384,7 +384,7 @@ class Lighting
 
         byte i = Gun.bulletHoleCounter;
 
-        byte lighit = 0;
+        byte lightsHit = 0;
 
         BHlightingColour0[i] = new Vector3(0, 0, 0);
         BHlightingColour1[i] = new Vector3(0, 0, 0);
@@ -401,27 +401,27 @@ class Lighting
                 if (lightdist < lightingRange[k])
                 // Turn Light ON
                 {
-                    lighit++;
-                    if (lighit > 3) break;
+                    lightsHit++;
+                    if (lightsHit > 3) break;
                     TEMP.Normalize();
                     float lightIntensity = lightingRange[k] - lightdist;
                     lightIntensity /= lightingRange[k];
                     lightIntensity *= overallLightingIntensity;
                     lightIntensity = MathHelper.Clamp(lightIntensity, 0, maxLightingIntensity);
 
-                    if (lighit == 1)
+                    if (lightsHit == 1)
                     {
                         BHlightingVector0[i] = TEMP;
                         BHlightingColour0[i] += lightColour[k] * lightIntensity;
                     }
 
-                    if (lighit == 2)
+                    if (lightsHit == 2)
                     {
                         BHlightingVector1[i] = TEMP;
                         BHlightingColour1[i] += lightColour[k] * lightIntensity;
                     }
 
-                    if (lighit == 3)
+                    if (lightsHit == 3)
                     {
                         BHlightingVector2[i] = TEMP;
                         BHlightingColour2[i] += lightColour[k] * lightIntensity;
