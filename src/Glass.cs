@@ -237,16 +237,16 @@ class Glass
 						// The distance in the pane plane from the smash point, plus 1, divides
 						// both pushes, so shards nearest the impact fly fastest. A shard on the
 						// impact point gets the full force.
-						float speedMultiplier = Vector2.Distance(shardPositionFlat, smashPointFlat);
+						float pushDivisor = Vector2.Distance(shardPositionFlat, smashPointFlat);
 						sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 						sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-						speedMultiplier += 1;
-						Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
+						pushDivisor += 1;
+						Vector3 helpVector1 = (glassSmashForce / pushDivisor);
 						// This is the outward push away from the impact point within the pane
 						// plane. Its sign is 0 on an axis where the shard lines up with the smash
 						// point.
-						Vector3 helpVector2 = new Vector3(signX, signY, 0) / speedMultiplier;
+						Vector3 helpVector2 = new Vector3(signX, signY, 0) / pushDivisor;
 
 						// The spin axis is perpendicular to the outward direction, so shards
 						// tumble away from the impact. The sign of the force along the pane's
@@ -290,13 +290,13 @@ class Glass
 						
 						Vector2 shardPositionFlat = new Vector2(shardPosition[shardCounter].Z, shardPosition[shardCounter].Y);
 						Vector2 smashPointFlat = new Vector2(smashPoint.Z, smashPoint.Y);
-						float speedMultiplier = Vector2.Distance(shardPositionFlat, smashPointFlat);
-						speedMultiplier += 1;
+						float pushDivisor = Vector2.Distance(shardPositionFlat, smashPointFlat);
+						pushDivisor += 1;
 						sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 						sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-						Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
-						Vector3 helpVector2 = new Vector3(0, signY, signX) / speedMultiplier;
+						Vector3 helpVector1 = (glassSmashForce / pushDivisor);
+						Vector3 helpVector2 = new Vector3(0, signY, signX) / pushDivisor;
 
 						shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, -helpVector2.Z, 0) * 5 * Math.Sign(glassSmashForce.X);
 						shardSpeed[shardCounter] = helpVector1 * 500 + helpVector2 * 25;
@@ -332,13 +332,13 @@ class Glass
 
 						Vector2 shardPositionFlat = new Vector2(shardPosition[shardCounter].X, shardPosition[shardCounter].Z);
 						Vector2 smashPointFlat = new Vector2(smashPoint.X, smashPoint.Z);
-						float speedMultiplier = Vector2.Distance(shardPositionFlat, smashPointFlat);
-						speedMultiplier += 1;
+						float pushDivisor = Vector2.Distance(shardPositionFlat, smashPointFlat);
+						pushDivisor += 1;
 						sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 						sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-						Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
-						Vector3 helpVector2 = new Vector3(signX, 0, signY) / speedMultiplier;
+						Vector3 helpVector1 = (glassSmashForce / pushDivisor);
+						Vector3 helpVector2 = new Vector3(signX, 0, signY) / pushDivisor;
 
 						shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
 						shardSpeed[shardCounter] = helpVector1 * 500 + helpVector2 * 25;
@@ -448,13 +448,13 @@ class Glass
 
 					Vector2 shardPositionFlat = new Vector2(shardPosition[shardCounter].X, shardPosition[shardCounter].Y);
 					Vector2 smashPointFlat = new Vector2(smashPoint.X, smashPoint.Y);
-					float speedMultiplier = Vector2.Distance(shardPositionFlat, smashPointFlat);
+					float pushDivisor = Vector2.Distance(shardPositionFlat, smashPointFlat);
 					sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 					sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-					speedMultiplier += 1;
-					Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
-					Vector3 helpVector2 = new Vector3(signX, signY, 0) / speedMultiplier;
+					pushDivisor += 1;
+					Vector3 helpVector1 = (glassSmashForce / pushDivisor);
+					Vector3 helpVector2 = new Vector3(signX, signY, 0) / pushDivisor;
 					
 					shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Z);
 					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
@@ -490,13 +490,13 @@ class Glass
 
 					Vector2 shardPositionFlat = new Vector2(shardPosition[shardCounter].Z, shardPosition[shardCounter].Y);
 					Vector2 smashPointFlat = new Vector2(smashPoint.Z, smashPoint.Y);
-					float speedMultiplier = Vector2.Distance(shardPositionFlat, smashPointFlat);
-					speedMultiplier += 1;
+					float pushDivisor = Vector2.Distance(shardPositionFlat, smashPointFlat);
+					pushDivisor += 1;
 					sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 					sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-					Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
-					Vector3 helpVector2 = new Vector3(0, signY, signX) / speedMultiplier;
+					Vector3 helpVector1 = (glassSmashForce / pushDivisor);
+					Vector3 helpVector2 = new Vector3(0, signY, signX) / pushDivisor;
 					
 					shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, -helpVector2.Z, 0) * 5 * Math.Sign(glassSmashForce.X);
 					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
@@ -532,13 +532,13 @@ class Glass
 
 					Vector2 shardPositionFlat = new Vector2(shardPosition[shardCounter].X, shardPosition[shardCounter].Z);
 					Vector2 smashPointFlat = new Vector2(smashPoint.X, smashPoint.Z);
-					float speedMultiplier = Vector2.Distance(shardPositionFlat, smashPointFlat);
-					speedMultiplier += 1;
+					float pushDivisor = Vector2.Distance(shardPositionFlat, smashPointFlat);
+					pushDivisor += 1;
 					sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 					sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-					Vector3 helpVector1 = (glassSmashForce / speedMultiplier);
-					Vector3 helpVector2 = new Vector3(signX, 0, signY) / speedMultiplier;
+					Vector3 helpVector1 = (glassSmashForce / pushDivisor);
+					Vector3 helpVector2 = new Vector3(signX, 0, signY) / pushDivisor;
 
 					shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
 					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
