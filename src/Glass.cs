@@ -242,19 +242,19 @@ class Glass
 						sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
 						pushDivisor += 1;
-						Vector3 helpVector1 = (glassSmashForce / pushDivisor);
+						Vector3 forcePush = (glassSmashForce / pushDivisor);
 						// This is the outward push away from the impact point within the pane
 						// plane. Its sign is 0 on an axis where the shard lines up with the smash
 						// point.
-						Vector3 helpVector2 = new Vector3(signX, signY, 0) / pushDivisor;
+						Vector3 outwardPush = new Vector3(signX, signY, 0) / pushDivisor;
 
 						// The spin axis is perpendicular to the outward direction, so shards
 						// tumble away from the impact. The sign of the force along the pane's
 						// normal sets which way they turn.
-						shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Z);
+						shardRotationSpeed[shardCounter] = new Vector3(-outwardPush.Y, outwardPush.X, 0) * 5 * Math.Sign(glassSmashForce.Z);
 						// Bullets push with 500 times the unit force, robots below use 50, so
 						// bullet smashes throw shards ten times harder along the force.
-						shardSpeed[shardCounter] = helpVector1 * 500 + helpVector2 * 25;
+						shardSpeed[shardCounter] = forcePush * 500 + outwardPush * 25;
 						// Adds a random upward kick of 0 to 2.0.
 						shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 					}
@@ -295,11 +295,11 @@ class Glass
 						sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 						sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-						Vector3 helpVector1 = (glassSmashForce / pushDivisor);
-						Vector3 helpVector2 = new Vector3(0, signY, signX) / pushDivisor;
+						Vector3 forcePush = (glassSmashForce / pushDivisor);
+						Vector3 outwardPush = new Vector3(0, signY, signX) / pushDivisor;
 
-						shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, -helpVector2.Z, 0) * 5 * Math.Sign(glassSmashForce.X);
-						shardSpeed[shardCounter] = helpVector1 * 500 + helpVector2 * 25;
+						shardRotationSpeed[shardCounter] = new Vector3(-outwardPush.Y, -outwardPush.Z, 0) * 5 * Math.Sign(glassSmashForce.X);
+						shardSpeed[shardCounter] = forcePush * 500 + outwardPush * 25;
 						shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 					}
 				}
@@ -337,11 +337,11 @@ class Glass
 						sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 						sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-						Vector3 helpVector1 = (glassSmashForce / pushDivisor);
-						Vector3 helpVector2 = new Vector3(signX, 0, signY) / pushDivisor;
+						Vector3 forcePush = (glassSmashForce / pushDivisor);
+						Vector3 outwardPush = new Vector3(signX, 0, signY) / pushDivisor;
 
-						shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
-						shardSpeed[shardCounter] = helpVector1 * 500 + helpVector2 * 25;
+						shardRotationSpeed[shardCounter] = new Vector3(outwardPush.Z, outwardPush.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
+						shardSpeed[shardCounter] = forcePush * 500 + outwardPush * 25;
 						shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 					}
 				}
@@ -453,11 +453,11 @@ class Glass
 					sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
 					pushDivisor += 1;
-					Vector3 helpVector1 = (glassSmashForce / pushDivisor);
-					Vector3 helpVector2 = new Vector3(signX, signY, 0) / pushDivisor;
+					Vector3 forcePush = (glassSmashForce / pushDivisor);
+					Vector3 outwardPush = new Vector3(signX, signY, 0) / pushDivisor;
 					
-					shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Z);
-					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
+					shardRotationSpeed[shardCounter] = new Vector3(-outwardPush.Y, outwardPush.X, 0) * 5 * Math.Sign(glassSmashForce.Z);
+					shardSpeed[shardCounter] = forcePush * 50 + outwardPush * 25;
 					shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 				}
 			}
@@ -495,11 +495,11 @@ class Glass
 					sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 					sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-					Vector3 helpVector1 = (glassSmashForce / pushDivisor);
-					Vector3 helpVector2 = new Vector3(0, signY, signX) / pushDivisor;
+					Vector3 forcePush = (glassSmashForce / pushDivisor);
+					Vector3 outwardPush = new Vector3(0, signY, signX) / pushDivisor;
 					
-					shardRotationSpeed[shardCounter] = new Vector3(-helpVector2.Y, -helpVector2.Z, 0) * 5 * Math.Sign(glassSmashForce.X);
-					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
+					shardRotationSpeed[shardCounter] = new Vector3(-outwardPush.Y, -outwardPush.Z, 0) * 5 * Math.Sign(glassSmashForce.X);
+					shardSpeed[shardCounter] = forcePush * 50 + outwardPush * 25;
 					shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 				}
 			}
@@ -537,11 +537,11 @@ class Glass
 					sbyte signX = (sbyte)Math.Sign(shardPositionFlat.X - smashPointFlat.X);
 					sbyte signY = (sbyte)Math.Sign(shardPositionFlat.Y - smashPointFlat.Y);
 
-					Vector3 helpVector1 = (glassSmashForce / pushDivisor);
-					Vector3 helpVector2 = new Vector3(signX, 0, signY) / pushDivisor;
+					Vector3 forcePush = (glassSmashForce / pushDivisor);
+					Vector3 outwardPush = new Vector3(signX, 0, signY) / pushDivisor;
 
-					shardRotationSpeed[shardCounter] = new Vector3(helpVector2.Z, helpVector2.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
-					shardSpeed[shardCounter] = helpVector1 * 50 + helpVector2 * 25;
+					shardRotationSpeed[shardCounter] = new Vector3(outwardPush.Z, outwardPush.X, 0) * 5 * Math.Sign(glassSmashForce.Y);
+					shardSpeed[shardCounter] = forcePush * 50 + outwardPush * 25;
 					shardSpeed[shardCounter].Y += rand.Next(0, 21) * 0.1F;
 				}
 			}
