@@ -343,16 +343,16 @@ using Androids;
         public static void DrawMenuScreens()
         {
             Game1.spriteBatch.Begin();
-            Vector2 destCentre = new Vector2(0.0f);
+            Vector2 screenOrigin = new Vector2(0.0f);
             // Mode 101 and above draws no background, so the menu text overlays the current scene.
             // Modes 88 to 91 show help or controller images in place of the background.
             if (Game1.mode < 101)
             {
-                if (Game1.mode == 88){Game1.spriteBatch.Draw(Game1.help1, destCentre, Color.White);}
-                if (Game1.mode == 89){Game1.spriteBatch.Draw(Game1.help2, destCentre, Color.White);}
-                if (Game1.mode == 90){Game1.spriteBatch.Draw(Game1.help3, destCentre, Color.White);}
-                if (Game1.mode == 91){Game1.spriteBatch.Draw(Game1.controllerImage, destCentre, Color.White);}
-                if (Game1.mode < 88 || Game1.mode > 91){Game1.spriteBatch.Draw(Game1.backgroundScreen, destCentre, Color.White);}
+                if (Game1.mode == 88){Game1.spriteBatch.Draw(Game1.help1, screenOrigin, Color.White);}
+                if (Game1.mode == 89){Game1.spriteBatch.Draw(Game1.help2, screenOrigin, Color.White);}
+                if (Game1.mode == 90){Game1.spriteBatch.Draw(Game1.help3, screenOrigin, Color.White);}
+                if (Game1.mode == 91){Game1.spriteBatch.Draw(Game1.controllerImage, screenOrigin, Color.White);}
+                if (Game1.mode < 88 || Game1.mode > 91){Game1.spriteBatch.Draw(Game1.backgroundScreen, screenOrigin, Color.White);}
             }
 
             byte lineSpacing = 0;
