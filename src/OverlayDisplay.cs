@@ -569,13 +569,13 @@ using Androids;
             if (Kboard.A && !Ainterlock)
             {
                 Ainterlock = true;
-                bool buttonHasActionB = false;
+                bool resetSelection = false;
 
                 // On the main menu and the pause menu, the chosen action resets the selection to
                 // the top, ready for the next menu.
                 if (Game1.mode == 100 || Game1.mode == 85)
                 {
-                    buttonHasActionB = true;
+                    resetSelection = true;
                     Game1.tone.Play(.32f, 0f, 0);
 
                 }
@@ -623,7 +623,7 @@ using Androids;
                 // Mode 80 means quit the game.
                 if (Game1.mode == 80) { Kboard.exit = true; }
 
-                if (buttonHasActionB) { menuPosition = 1; }
+                if (resetSelection) { menuPosition = 1; }
 
                 // Stops the same A press from also reaching the camera.
                 Camera.Ainterlock = true;
