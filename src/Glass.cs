@@ -91,11 +91,11 @@ class Glass
 				to_y = (short)MathHelper.Clamp(to_y, 0, 49);
 				to_z = (short)MathHelper.Clamp(to_z, 0, 399);
 				
-				for (short y = (short)(from_y); y <= to_y; y++)
+				for (short y = from_y; y <= to_y; y++)
 				{
-					for (short x = (short)(from_x); x <= to_x; x++)
+					for (short x = from_x; x <= to_x; x++)
 					{
-						for (short z = (short)(from_z); z <= to_z; z++)
+						for (short z = from_z; z <= to_z; z++)
 						{
 							// Each pane stamps its own negative code into the grid: slot 0 writes
 							// -10, slot 19 writes -29. A hit on a cell can be turned back into the
@@ -183,11 +183,11 @@ class Glass
 			to_y = (short)MathHelper.Clamp(to_y, 0, 49);
 			to_z = (short)MathHelper.Clamp(to_z, 0, 399);
 
-			for (short y = (short)(from_y); y <= to_y; y++)
+			for (short y = from_y; y <= to_y; y++)
 			{
-				for (short x = (short)(from_x); x <= to_x; x++)
+				for (short x = from_x; x <= to_x; x++)
 				{
-					for (short z = (short)(from_z); z <= to_z; z++)
+					for (short z = from_z; z <= to_z; z++)
 					{
 						Game1.gameGrid[x, y, z] = 0;
 					}
@@ -204,9 +204,9 @@ class Glass
 			{
 				// One shard for every 2 x 2 grid cells of the pane face, laid on the face plane at
 				// the pane's near side.
-				for (short x = (short)(from_x); x <= to_x; x = (short)(x + 2))
+				for (short x = from_x; x <= to_x; x = (short)(x + 2))
 				{
-					for (short y = (short)(from_y); y <= to_y; y = (short)(y + 2))
+					for (short y = from_y; y <= to_y; y = (short)(y + 2))
 					{
 						// Finds the next free shard slot in the 200-entry ring, starting after the
 						// last one used.
@@ -262,9 +262,9 @@ class Glass
 			}
 			if (Game1.sceneryAdditionalData[glassSceneryObjectNum] == 1)
 			{
-				for (short z = (short)(from_z); z <= to_z; z = (short)(z + 2))
+				for (short z = from_z; z <= to_z; z = (short)(z + 2))
 				{
-					for (short y = (short)(from_y); y <= to_y; y = (short)(y + 2))
+					for (short y = from_y; y <= to_y; y = (short)(y + 2))
 					{
 						do
 						{
@@ -306,9 +306,9 @@ class Glass
 			}
 			if (Game1.sceneryAdditionalData[glassSceneryObjectNum] == 2)
 			{
-				for (short z = (short)(from_z); z <= to_z; z = (short)(z + 2))
+				for (short z = from_z; z <= to_z; z = (short)(z + 2))
 				{
-					for (short x = (short)(from_x); x <= to_x; x = (short)(x + 2))
+					for (short x = from_x; x <= to_x; x = (short)(x + 2))
 					{
 						do
 						{
@@ -405,11 +405,11 @@ class Glass
 		to_y = (short)MathHelper.Clamp(to_y, 0, 49);
 		to_z = (short)MathHelper.Clamp(to_z, 0, 399);
 
-		for (short y = (short)(from_y); y <= to_y; y++)
+		for (short y = from_y; y <= to_y; y++)
 		{
-			for (short x = (short)(from_x); x <= to_x; x++)
+			for (short x = from_x; x <= to_x; x++)
 			{
-				for (short z = (short)(from_z); z <= to_z; z++)
+				for (short z = from_z; z <= to_z; z++)
 				{
 					Game1.gameGrid[x, y, z] = 0;
 				}
@@ -422,9 +422,9 @@ class Glass
 
 		if (Game1.sceneryAdditionalData[glassSceneryObjectNum] == 0)
 		{
-			for (short x = (short)(from_x); x <= to_x; x = (short)(x + 2))
+			for (short x = from_x; x <= to_x; x = (short)(x + 2))
 			{
-				for (short y = (short)(from_y); y <= to_y; y = (short)(y + 2))
+				for (short y = from_y; y <= to_y; y = (short)(y + 2))
 				{
 					do
 					{
@@ -464,9 +464,9 @@ class Glass
 		}
 		if (Game1.sceneryAdditionalData[glassSceneryObjectNum] == 1)
 		{
-			for (short z = (short)(from_z); z <= to_z; z = (short)(z + 2))
+			for (short z = from_z; z <= to_z; z = (short)(z + 2))
 			{
-				for (short y = (short)(from_y); y <= to_y; y = (short)(y + 2))
+				for (short y = from_y; y <= to_y; y = (short)(y + 2))
 				{
 					do
 					{
@@ -506,9 +506,9 @@ class Glass
 		}
 		if (Game1.sceneryAdditionalData[glassSceneryObjectNum] == 2)
 		{
-			for (short z = (short)(from_z); z <= to_z; z = (short)(z + 2))
+			for (short z = from_z; z <= to_z; z = (short)(z + 2))
 			{
-				for (short x = (short)(from_x); x <= to_x; x = (short)(x + 2))
+				for (short x = from_x; x <= to_x; x = (short)(x + 2))
 				{
 					do
 					{
