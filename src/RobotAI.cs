@@ -2064,32 +2064,32 @@ class RobotAI
         diff.Normalize();
         diff *= 10;
 
-        sbyte test = 0;
-        sbyte test1;
-        int test2, test3, test4;
-        byte kkk = 0;
+        sbyte cell = 0;
+        sbyte floorCell;
+        int gridX, gridZ;
+        byte steps = 0;
         bool floorMissing = false;
         do
         {
-            kkk++;
+            steps++;
             // At most 100 steps of 10 units, which is 1000 units.
-            if (kkk > 100) break;
+            if (steps > 100) break;
 
             testPosition += diff;
             // Grid cells are 10 units on each side.
-            test2 = (int)testPosition.X / 10;
-            test4 = (int)testPosition.Z / 10;
+            gridX = (int)testPosition.X / 10;
+            gridZ = (int)testPosition.Z / 10;
 
             do //go up or down if appropriate
             {
                 int yPos = (int)(testPosition.Y) / 10; //general y position loops until it reaches correct position and if jumps up or falls down
 
-                test = Game1.gameGrid[test2, yPos, test4];
+                cell = Game1.gameGrid[gridX, yPos, gridZ];
                 // Two cells below the probe is the floor. 0 there means there is no floor, and the
                 // walk stops.
-                test1 = Game1.gameGrid[test2, yPos - 2, test4];
+                floorCell = Game1.gameGrid[gridX, yPos - 2, gridZ];
 
-                if (test1 == 0)
+                if (floorCell == 0)
                 {
                     floorMissing = true;
                     break;
@@ -2098,9 +2098,9 @@ class RobotAI
                 // Solid values -1 or -2 with air above mean a step up. Air below with solid two
                 // cells down means a step down. The heading is then re-aimed at the waypoint from
                 // the new height.
-                if (test == -1 | test == -2)
+                if (cell == -1 | cell == -2)
                 {
-                    if (Game1.gameGrid[test2, yPos + 1, test4] == 0) //step up
+                    if (Game1.gameGrid[gridX, yPos + 1, gridZ] == 0) //step up
                     {
                         testPosition.Y += 10;
                         diff = waypointPosition[botTargetWaypoint[currentBot]] - testPosition;
@@ -2110,9 +2110,9 @@ class RobotAI
                     }
                 }
 
-                if (Game1.gameGrid[test2, yPos - 1, test4] == 0)
+                if (Game1.gameGrid[gridX, yPos - 1, gridZ] == 0)
                 {
-                    if ((Game1.gameGrid[test2, yPos - 2, test4] == -1) | (Game1.gameGrid[test2, yPos - 2, test4] == -2))//step dn
+                    if ((Game1.gameGrid[gridX, yPos - 2, gridZ] == -1) | (Game1.gameGrid[gridX, yPos - 2, gridZ] == -2))//step dn
                     {
                         testPosition.Y -= 10;
                         diff = waypointPosition[botTargetWaypoint[currentBot]] - testPosition;
@@ -2127,9 +2127,9 @@ class RobotAI
 
             if (floorMissing) break;
 
-        } while (test == 0 | test == -3);
+        } while (cell == 0 | cell == -3);
 
-        if (test == 10)
+        if (cell == 10)
         {
             targetWaypointLost = false;
         }
@@ -2145,7 +2145,7 @@ class RobotAI
         Vector2 testPosition = new Vector2(botFloorPosition.X, botFloorPosition.Z);
         // Works in the flat X/Z plane at the floor's grid layer, adjusting the layer for steps as
         // it goes.
-        short tempY = (short)((botFloorPosition.Y) / 10);//general y position loops until it reaches correct position and if jumps up or falls down
+        short gridY = (short)((botFloorPosition.Y) / 10);//general y position loops until it reaches correct position and if jumps up or falls down
         Vector2 waypointPos = new Vector2(waypointPosition[botTargetWaypoint[currentBot]].X, waypointPosition[botTargetWaypoint[currentBot]].Z);
         Vector2 diff2 = waypointPos - testPosition;
         float distance = diff2.Length();
@@ -2153,44 +2153,44 @@ class RobotAI
         diff2.Normalize();
         diff2 *= 10;
 
-        sbyte test = 0;
-        sbyte test1;
-        short test2, test3, test4, test5;
+        sbyte cell = 0;
+        sbyte floorCell;
+        short gridX, gridZ;
         bool pathBlocked = false;
 
         // Samples every 10 units from the first step up to one short of the waypoint's distance.
         for (short v = 1; v < wholeNumber; v++)
         {
             testPosition += diff2;
-            test4 = (short)(testPosition.X / 10f);
+            gridX = (short)(testPosition.X / 10f);
             // testPosition is a Vector2 holding X and Z, so its Y here is world Z.
-            test5 = (short)(testPosition.Y / 10f);
+            gridZ = (short)(testPosition.Y / 10f);
 
             do
             {
-                test = Game1.gameGrid[test4, tempY, test5];
-                test1 = Game1.gameGrid[test4, tempY - 2, test5];
+                cell = Game1.gameGrid[gridX, gridY, gridZ];
+                floorCell = Game1.gameGrid[gridX, gridY - 2, gridZ];
 
-                if (test1 == 0)
+                if (floorCell == 0)
                 {
                     pathBlocked = true;
                     break;
                 }
 
-                if (test == -1 || test == -2)
+                if (cell == -1 || cell == -2)
                 {
-                    if (Game1.gameGrid[test4, tempY + 1, test5] == 0) //step up
+                    if (Game1.gameGrid[gridX, gridY + 1, gridZ] == 0) //step up
                     {
-                        tempY++;
+                        gridY++;
                         continue;
                     }
                 }
 
-                if (Game1.gameGrid[test4, tempY - 1, test5] == 0)
+                if (Game1.gameGrid[gridX, gridY - 1, gridZ] == 0)
                 {
-                    if ((Game1.gameGrid[test4, tempY - 2, test5] == -1) || (Game1.gameGrid[test4, tempY - 2, test5] == -2))//step dn
+                    if ((Game1.gameGrid[gridX, gridY - 2, gridZ] == -1) || (Game1.gameGrid[gridX, gridY - 2, gridZ] == -2))//step dn
                     {
-                        tempY--;
+                        gridY--;
                         continue;
                     }
                 }
@@ -2202,7 +2202,7 @@ class RobotAI
             if (pathBlocked) break;
 
             // Walls (-1, -2) and values below -9 block the path.
-            if (test == -1 || test == -2 || test < -9)
+            if (cell == -1 || cell == -2 || cell < -9)
             {
                 targetWaypointLost = true;
                 pathBlocked = true;
@@ -2967,15 +2967,15 @@ class RobotAI
 
         if (botTargetWaypoint[currentBot] != botFinalTargetWaypoint[currentBot])
         {
-            byte tempWayPointHolder = (byte)(Math.Abs(paperTrail[botTargetWaypoint[currentBot], botFinalTargetWaypoint[currentBot]]));
-            Vector3 tempDiffVector = waypointPosition[tempWayPointHolder] - (oldWayPointPos);
+            byte waypointAfterNext = (byte)(Math.Abs(paperTrail[botTargetWaypoint[currentBot], botFinalTargetWaypoint[currentBot]]));
+            Vector3 tempDiffVector = waypointPosition[waypointAfterNext] - (oldWayPointPos);
             tempDiffVector.Y = 0;
             tempDiffVector.Normalize();
             tempDiffVector *= 10;
             oldWayPointPos += tempDiffVector;
             Vector3 testPosition;
-            sbyte test;
-            sbyte test1;
+            sbyte cell;
+            sbyte floorCell;
             short loopCounter = 0;
 
             // Walks 10 units at a time from the old waypoint toward the one after the next, up to
@@ -2988,24 +2988,24 @@ class RobotAI
                 testPosition = (oldWayPointPos * 0.1f);
 
                 //keep sbytes inside the level
-                short test2 = (short)(testPosition.X);
-                short test3 = (short)(testPosition.Y);
-                short test4 = (short)(testPosition.Z);
+                short gridX = (short)(testPosition.X);
+                short gridY = (short)(testPosition.Y);
+                short gridZ = (short)(testPosition.Z);
 
                 // Keeps the indices inside the grid, with room for the -2 floor lookup.
-                test2 = (short)MathHelper.Clamp(test2, 2, 397);
-                test3 = (short)MathHelper.Clamp(test3, 2, 47);
-                test4 = (short)MathHelper.Clamp(test4, 2, 397);
+                gridX = (short)MathHelper.Clamp(gridX, 2, 397);
+                gridY = (short)MathHelper.Clamp(gridY, 2, 47);
+                gridZ = (short)MathHelper.Clamp(gridZ, 2, 397);
 
-                test = Game1.gameGrid[test2, test3, test4];
-                test1 = Game1.gameGrid[test2, test3 - 2, test4];
+                cell = Game1.gameGrid[gridX, gridY, gridZ];
+                floorCell = Game1.gameGrid[gridX, gridY - 2, gridZ];
 
                 loopCounter++;
-            } while ((loopCounter <= 400) && (test == 0 && test1 < 0));
+            } while ((loopCounter <= 400) && (cell == 0 && floorCell < 0));
 
-            if (test == 10)
+            if (cell == 10)
             {
-                botTargetWaypoint[currentBot] = tempWayPointHolder;
+                botTargetWaypoint[currentBot] = waypointAfterNext;
             }
 
         }
@@ -3180,8 +3180,8 @@ class RobotAI
         // Tests 12 directions 30 degrees apart for every robot.
         for (int l = 0; l < 360; l += 30)
         {
-            float temp1 = (float)(Math.Sin(MathHelper.ToRadians(l)));
-            float temp2 = (float)(Math.Cos(MathHelper.ToRadians(l)));
+            float dirX = (float)(Math.Sin(MathHelper.ToRadians(l)));
+            float dirZ = (float)(Math.Cos(MathHelper.ToRadians(l)));
 
             robotCounter = 1;
             while (robotCounter <= Game1.robots) //this prevents it optimizing for speed and not doing as we expect
@@ -3202,39 +3202,39 @@ class RobotAI
                     }
 
                     bool freeSpaceFound = false;
-                    byte bbb = 0;
+                    byte tries = 0;
                     do //repeatedly push robot outside wall until its lower body is in a free space behind him - this stops wall climbing with his feet
                     {
                         // Probes 20 units out in this direction at floor level, two layers up and
                         // two down.
-                        short botTest1 = (short)((temp1 * 20 + Game1.robotPosition[robotCounter].X) / 10); //random wallavoid point X pos +/- 2 meters from camera
-                        short botTest2 = (short)(botFloorPosition.Y / 10);
-                        short botTest3 = (short)((temp2 * 20 + Game1.robotPosition[robotCounter].Z) / 10); //random wallavoid point Z pos +/- 2 meters from camera
+                        short gridX = (short)((dirX * 20 + Game1.robotPosition[robotCounter].X) / 10); //random wallavoid point X pos +/- 2 meters from camera
+                        short gridY = (short)(botFloorPosition.Y / 10);
+                        short gridZ = (short)((dirZ * 20 + Game1.robotPosition[robotCounter].Z) / 10); //random wallavoid point Z pos +/- 2 meters from camera
 
                         //this is a contingency measure to avoid crash if robot totally screws it up
-                        if (botTest2 == 2)
+                        if (gridY == 2)
                         {
                             botActionMode[robotCounter] = 14; //set his ai mode go stealthy
                             robotOperational[robotCounter] = false; //immediately deactivate himo!
                         }
 
                         //keep sbytes inside the level
-                        botTest1 = (short)MathHelper.Clamp(botTest1, 2, 397);
-                        botTest2 = (short)MathHelper.Clamp(botTest2, 2, 47);
-                        botTest3 = (short)MathHelper.Clamp(botTest3, 2, 397);
+                        gridX = (short)MathHelper.Clamp(gridX, 2, 397);
+                        gridY = (short)MathHelper.Clamp(gridY, 2, 47);
+                        gridZ = (short)MathHelper.Clamp(gridZ, 2, 397);
 
-                        if (Game1.gameGrid[botTest1, botTest2 + 2, botTest3] >= 0 && Game1.gameGrid[botTest1, botTest2 - 2, botTest3] != 0)
+                        if (Game1.gameGrid[gridX, gridY + 2, gridZ] >= 0 && Game1.gameGrid[gridX, gridY - 2, gridZ] != 0)
                         {
                             freeSpaceFound = true;
                             break;
                         }
 
                         // Backs away 0.1 per try, at most 51 tries or 5.1 units.
-                        Game1.robotPosition[robotCounter].X -= temp1 * 0.1f;
-                        Game1.robotPosition[robotCounter].Z -= temp2 * 0.1f;
+                        Game1.robotPosition[robotCounter].X -= dirX * 0.1f;
+                        Game1.robotPosition[robotCounter].Z -= dirZ * 0.1f;
 
-                        bbb++;
-                    } while (bbb <= 50);
+                        tries++;
+                    } while (tries <= 50);
 
                     // Stops the rest of the robots for this direction. They are tested again in
                     // the next direction.
