@@ -511,23 +511,23 @@ class RobotAI
                 else
                 {
                     //normal comment
-                    byte puff = (byte)rand.Next(3);
+                    byte voiceLine = (byte)rand.Next(3);
 
-                    if (puff == 0)
+                    if (voiceLine == 0)
                     {
                         Game1.die.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                         robotSpeaking[currentBot] = true;
                         robotSpeachTimer[currentBot] = 35;
                     }
 
-                    if (puff == 1)
+                    if (voiceLine == 1)
                     {
                         Game1.killit.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                         robotSpeaking[currentBot] = true;
                         robotSpeachTimer[currentBot] = 35;
                     }
 
-                    if (puff == 2)
+                    if (voiceLine == 2)
                     {
                         Game1.destroy.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                         robotSpeaking[currentBot] = true;
@@ -805,19 +805,19 @@ class RobotAI
 
                             botActionMode[currentBot] = 2;
                             walkRunMode[currentBot] = 1;
-                            byte rand2 = 0;
+                            byte randomWaypoint = 0;
                             float distTest;
                             do
                             {
                                 // Picks a random waypoint from 1 to waypointMaxNum and retries
                                 // until it is at least 300 units from the robot. The loop only
                                 // ends if the level has such a waypoint.
-                                rand2 = (byte)(rand.Next((int)waypointMaxNum) + 1);
-                                distTest = Vector3.Distance(Game1.robotPosition[currentBot], waypointPosition[rand2]);
+                                randomWaypoint = (byte)(rand.Next((int)waypointMaxNum) + 1);
+                                distTest = Vector3.Distance(Game1.robotPosition[currentBot], waypointPosition[randomWaypoint]);
 
                             } while (distTest < 300);
 
-                            botFinalTargetWaypoint[currentBot] = rand2;
+                            botFinalTargetWaypoint[currentBot] = randomWaypoint;
                         }
                         else
                         {
@@ -1068,13 +1068,13 @@ class RobotAI
                             Audio.GetVolumeAndPan();
 
                             //call to alert another robot
-                            byte puff = (byte)rand.Next(2);
-                            if (puff == 0)
+                            byte voiceLine = (byte)rand.Next(2);
+                            if (voiceLine == 0)
                             {
                                 Game1.assistAssist.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                             }
 
-                            if (puff == 1)
+                            if (voiceLine == 1)
                             {
                                 Game1.joinTheAttack.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                             }
@@ -1902,16 +1902,16 @@ class RobotAI
                         // An unalerted robot notices the player only within its field of view. If
                         // the sine or cosine of the bearing to the player differs from that of its
                         // facing by more than 0.84, the sighting is dropped.
-                        float robotFOV = (float)(Math.Atan2(Game1.cameraPosition.X - Game1.robotPosition[currentBot].X, Game1.cameraPosition.Z - Game1.robotPosition[currentBot].Z));
+                        float bearingToPlayer = (float)(Math.Atan2(Game1.cameraPosition.X - Game1.robotPosition[currentBot].X, Game1.cameraPosition.Z - Game1.robotPosition[currentBot].Z));
                         float botUpperAngle = MathHelper.ToRadians(Robot.robotUpperRotation[currentBot] + 180);
 
-                        double botAngleC = Math.Sin(robotFOV);
-                        double botAngleB = Math.Cos(robotFOV);
+                        double bearingSin = Math.Sin(bearingToPlayer);
+                        double bearingCos = Math.Cos(bearingToPlayer);
 
-                        double botAngleE = Math.Sin(botUpperAngle);
-                        double botAngleD = Math.Cos(botUpperAngle);
+                        double facingSin = Math.Sin(botUpperAngle);
+                        double facingCos = Math.Cos(botUpperAngle);
 
-                        if ((Math.Abs(botAngleC - botAngleE) > 0.84) || (Math.Abs(botAngleB - botAngleD) > 0.84))
+                        if ((Math.Abs(bearingSin - facingSin) > 0.84) || (Math.Abs(bearingCos - facingCos) > 0.84))
                         {
                             robotPlayerLOS[currentBot] = false;
                         }
@@ -1943,22 +1943,22 @@ class RobotAI
         Audio.AudiovolumeRange = 1200;
         Audio.GetVolumeAndPan();
 
-        byte puff = (byte)rand.Next(3);
-        if (puff == 0)
+        byte voiceLine = (byte)rand.Next(3);
+        if (voiceLine == 0)
         {
             Game1.humanoid.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[robotAlertNum] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[robotAlertNum] = true;
             robotSpeachTimer[robotAlertNum] = 78;
         }
 
-        if (puff == 1)
+        if (voiceLine == 1)
         {
             Game1.intruder.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[robotAlertNum] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[robotAlertNum] = true;
             robotSpeachTimer[robotAlertNum] = 35;
         }
 
-        if (puff == 2)
+        if (voiceLine == 2)
         {
             Game1.target.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[robotAlertNum] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[robotAlertNum] = true;
@@ -2287,35 +2287,35 @@ class RobotAI
         // sight.
         if ((LevelEditor.loadLevelNum == 11) && (respawnPointCounter == 13)) //on level 11 the 13th respawn point places robots near set waypoints out of sight
         {
-            byte rand_r;
+            byte waypointChoice;
             Vector3 tempVector;
 
             do
             {
-                rand_r = (byte)rand.Next(5);
+                waypointChoice = (byte)rand.Next(5);
                 tempVector = new Vector3(0); //This should not be required
 
-                if (rand_r == 0)
+                if (waypointChoice == 0)
                 {
                     tempVector = waypointPosition[7] + new Vector3(rand.Next(41) - 20, 70, rand.Next(41) - 20);
                 }
 
-                if (rand_r == 1)
+                if (waypointChoice == 1)
                 {
                     tempVector = waypointPosition[11] + new Vector3(rand.Next(41) - 20, 70, rand.Next(41) - 20);
                 }
 
-                if (rand_r == 2)
+                if (waypointChoice == 2)
                 {
                     tempVector = waypointPosition[14] + new Vector3(rand.Next(41) - 20, 70, rand.Next(41) - 20);
                 }
 
-                if (rand_r == 3)
+                if (waypointChoice == 3)
                 {
                     tempVector = waypointPosition[16] + new Vector3(rand.Next(41) - 20, 70, rand.Next(41) - 20);
                 }
 
-                if (rand_r == 4)
+                if (waypointChoice == 4)
                 {
                     tempVector = waypointPosition[19] + new Vector3(rand.Next(41) - 20, 70, rand.Next(41) - 20);
                 }
@@ -2735,11 +2735,11 @@ class RobotAI
                 if (Game1.botModelRotationX[i, 3] < 6.283185f * -1) Game1.botModelRotationX[i, 3] += 6.283185f;
             }
 
-            Matrix inverseE = Matrix.CreateRotationY((MathHelper.ToRadians(eyeScannerRotation[i])) + (MathHelper.ToRadians(Robot.robotUpperRotation[i]))) * Matrix.CreateRotationX(Game1.botModelRotationX[i, 0]) * Matrix.CreateRotationZ(Game1.botModelRotationZ[i, 0]);
+            Matrix scannerRotation = Matrix.CreateRotationY((MathHelper.ToRadians(eyeScannerRotation[i])) + (MathHelper.ToRadians(Robot.robotUpperRotation[i]))) * Matrix.CreateRotationX(Game1.botModelRotationX[i, 0]) * Matrix.CreateRotationZ(Game1.botModelRotationZ[i, 0]);
             // The scanner sits 8.5 units in front of part 1, along the head's direction.
-            Vector3 retVec = Vector3.Transform(new Vector3(0f, 0f, -8.5f), inverseE);
+            Vector3 scannerOffset = Vector3.Transform(new Vector3(0f, 0f, -8.5f), scannerRotation);
 
-            Game1.eyeScannerPosition[i] = Game1.botModelPosition[i, 1] + retVec;
+            Game1.eyeScannerPosition[i] = Game1.botModelPosition[i, 1] + scannerOffset;
         }
     }
 
