@@ -812,7 +812,7 @@ class RobotAI
                                 // Picks a random waypoint from 1 to waypointMaxNum and retries
                                 // until it is at least 300 units from the robot. The loop only
                                 // ends if the level has such a waypoint.
-                                randomWaypoint = (byte)(rand.Next((int)waypointMaxNum) + 1);
+                                randomWaypoint = (byte)(rand.Next(waypointMaxNum) + 1);
                                 distTest = Vector3.Distance(Game1.robotPosition[currentBot], waypointPosition[randomWaypoint]);
 
                             } while (distTest < 300);
@@ -2943,8 +2943,8 @@ class RobotAI
             if (BFP > 46)
             {
                 BFP = 46;
-                botActionMode[(int)floorPositionTestRobot] = 14;
-                robotOperational[(int)floorPositionTestRobot] = false;
+                botActionMode[floorPositionTestRobot] = 14;
+                robotOperational[floorPositionTestRobot] = false;
                 break;
             }
             test = Game1.gameGrid[X, BFP, Z];
