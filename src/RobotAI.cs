@@ -399,9 +399,7 @@ class RobotAI
             // repairTarget, and then switches to mode 28 to finish the reboot.
             if (botRepairing[robotCounter] == true)
             {
-                float tempX = Vector3.Distance(repairTarget[robotCounter], Game1.robotPosition[robotCounter]);
-
-                if (tempX > 1)
+                if (Vector3.Distance(repairTarget[robotCounter], Game1.robotPosition[robotCounter]) > 1)
                 {
                     Game1.robotPosition[robotCounter] += repairVector[robotCounter];
                 }
@@ -638,8 +636,7 @@ class RobotAI
             {
                 byte lightNum = (byte)(i + 60);
 
-                byte rand_k1 = (byte)rand.Next(2);
-                if (rand_k1 == 0)
+                if (rand.Next(2) == 0)
                 {
                     Game1.botModelEmmisiveColour[i, 0] = new Vector3(0);
                     Game1.botModelEmmisiveColour[i, 1] = new Vector3(0);
@@ -3300,11 +3297,10 @@ class RobotAI
     {
         lowerInPos[robotLowerInPosCheckNumber] = false;
         Vector3 tempVector = Game1.botModelPosition[robotLowerInPosCheckNumber, 21] - Game1.botModelPosition[robotLowerInPosCheckNumber, 27];
-        float temper = tempVector.Length();
 
         // The legs count as in position when the distance between parts 21 and 27 is within 2
         // units of the stored value for the target frame.
-        if (Math.Abs(Robot.posStiffnessDistance[Robot.lowerDestinationFrame[robotLowerInPosCheckNumber], 42] - temper) < 2)
+        if (Math.Abs(Robot.posStiffnessDistance[Robot.lowerDestinationFrame[robotLowerInPosCheckNumber], 42] - tempVector.Length()) < 2)
         {
             lowerInPos[robotLowerInPosCheckNumber] = true;
         }
