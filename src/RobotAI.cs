@@ -258,7 +258,7 @@ class RobotAI
         // Fades robots in mode 13 at 0.017 of scale per frame, so a robot at scale 1 reaches 0
         // after about 59 frames and then enters respawn mode 14. The fade only runs while respawn
         // points remain.
-        for (byte i = 1; i <= 6; i++)
+        for (byte i = 1; i <= Game1.robots; i++)
         {
             if ((botActionMode[i] == 13) && (respawnPointCounter < LevelEditor.maxNumRespawnPoints)) //flash before respawning
             {
