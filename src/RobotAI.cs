@@ -2019,16 +2019,16 @@ class RobotAI
                 Vector3 tempVector = robotLookVector[i] - Game1.robotPosition[i];
                 // Bearing in degrees plus 180 gives the facing convention used by Robot's
                 // rotation. The upper body also adds its animation swing.
-                float tempFloat = (MathHelper.ToDegrees((float)(Math.Atan2(tempVector.X, tempVector.Z)))) + 180;
-                Robot.robotUpperRotation[i] = tempFloat + Robot.robotUpperAnimationRotation[i];
+                float facing = (MathHelper.ToDegrees((float)(Math.Atan2(tempVector.X, tempVector.Z)))) + 180;
+                Robot.robotUpperRotation[i] = facing + Robot.robotUpperAnimationRotation[i];
 
                 // The lower body turns toward its own point, separately from the upper body, so a
                 // robot can walk one way and aim another.
                 robotLowerPointVector[i] = Vector3.SmoothStep(robotLowerPointVector[i], robotDestinationLowerPointVector[i], lowerRotationInterpolationSpeed);
 
                 tempVector = robotLowerPointVector[i] - Game1.robotPosition[i];
-                tempFloat = (MathHelper.ToDegrees((float)(Math.Atan2(tempVector.X, tempVector.Z)))) + 180;
-                Robot.robotLowerRotation[i] = tempFloat;
+                facing = (MathHelper.ToDegrees((float)(Math.Atan2(tempVector.X, tempVector.Z)))) + 180;
+                Robot.robotLowerRotation[i] = facing;
             }
         }
     }
@@ -3390,10 +3390,10 @@ class RobotAI
             tempY = (short)MathHelper.Clamp(tempY, 1, 48);
             tempZ = (short)MathHelper.Clamp(tempZ, 1, 398);
 
-            sbyte tempSbyte = Game1.gameGrid[tempX, tempY, tempZ];
+            sbyte cell = Game1.gameGrid[tempX, tempY, tempZ];
             sbyte testFloor = Game1.gameGrid[tempX, tempY - 2, tempZ];
 
-            if (tempSbyte == -1 || tempSbyte == -2 || tempSbyte < -9 || testFloor == 0)
+            if (cell == -1 || cell == -2 || cell < -9 || testFloor == 0)
             {
                 blocked = true;
                 break;
@@ -3425,7 +3425,7 @@ class RobotAI
         incVector.Normalize();
         incVector *= 10;
 
-        sbyte tempSbyte = 0;
+        sbyte cell = 0;
         bool blocked = false;
 
         for (short i = 0; i < wholeNumber; i++)
@@ -3440,9 +3440,9 @@ class RobotAI
             tempY = (short)MathHelper.Clamp(tempY, 1, 48);
             tempZ = (short)MathHelper.Clamp(tempZ, 1, 398);
 
-            tempSbyte = Game1.gameGrid[tempX, tempY, tempZ];
+            cell = Game1.gameGrid[tempX, tempY, tempZ];
 
-            if (tempSbyte < 0 && tempSbyte > -5)
+            if (cell < 0 && cell > -5)
             {
                 blocked = true;
                 break;
@@ -3474,7 +3474,7 @@ class RobotAI
         incVector.Normalize();
         incVector *= 10;
 
-        sbyte tempSbyte = 0;
+        sbyte cell = 0;
 
         for (short i = 0; i < wholeNumber; i++)
         {
@@ -3488,9 +3488,9 @@ class RobotAI
             tempY = (short)MathHelper.Clamp(tempY, 1, 48);
             tempZ = (short)MathHelper.Clamp(tempZ, 1, 398);
 
-            tempSbyte = Game1.gameGrid[tempX, tempY, tempZ];
+            cell = Game1.gameGrid[tempX, tempY, tempZ];
 
-            if (tempSbyte < 0)
+            if (cell < 0)
             {
                 LOS = false;
                 break;
@@ -3515,7 +3515,7 @@ class RobotAI
         incVector.Normalize();
         incVector *= 10;
 
-        sbyte tempSbyte = 0;
+        sbyte cell = 0;
         bool blocked = false;
 
         for (short i = 0; i < wholeNumber; i++)
@@ -3548,9 +3548,9 @@ class RobotAI
             tempY = (short)MathHelper.Clamp(tempY, 1, 48);
             tempZ = (short)MathHelper.Clamp(tempZ, 1, 398);
 
-            tempSbyte = Game1.gameGrid[tempX, tempY, tempZ];
+            cell = Game1.gameGrid[tempX, tempY, tempZ];
 
-            if (tempSbyte < 0 && tempSbyte > -5)
+            if (cell < 0 && cell > -5)
             {
                 LOS = false; //found a wall blocking LOS set this is the loop exit condition
                 blocked = true;
