@@ -2929,7 +2929,7 @@ class RobotAI
         int X = (int)botFloorPosition.X / 10;
         int Z = (int)botFloorPosition.Z / 10;
 
-        sbyte test;
+        sbyte cell;
 
         do
         {
@@ -2944,8 +2944,8 @@ class RobotAI
                 robotOperational[floorPositionTestRobot] = false;
                 break;
             }
-            test = Game1.gameGrid[X, BFP, Z];
-        } while (test == -1 | test == -2);
+            cell = Game1.gameGrid[X, BFP, Z];
+        } while (cell == -1 | cell == -2);
 
         Game1.loopExitBool = false;
     }
