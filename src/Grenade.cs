@@ -255,14 +255,14 @@ class Grenade
                                 RobotAI.robotSpeaking[i] = true;
                                 // Speech timers differ per clip; presumably they match clip
                                 // lengths, but the code shows only 78 and 35.
-                                RobotAI.robotSpeachTimer[i] = 78;
+                                RobotAI.robotSpeechTimer[i] = 78;
                             }
 
                             if (voiceLine == 1)
                             {
                                 Game1.intruder.Play(Audio.AudioEmitterVolume * RobotAI.robotVolumeAttenuation[i] * 0.8f, (rand.Next(21) * 0.01f) - 0.1f, Audio.AudioEmitterPan);
                                 RobotAI.robotSpeaking[i] = true;
-                                RobotAI.robotSpeachTimer[i] = 35;
+                                RobotAI.robotSpeechTimer[i] = 35;
                             }
                         }
                     }

@@ -108,7 +108,7 @@ class RobotAI
     public static bool[] robotFiring = new bool[Game1.robots + 1];
 
     public static bool[] robotSpeaking = new bool[Game1.robots + 1];
-    public static byte[] robotSpeachTimer = new byte[Game1.robots + 1];
+    public static byte[] robotSpeechTimer = new byte[Game1.robots + 1];
 
     public static float[] destinationGunArmYadjustment = new float[Game1.robots + 1];
     public static float[] gunArmYAdjustment = new float[Game1.robots + 1];
@@ -485,7 +485,7 @@ class RobotAI
                     // the same pitch spread used by the other robot voice lines.
                     Game1.malfunction.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                     robotSpeaking[currentBot] = true;
-                    robotSpeachTimer[currentBot] = 40;
+                    robotSpeechTimer[currentBot] = 40;
                 }
             }
 
@@ -504,7 +504,7 @@ class RobotAI
                     robotSpeaking[currentBot] = true;
                     // The speech timer roughly matches the clip, and the head light bands flash
                     // until the timer runs out.
-                    robotSpeachTimer[currentBot] = 78;
+                    robotSpeechTimer[currentBot] = 78;
                 }
                 else
                 {
@@ -515,21 +515,21 @@ class RobotAI
                     {
                         Game1.die.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                         robotSpeaking[currentBot] = true;
-                        robotSpeachTimer[currentBot] = 35;
+                        robotSpeechTimer[currentBot] = 35;
                     }
 
                     if (voiceLine == 1)
                     {
                         Game1.killit.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                         robotSpeaking[currentBot] = true;
-                        robotSpeachTimer[currentBot] = 35;
+                        robotSpeechTimer[currentBot] = 35;
                     }
 
                     if (voiceLine == 2)
                     {
                         Game1.destroy.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                         robotSpeaking[currentBot] = true;
-                        robotSpeachTimer[currentBot] = 35;
+                        robotSpeechTimer[currentBot] = 35;
                     }
                 }
             }
@@ -555,7 +555,7 @@ class RobotAI
             // The pitch here runs from 0 to +0.20, with no negative offset.
             Game1.weObey.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f, Audio.AudioEmitterPan);
             robotSpeaking[currentBot] = true;
-            robotSpeachTimer[currentBot] = 40;
+            robotSpeechTimer[currentBot] = 40;
         }
     }
 
@@ -625,11 +625,11 @@ class RobotAI
     {
         for (byte i = 1; i <= Game1.robots; i++)
         {
-            if (robotSpeachTimer[i] > 0)
+            if (robotSpeechTimer[i] > 0)
             {
                 // The speech timer is decremented here for every robot. This is the only place
                 // speech is switched off, once the timer reaches 1 or less.
-                robotSpeachTimer[i]--;
+                robotSpeechTimer[i]--;
             }
 
             if (robotSpeaking[i] == true)
@@ -656,7 +656,7 @@ class RobotAI
                     Lighting.lightingRange[lightNum] = 150;
                 }
 
-                if (robotSpeachTimer[i] <= 1)
+                if (robotSpeechTimer[i] <= 1)
                 {
                     Game1.botModelEmmisiveColour[i, 0] = new Vector3(0);
                     Game1.botModelEmmisiveColour[i, 1] = new Vector3(0);
@@ -1004,7 +1004,7 @@ class RobotAI
 
                             Game1.iSurrender.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                             robotSpeaking[currentBot] = true;
-                            robotSpeachTimer[currentBot] = 78;
+                            robotSpeechTimer[currentBot] = 78;
                         }
                     }//end if action countdown timer = 1
                 }//end if robot alerted
@@ -1077,7 +1077,7 @@ class RobotAI
                             }
 
                             robotSpeaking[currentBot] = true;
-                            robotSpeachTimer[currentBot] = 50;
+                            robotSpeechTimer[currentBot] = 50;
                         }
                     }
                 }
@@ -1278,7 +1278,7 @@ class RobotAI
 
             Game1.kneelAttack.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[currentBot] = true;
-            robotSpeachTimer[currentBot] = 78;
+            robotSpeechTimer[currentBot] = 78;
 
             unisonMoveTimer = 100;
         }
@@ -1315,7 +1315,7 @@ class RobotAI
 
             Game1.coverMeIwillAttack.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[currentBot] = true;
-            robotSpeachTimer[currentBot] = 78;
+            robotSpeechTimer[currentBot] = 78;
 
             unisonMoveTimer = 100;
         }
@@ -1741,13 +1741,13 @@ class RobotAI
                 {
                     Game1.repairing.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                     robotSpeaking[currentBot] = true;
-                    robotSpeachTimer[currentBot] = 40;
+                    robotSpeechTimer[currentBot] = 40;
                 }
                 else
                 {
                     Game1.reboot.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                     robotSpeaking[currentBot] = true;
-                    robotSpeachTimer[currentBot] = 40;
+                    robotSpeechTimer[currentBot] = 40;
                 }
             }
 
@@ -1825,7 +1825,7 @@ class RobotAI
 
                 Game1.online.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[currentBot] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
                 robotSpeaking[currentBot] = true;
-                robotSpeachTimer[currentBot] = 60;
+                robotSpeechTimer[currentBot] = 60;
             }
         }
 
@@ -1945,21 +1945,21 @@ class RobotAI
         {
             Game1.humanoid.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[robotAlertNum] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[robotAlertNum] = true;
-            robotSpeachTimer[robotAlertNum] = 78;
+            robotSpeechTimer[robotAlertNum] = 78;
         }
 
         if (voiceLine == 1)
         {
             Game1.intruder.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[robotAlertNum] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[robotAlertNum] = true;
-            robotSpeachTimer[robotAlertNum] = 35;
+            robotSpeechTimer[robotAlertNum] = 35;
         }
 
         if (voiceLine == 2)
         {
             Game1.target.Play(Audio.AudioEmitterVolume * robotVolumeAttenuation[robotAlertNum] * 0.8f, rand.Next(21) * 0.01f - 0.1f, Audio.AudioEmitterPan);
             robotSpeaking[robotAlertNum] = true;
-            robotSpeachTimer[robotAlertNum] = 35;
+            robotSpeechTimer[robotAlertNum] = 35;
         }
     }
 
