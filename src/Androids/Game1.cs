@@ -1040,7 +1040,7 @@ namespace Androids
                     
                         // While dead, dying or paused, only the reduced dead-state input runs, so
                         // the player cannot move or shoot.
-                        if (!playerDeadOrDying && !Kboard.pause) Kboard.Response(); else Kboard.DeadReponse();
+                        if (!playerDeadOrDying && !Kboard.pause) Kboard.Response(); else Kboard.DeadResponse();
                     
                 }
                 

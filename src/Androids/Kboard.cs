@@ -355,7 +355,7 @@ namespace Androids
             }
         }
 
-        internal static void DeadReponse()
+        internal static void DeadResponse()
         {
             Camera.camDestXmove = 0;
             Camera.camDestZmove = 0;
