@@ -34,7 +34,7 @@ class CollectableItems
 
     private static bool Xinterlock = false;
 
-    public static byte exportedItemCounter = 0;
+    public static byte swapItemSlot = 0;
 
 
 
@@ -440,7 +440,7 @@ class CollectableItems
                                     Gun.reloadTimer = 0;
                                     // The swap itself is finished elsewhere. This records which
                                     // slot is to be taken.
-                                    exportedItemCounter = itemCounter;
+                                    swapItemSlot = itemCounter;
                                 }
 
                                 // Steps the cursor back so the next iteration revisits this slot,

@@ -470,8 +470,8 @@ class Gun
                     byte droppedGunNum = gunNumUsed[gunYnum];
                     // Item type = gun number + 2. Example: an item of type 6 gives gun 4, and the
                     // dropped gun 1 becomes item 3.
-                    gunNumUsed[gunYnum] = (byte)(CollectableItems.itemType[CollectableItems.exportedItemCounter] - 2);
-                    CollectableItems.itemType[CollectableItems.exportedItemCounter] = (byte)(droppedGunNum + 2); // make sure correct frame of item model is used for this gun
+                    gunNumUsed[gunYnum] = (byte)(CollectableItems.itemType[CollectableItems.swapItemSlot] - 2);
+                    CollectableItems.itemType[CollectableItems.swapItemSlot] = (byte)(droppedGunNum + 2); // make sure correct frame of item model is used for this gun
                     SetGunParameters();
                     pickUpWeaponsMode = 2;
                     Game1.reload.Play(0.4f, -1, 0);
