@@ -1125,12 +1125,12 @@ class Gun
 
                     if (robotGunLR[robotNumFiring] == 0)
                     {
-                        Game1.botModelEmmisiveColour[robotNumFiring, 9] = bulletColour[bs] * 0.5f;
+                        Game1.botModelEmissiveColour[robotNumFiring, 9] = bulletColour[bs] * 0.5f;
                         Lighting.lightingPosition[Lighting.AvailableLightNum] = Game1.botModelPosition[robotNumFiring, 9];
                     }
                     else
                     {
-                        Game1.botModelEmmisiveColour[robotNumFiring, 13] = bulletColour[bs] * 0.5f;
+                        Game1.botModelEmissiveColour[robotNumFiring, 13] = bulletColour[bs] * 0.5f;
                         Lighting.lightingPosition[Lighting.AvailableLightNum] = Game1.botModelPosition[robotNumFiring, 13];
                     }
 
@@ -1231,12 +1231,12 @@ class Gun
 
                         if (robotGunLR[robotNumFiring] == 0)
                         {
-                            Game1.botModelEmmisiveColour[robotNumFiring, 9] = bulletColour[bs] * 0.5f;
+                            Game1.botModelEmissiveColour[robotNumFiring, 9] = bulletColour[bs] * 0.5f;
                             Lighting.lightingPosition[Lighting.AvailableLightNum] = Game1.botModelPosition[robotNumFiring, 9];
                         }
                         else
                         {
-                            Game1.botModelEmmisiveColour[robotNumFiring, 13] = bulletColour[bs] * 0.5f;
+                            Game1.botModelEmissiveColour[robotNumFiring, 13] = bulletColour[bs] * 0.5f;
                             Lighting.lightingPosition[Lighting.AvailableLightNum] = Game1.botModelPosition[robotNumFiring, 13];
                         }
                         break;
@@ -1428,8 +1428,8 @@ class Gun
             {
                 if (botPiece != 3)
                 {
-                    Game1.botModelEmmisiveColour[botNum, botPiece].X = Game1.botModelEmmisiveColour[botNum, botPiece].X * 0.9f;
-                    Game1.botModelEmmisiveColour[botNum, botPiece].Y = Game1.botModelEmmisiveColour[botNum, botPiece].Y * 0.75f;
+                    Game1.botModelEmissiveColour[botNum, botPiece].X = Game1.botModelEmissiveColour[botNum, botPiece].X * 0.9f;
+                    Game1.botModelEmissiveColour[botNum, botPiece].Y = Game1.botModelEmissiveColour[botNum, botPiece].Y * 0.75f;
                 }
             }
         }
@@ -1763,7 +1763,7 @@ class Gun
                                     {
                                         // Part 3 is the health indicator, fading from green to
                                         // red. Example: health 30 gives (0.7, 0.3, 0).
-                                        Game1.botModelEmmisiveColour[i, 3] = new Vector3(1 - RobotAI.robotHealth[i] * 0.01f, RobotAI.robotHealth[i] * 0.01f, 0);
+                                        Game1.botModelEmissiveColour[i, 3] = new Vector3(1 - RobotAI.robotHealth[i] * 0.01f, RobotAI.robotHealth[i] * 0.01f, 0);
                                     }
 
                                     //-if robot is running forearms are actually the head/neck component so join neck/head 10/14 and 17/21
@@ -1847,7 +1847,7 @@ class Gun
                                         //set colour of all parts but the hip to orange
                                         if (j != 3)
                                         {
-                                            Game1.botModelEmmisiveColour[i, j] = new Vector3(1, 0.5f, 0);
+                                            Game1.botModelEmissiveColour[i, j] = new Vector3(1, 0.5f, 0);
                                         }
                                     }
                                     // These statics must be set before InitializeRobotDebris,

@@ -638,16 +638,16 @@ class RobotAI
 
                 if (rand.Next(2) == 0)
                 {
-                    Game1.botModelEmmisiveColour[i, 0] = new Vector3(0);
-                    Game1.botModelEmmisiveColour[i, 1] = new Vector3(0);
+                    Game1.botModelEmissiveColour[i, 0] = new Vector3(0);
+                    Game1.botModelEmissiveColour[i, 1] = new Vector3(0);
 
                     Lighting.lightUsed[lightNum] = false;
                     Lighting.lightInScene[lightNum] = false;
                 }
                 else
                 {
-                    Game1.botModelEmmisiveColour[i, 0] = new Vector3(1, 1, 1);//full white
-                    Game1.botModelEmmisiveColour[i, 1] = new Vector3(0.2f, 0.2f, 0.2f);
+                    Game1.botModelEmissiveColour[i, 0] = new Vector3(1, 1, 1);//full white
+                    Game1.botModelEmissiveColour[i, 1] = new Vector3(0.2f, 0.2f, 0.2f);
 
                     Lighting.lightUsed[lightNum] = true;
                     Lighting.lightInScene[lightNum] = true;
@@ -658,8 +658,8 @@ class RobotAI
 
                 if (robotSpeechTimer[i] <= 1)
                 {
-                    Game1.botModelEmmisiveColour[i, 0] = new Vector3(0);
-                    Game1.botModelEmmisiveColour[i, 1] = new Vector3(0);
+                    Game1.botModelEmissiveColour[i, 0] = new Vector3(0);
+                    Game1.botModelEmissiveColour[i, 1] = new Vector3(0);
                     robotSpeaking[i] = false;
                     Lighting.lightUsed[lightNum] = false;
                     Lighting.lightInScene[lightNum] = false;
@@ -1370,7 +1370,7 @@ class RobotAI
 
             // The chest light runs from red to green with health. 100 gives (0, 1, 0) and 50 gives
             // (0.5, 0.5, 0).
-            Game1.botModelEmmisiveColour[currentBot, 3] = new Vector3(1 - robotHealth[currentBot] * 0.01f, robotHealth[currentBot] * 0.01f, 0);
+            Game1.botModelEmissiveColour[currentBot, 3] = new Vector3(1 - robotHealth[currentBot] * 0.01f, robotHealth[currentBot] * 0.01f, 0);
         }
 
         //on guard action mode
@@ -1493,9 +1493,9 @@ class RobotAI
             walkRunMode[currentBot] = 0;
 
             //turn off led 1
-            Game1.botModelEmmisiveColour[currentBot, 0] = new Vector3(0, 0, 0);
+            Game1.botModelEmissiveColour[currentBot, 0] = new Vector3(0, 0, 0);
             //turn led1 left off
-            Game1.botModelEmmisiveColour[currentBot, 1] = new Vector3(0, 0, 0);
+            Game1.botModelEmissiveColour[currentBot, 1] = new Vector3(0, 0, 0);
 
             //convert model data to dead world
             robotCounter = currentBot;
@@ -1764,7 +1764,7 @@ class RobotAI
                 robotHealth[currentBot] += 4;
             }
 
-            Game1.botModelEmmisiveColour[currentBot, 3] = new Vector3(0, robotHealth[currentBot] * 0.01f, 0);
+            Game1.botModelEmissiveColour[currentBot, 3] = new Vector3(0, robotHealth[currentBot] * 0.01f, 0);
             eyeScannerBrightness[currentBot] = (robotHealth[currentBot] * 0.02f);
 
             // The target is the midpoint of parts 17 and 21, raised 71 units. The robot body
@@ -2559,8 +2559,8 @@ class RobotAI
             }
         }
 
-        Game1.botModelEmmisiveColour[g, 9] = new Vector3(0);//lights
-        Game1.botModelEmmisiveColour[g, 13] = new Vector3(0);//lights
+        Game1.botModelEmissiveColour[g, 9] = new Vector3(0);//lights
+        Game1.botModelEmissiveColour[g, 13] = new Vector3(0);//lights
 
         if (robotRank[respawnBotNum] == 0) Gun.robotFireRate[respawnBotNum] = 4;
         if (robotRank[respawnBotNum] == 1) Gun.robotFireRate[respawnBotNum] = 12; //fire at slow rate
@@ -2569,12 +2569,12 @@ class RobotAI
         if (robotRank[respawnBotNum] == 4) Gun.robotFireRate[respawnBotNum] = 6;
 
         //deactivate led 1
-        Game1.botModelEmmisiveColour[g, 1] = new Vector3(0);
+        Game1.botModelEmissiveColour[g, 1] = new Vector3(0);
         Game1.botModelDiffuseColour[g, 0] = new Vector3(0.25f, 0, 0);
-        Game1.botModelEmmisiveColour[g, 0] = new Vector3(0);
+        Game1.botModelEmissiveColour[g, 0] = new Vector3(0);
 
         Game1.botModelDiffuseColour[g, 3] = new Vector3(0);
-        Game1.botModelEmmisiveColour[g, 3] = new Vector3(0, 1, 0);
+        Game1.botModelEmissiveColour[g, 3] = new Vector3(0, 1, 0);
 
         // Type 4 robots come back alerted and charging in mode 8.
         if (robotType[respawnBotNum] == 4)
@@ -2607,14 +2607,14 @@ class RobotAI
         {
             // A twitching robot dims at 0.02 per frame against 0.04 otherwise, so from a full
             // chest about 49 frames against about 24.
-            Game1.botModelEmmisiveColour[currentBot, 3].X -= 0.02f;
+            Game1.botModelEmissiveColour[currentBot, 3].X -= 0.02f;
         }
         else
         {
-            Game1.botModelEmmisiveColour[currentBot, 3].X -= 0.040f;
+            Game1.botModelEmissiveColour[currentBot, 3].X -= 0.040f;
         }
 
-        eyeScannerBrightness[currentBot] = (Game1.botModelEmmisiveColour[currentBot, 3].X) * 2f;
+        eyeScannerBrightness[currentBot] = (Game1.botModelEmissiveColour[currentBot, 3].X) * 2f;
 
 
         //"smudge" the red body together as it dims
@@ -2622,19 +2622,19 @@ class RobotAI
         {
             if (i != 3)
             {
-                Game1.botModelEmmisiveColour[currentBot, i].X = Game1.botModelEmmisiveColour[currentBot, i].X * 0.94f;
-                Game1.botModelEmmisiveColour[currentBot, i].Y = Game1.botModelEmmisiveColour[currentBot, i].Y * 0.92f;
+                Game1.botModelEmissiveColour[currentBot, i].X = Game1.botModelEmissiveColour[currentBot, i].X * 0.94f;
+                Game1.botModelEmissiveColour[currentBot, i].Y = Game1.botModelEmissiveColour[currentBot, i].Y * 0.92f;
             }
         }
 
         // Below 0.04 the robot starts sinking. With half chance, and only if repair is still
         // possible and it was not rebooted or shut down, it looks for a reachable waypoint and
         // repairs itself.
-        if (Game1.botModelEmmisiveColour[currentBot, 3].X < 0.04f)
+        if (Game1.botModelEmissiveColour[currentBot, 3].X < 0.04f)
         {
             botActionMode[currentBot] = 12;
             twitchingDeath[currentBot] = false;
-            Game1.botModelEmmisiveColour[currentBot, 3].X = 0;
+            Game1.botModelEmissiveColour[currentBot, 3].X = 0;
             eyeScannerBrightness[currentBot] = 0;
 
             // On level 7 a robot that dies below height 90 cannot repair.
@@ -3056,7 +3056,7 @@ class RobotAI
             }
         }
 
-        Game1.botModelEmmisiveColour[currentBot, 3] = new Vector3(1, 0, 0);
+        Game1.botModelEmissiveColour[currentBot, 3] = new Vector3(1, 0, 0);
 
         // The odd parts inherit the robot's last frame displacement.
         for (int j = 1; j <= 21; j += 2)

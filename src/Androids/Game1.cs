@@ -48,7 +48,7 @@ namespace Androids
         public static Vector3[,] botModelPosition = new Vector3[robots + 1, botsPerRobot + 1];
         public static Vector3[,] botModelSpeed = new Vector3[robots + 1, botsPerRobot + 1];
         public static Vector3[,] botModelDiffuseColour = new Vector3[robots + 1, botsPerRobot + 1];
-        public static Vector3[,] botModelEmmisiveColour = new Vector3[robots + 1, botsPerRobot + 1];
+        public static Vector3[,] botModelEmissiveColour = new Vector3[robots + 1, botsPerRobot + 1];
         public static float[,] botModelRotationX = new float[robots + 1, botsPerRobot + 1];
         public static float[,] botModelRotationY = new float[robots + 1, botsPerRobot + 1];
         public static float[,] botModelRotationZ = new float[robots + 1, botsPerRobot + 1];
@@ -1749,7 +1749,7 @@ namespace Androids
                 if (i != 3)
                 {
                     effect.DiffuseColor = botModelDiffuseColour[1, i];
-                    effect.EmissiveColor = botModelEmmisiveColour[1, i];
+                    effect.EmissiveColor = botModelEmissiveColour[1, i];
                     effect.World = mesh.ParentBone.Transform*Matrix.CreateScale(botModelScale[1, i]) *
                         Matrix.CreateTranslation(botModelPosition[1, i]);
                 }
@@ -1964,7 +1964,7 @@ namespace Androids
                             if (i > 13) botModelRotationY[j, i] = feetAngleRadians;
 
                             effect.DiffuseColor = botModelDiffuseColour[j, i];
-                            effect.EmissiveColor = botModelEmmisiveColour[j, i];
+                            effect.EmissiveColor = botModelEmissiveColour[j, i];
 
                             if (playMode)
                             {
@@ -2248,7 +2248,7 @@ namespace Androids
                 if (botObjectUsed[j, 3])
                 {
 
-                    effect.EmissiveColor = botModelEmmisiveColour[j, 3];
+                    effect.EmissiveColor = botModelEmissiveColour[j, 3];
 
                     if (playMode)
                     {
