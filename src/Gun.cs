@@ -1498,7 +1498,7 @@ class Gun
                                         float col = LevelModifier.byteVar1 / (float)Game1.numLaraBots;
                                         for (short n = 312; n < 316; n++)
                                         {
-                                            Lighting.objectEmmisiveColour[n] = new Vector3(1f - col, col, 0);
+                                            Lighting.objectEmissiveColour[n] = new Vector3(1f - col, col, 0);
                                         }
 
                                         LARA.LARAbotEnabled[botLNum] = false;

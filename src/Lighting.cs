@@ -18,7 +18,7 @@ class Lighting
     public static Vector3[] lightingColour1 = new Vector3[Androids.Game1.numData2 + 1];
     public static Vector3[] lightingColour2 = new Vector3[Androids.Game1.numData2 + 1];
 
-    public static Vector3[] objectEmmisiveColour = new Vector3[Androids.Game1.numData2 + 1];
+    public static Vector3[] objectEmissiveColour = new Vector3[Androids.Game1.numData2 + 1];
 
     /// <summary>
     /// Per-robot lighting slots. Robots are indexed from 1, so element 0 is never written here.

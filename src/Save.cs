@@ -322,7 +322,7 @@ public class Save
             data.sceneryAdditionalData = Androids.Game1.sceneryAdditionalData;
             data.scenerySpecularPower = Androids.Game1.scenerySpecularPower;
             data.numOfLights = LevelEditor.numOfLights;
-            data.objectEmmisiveColour = Lighting.objectEmmisiveColour;
+            data.objectEmmisiveColour = Lighting.objectEmissiveColour;
             data.lightingrange = Lighting.lightingRange;
             data.lightingPosition = Lighting.lightingPosition;
             data.lightColour = Lighting.lightColour;
@@ -466,7 +466,7 @@ public class Save
         Androids.Game1.sceneryObjectType = data.sceneryObjectType;
         Androids.Game1.sceneryAdditionalData = data.sceneryAdditionalData;
         Androids.Game1.scenerySpecularPower = data.scenerySpecularPower;
-        Lighting.objectEmmisiveColour = data.objectEmmisiveColour;
+        Lighting.objectEmissiveColour = data.objectEmmisiveColour;
         LevelEditor.numOfLights = data.numOfLights;
         Lighting.lightingRange = data.lightingrange;
         Lighting.lightingPosition = data.lightingPosition;
@@ -588,7 +588,7 @@ public class Save
             Androids.Game1.sceneryObjectType = data.sceneryObjectType;
             Androids.Game1.sceneryAdditionalData = data.sceneryAdditionalData;
             Androids.Game1.scenerySpecularPower = data.scenerySpecularPower;
-            Lighting.objectEmmisiveColour = data.objectEmmisiveColour;
+            Lighting.objectEmissiveColour = data.objectEmmisiveColour;
             LevelEditor.numOfLights = data.numOfLights;
             Lighting.lightingRange = data.lightingrange;
             Lighting.lightingPosition = data.lightingPosition;

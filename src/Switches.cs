@@ -633,7 +633,7 @@ class Switches
 					switchON[5] == true && switchON[6] == true && switchON[7] == true && switchON[8] == true)
 				{
 					Game1.sceneryObjectcolour[334] = new Vector3(0f, 1f, 0f);
-					Lighting.objectEmmisiveColour[334] = new Vector3(0f, 1f, 0f);
+					Lighting.objectEmissiveColour[334] = new Vector3(0f, 1f, 0f);
 					LevelModifier.gameLogic[0] = true;
 
 					// gameLogic[1] makes the sound and prompt play only the first time all eight
@@ -662,7 +662,7 @@ class Switches
 					// Any switch of the eight being off clears gameLogic[0], which blocks switch
 					// 10 again in ThrowSwitch.
 					Game1.sceneryObjectcolour[334] = new Vector3(1f, 0f, 0f);
-					Lighting.objectEmmisiveColour[334] = new Vector3(1f, 0f, 0f);
+					Lighting.objectEmissiveColour[334] = new Vector3(1f, 0f, 0f);
 					LevelModifier.gameLogic[0] = false;
 				}
 			}
@@ -699,11 +699,11 @@ class Switches
 		{
 			if (switchON[i] == true)
 			{
-				Lighting.objectEmmisiveColour[switchObjectNum[i]] = new Vector3(0f, 10f, 0f);
+				Lighting.objectEmissiveColour[switchObjectNum[i]] = new Vector3(0f, 10f, 0f);
 			}
 			else
 			{
-				Lighting.objectEmmisiveColour[switchObjectNum[i]] = new Vector3(10f, 0f, 0f);
+				Lighting.objectEmissiveColour[switchObjectNum[i]] = new Vector3(10f, 0f, 0f);
 			}
 		}
 	}//end of update switch indicators
@@ -731,7 +731,7 @@ class Switches
 				switchObjectNum[maxSwitchNum] = i;//map the switches to object numbers
 				// Dims the base colour so the emissive indicator colour is what shows.
 				Game1.sceneryObjectcolour[i] = new Vector3(.1f, .1f, .1f);
-				Lighting.objectEmmisiveColour[i] = new Vector3(10f, 0f, 0f);
+				Lighting.objectEmissiveColour[i] = new Vector3(10f, 0f, 0f);
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace Androids
                 // indicators.
                 if (Game1.sceneryObjectType[i] == 5 && Game1.sceneryAdditionalData[i] == door)
                 {
-                    Lighting.objectEmmisiveColour[i] = new Vector3(10.0f, 0.0f, 0.0f);
+                    Lighting.objectEmissiveColour[i] = new Vector3(10.0f, 0.0f, 0.0f);
                 }
             }
             OverlayDisplay.stringOutput = "Door Locked";
@@ -76,7 +76,7 @@ namespace Androids
             {
                 if (Game1.sceneryObjectType[i] == 5 && Game1.sceneryAdditionalData[i] == door)
                 {
-                    Lighting.objectEmmisiveColour[i] = new Vector3(0.0f, 10.0f, 0.0f);
+                    Lighting.objectEmissiveColour[i] = new Vector3(0.0f, 10.0f, 0.0f);
                 }
             }
             OverlayDisplay.stringOutput = "Door Unlocked";
@@ -116,11 +116,11 @@ namespace Androids
                 {
                     if (doorLocked[Game1.sceneryAdditionalData[i]])
                     {
-                        Lighting.objectEmmisiveColour[i] = new Vector3(10.0f, 0.0f, 0.0f);
+                        Lighting.objectEmissiveColour[i] = new Vector3(10.0f, 0.0f, 0.0f);
                     }
                     else
                     {
-                        Lighting.objectEmmisiveColour[i] = new Vector3(0.0f, 10.0f, 0.0f);
+                        Lighting.objectEmissiveColour[i] = new Vector3(0.0f, 10.0f, 0.0f);
                     }
                 }
             }
@@ -213,7 +213,7 @@ namespace Androids
                                 {
                                     if (Game1.sceneryObjectType[j] == 5 && Game1.sceneryAdditionalData[j] == i)
                                     {
-                                        Lighting.objectEmmisiveColour[j] = new Vector3(10.0f, 0.0f, 0.0f);
+                                        Lighting.objectEmissiveColour[j] = new Vector3(10.0f, 0.0f, 0.0f);
                                     }
                                 }
 
@@ -263,7 +263,7 @@ namespace Androids
                                     {
                                         if (Game1.sceneryObjectType[j] == 5 && Game1.sceneryAdditionalData[j] == i)
                                         {
-                                            Lighting.objectEmmisiveColour[j] = new Vector3(0.0f, 10.0f, 0.0f); 
+                                            Lighting.objectEmissiveColour[j] = new Vector3(0.0f, 10.0f, 0.0f); 
                                         }
                                     }
 

@@ -2379,7 +2379,7 @@ namespace Androids
 
 
 
-                                    effect.AmbientLightColor = Lighting.objectEmmisiveColour[i];
+                                    effect.AmbientLightColor = Lighting.objectEmissiveColour[i];
                                     if (i == 2) effect.AmbientLightColor = new Vector3(1f);
 
                                     // Rotation is only applied above 1 radian in this pass. The
@@ -2557,7 +2557,7 @@ namespace Androids
                                 else effect.TextureEnabled = false;
 
                                     effect.DiffuseColor = sceneryObjectcolour[i];
-                                    effect.AmbientLightColor = Lighting.objectEmmisiveColour[i] + Lighting.ambientLight;
+                                    effect.AmbientLightColor = Lighting.objectEmissiveColour[i] + Lighting.ambientLight;
 
 
                                 if (playMode)
@@ -2656,7 +2656,7 @@ namespace Androids
 
                         effect.DiffuseColor = sceneryObjectcolour[i];
                         effect.SpecularColor = new Vector3(0f);
-                        effect.AmbientLightColor =  Lighting.objectEmmisiveColour[i] + Lighting.ambientLight;
+                        effect.AmbientLightColor =  Lighting.objectEmissiveColour[i] + Lighting.ambientLight;
 
                         
 

@@ -545,9 +545,9 @@ namespace Androids
                 // Red emissive (10, 0, 0) means the linked door is locked, and green means it is
                 // unlocked.
                 if (Doors.doorLocked[Game1.sceneryAdditionalData[objectNum]])
-                { Lighting.objectEmmisiveColour[objectNum] = new Vector3(10, 0, 0); }
+                { Lighting.objectEmissiveColour[objectNum] = new Vector3(10, 0, 0); }
                 else
-                { Lighting.objectEmmisiveColour[objectNum] = new Vector3(0, 10, 0); }
+                { Lighting.objectEmissiveColour[objectNum] = new Vector3(0, 10, 0); }
 
             }
             if (Kboard.B == false) { Binterlock = false; }
@@ -558,9 +558,9 @@ namespace Androids
                 Game1.sceneryAdditionalData[objectNum]++;
                 Binterlock = true;
                 if (Doors.doorLocked[Game1.sceneryAdditionalData[objectNum]])
-                { Lighting.objectEmmisiveColour[objectNum] = new Vector3(10, 0, 0); }
+                { Lighting.objectEmissiveColour[objectNum] = new Vector3(10, 0, 0); }
                 else
-                { Lighting.objectEmmisiveColour[objectNum] = new Vector3(0, 10, 0); }
+                { Lighting.objectEmissiveColour[objectNum] = new Vector3(0, 10, 0); }
 
             }
             if (Kboard.X && Xinterlock == false && Game1.sceneryAdditionalData[objectNum] > 1)
@@ -568,9 +568,9 @@ namespace Androids
                 Game1.sceneryAdditionalData[objectNum]--;
                 Xinterlock = true;
                 if (Doors.doorLocked[Game1.sceneryAdditionalData[objectNum]])
-                { Lighting.objectEmmisiveColour[objectNum] = new Vector3(10, 0, 0); }
+                { Lighting.objectEmissiveColour[objectNum] = new Vector3(10, 0, 0); }
                 else
-                { Lighting.objectEmmisiveColour[objectNum] = new Vector3(0, 10, 0); }
+                { Lighting.objectEmissiveColour[objectNum] = new Vector3(0, 10, 0); }
 
             }
         }
@@ -586,7 +586,7 @@ namespace Androids
                 Game1.sceneryObjectType[objectNum] = 6;
                 Game1.sceneryObjectcolour[objectNum] = new Vector3(0.1f);
                 Game1.sceneryAdditionalData[objectNum] = Switches.maxSwitchNum;
-                Lighting.objectEmmisiveColour[objectNum] = new Vector3(10, 0, 0);
+                Lighting.objectEmissiveColour[objectNum] = new Vector3(10, 0, 0);
 
             }
         }
@@ -1332,7 +1332,7 @@ namespace Androids
                 Game1.sceneryObjectType[objectNum] = 4; //data block type = 4
                 Game1.sceneryAlpha[objectNum] = 0.5f;
                 Game1.sceneryObjectcolour[objectNum] = new Vector3(1);
-                Lighting.objectEmmisiveColour[objectNum] = new Vector3(0, 1, 0);
+                Lighting.objectEmissiveColour[objectNum] = new Vector3(0, 1, 0);
                 // New data blocks start at 101, the lowest value SetDataBlockData allows.
                 Game1.sceneryAdditionalData[objectNum] = 101;// data value
                 // The render list is rebuilt because the new block is transparent (alpha 0.5).
@@ -1351,7 +1351,7 @@ namespace Androids
                     Ainterlock = true;
                     Game1.sceneryAlpha[objectNum] = 0.15f;
                     Game1.sceneryObjectcolour[objectNum] = new Vector3(0, 1, 0);
-                    Lighting.objectEmmisiveColour[objectNum] = new Vector3(0);
+                    Lighting.objectEmissiveColour[objectNum] = new Vector3(0);
                     Game1.sceneryObjectType[objectNum] = 8;// glass shape
                     // The axis with a scale of 2 is taken as the thin side of the pane (Z gives 0,
                     // X gives 1, Y gives 2). If more than one axis is 2, the later test wins.
@@ -1398,7 +1398,7 @@ namespace Androids
             // A copied door becomes a plain object (type 1). It becomes a door only once it is
             // registered.
             if (Game1.sceneryObjectType[objectNum] == 3) { Game1.sceneryObjectType[objectNum] = 1; }// change to a normal model from the copied door model
-            Lighting.objectEmmisiveColour[objectNum] = Lighting.objectEmmisiveColour[oldObjectNum];
+            Lighting.objectEmissiveColour[objectNum] = Lighting.objectEmissiveColour[oldObjectNum];
             Game1.sceneryAdditionalData[objectNum] = Game1.sceneryAdditionalData[oldObjectNum];
             Game1.sceneryTextureNum[objectNum] = Game1.sceneryTextureNum[oldObjectNum];
             Game1.scenerySpecularPower[objectNum] = Game1.scenerySpecularPower[oldObjectNum];
@@ -1410,7 +1410,7 @@ namespace Androids
                 Lighting.lightingPosition[numOfLights] = new Vector3(pointx, Game1.sceneryObjectPosition[oldObjectNum].Y, pointz);
                 Lighting.lightingRange[numOfLights] = Lighting.lightingRange[Game1.sceneryAdditionalData[oldObjectNum]];
                 Game1.sceneryAdditionalData[objectNum] = numOfLights;
-                Lighting.lightColour[numOfLights] = Lighting.objectEmmisiveColour[oldObjectNum];
+                Lighting.lightColour[numOfLights] = Lighting.objectEmissiveColour[oldObjectNum];
             }
             if (Game1.sceneryObjectType[oldObjectNum] == 6)
             {
@@ -1600,18 +1600,18 @@ namespace Androids
         {
             if (Kboard.Rtrigger == true)
             {
-                Lighting.objectEmmisiveColour[objectNum].X += Kboard.LjoyY * 0.01f;
-                if (Lighting.objectEmmisiveColour[objectNum].X < 0) { Lighting.objectEmmisiveColour[objectNum].X = 0; }
-                Lighting.objectEmmisiveColour[objectNum].Y += Kboard.LjoyX * 0.01f;
-                if (Lighting.objectEmmisiveColour[objectNum].Y < 0) { Lighting.objectEmmisiveColour[objectNum].Y = 0; }
-                Lighting.objectEmmisiveColour[objectNum].Z += Kboard.RjoyY * 0.01f;
-                if (Lighting.objectEmmisiveColour[objectNum].Z < 0) { Lighting.objectEmmisiveColour[objectNum].Z = 0; }
+                Lighting.objectEmissiveColour[objectNum].X += Kboard.LjoyY * 0.01f;
+                if (Lighting.objectEmissiveColour[objectNum].X < 0) { Lighting.objectEmissiveColour[objectNum].X = 0; }
+                Lighting.objectEmissiveColour[objectNum].Y += Kboard.LjoyX * 0.01f;
+                if (Lighting.objectEmissiveColour[objectNum].Y < 0) { Lighting.objectEmissiveColour[objectNum].Y = 0; }
+                Lighting.objectEmissiveColour[objectNum].Z += Kboard.RjoyY * 0.01f;
+                if (Lighting.objectEmissiveColour[objectNum].Z < 0) { Lighting.objectEmissiveColour[objectNum].Z = 0; }
                 // For a light, the emissive colour is also its light colour and its diffuse
                 // colour, so the cube shows the colour it casts.
                 if (Game1.sceneryObjectType[objectNum] == 2)
                 {
-                    Lighting.lightColour[Game1.sceneryAdditionalData[objectNum]] = Lighting.objectEmmisiveColour[objectNum];
-                    Game1.sceneryObjectcolour[objectNum] = Lighting.objectEmmisiveColour[objectNum];
+                    Lighting.lightColour[Game1.sceneryAdditionalData[objectNum]] = Lighting.objectEmissiveColour[objectNum];
+                    Game1.sceneryObjectcolour[objectNum] = Lighting.objectEmissiveColour[objectNum];
                 }
             }
         }
@@ -1672,8 +1672,8 @@ namespace Androids
                 Lighting.lightingPosition[numOfLights] = Game1.sceneryObjectPosition[2];
                 Game1.sceneryObjectScale[objectNum] = new Vector3(1);
                 Game1.sceneryObjectcolour[objectNum] = new Vector3(1);
-                Lighting.objectEmmisiveColour[objectNum] = new Vector3(1);
-                Lighting.lightColour[Game1.sceneryAdditionalData[objectNum]] = Lighting.objectEmmisiveColour[objectNum];
+                Lighting.objectEmissiveColour[objectNum] = new Vector3(1);
+                Lighting.lightColour[Game1.sceneryAdditionalData[objectNum]] = Lighting.objectEmissiveColour[objectNum];
 
             }
         }
@@ -1864,7 +1864,7 @@ namespace Androids
                     Game1.sceneryObjectUsed[i] &&
                     Game1.sceneryAlpha[j] == Game1.sceneryAlpha[i] &&
                     Game1.sceneryObjectcolour[j] == Game1.sceneryObjectcolour[i] &&
-                    Lighting.objectEmmisiveColour[j] == Lighting.objectEmmisiveColour[i] &&
+                    Lighting.objectEmissiveColour[j] == Lighting.objectEmissiveColour[i] &&
                     Game1.sceneryTextureNum[j] == Game1.sceneryTextureNum[i] &&
                     Game1.sceneryObjectScale[j] == Game1.sceneryObjectScale[i] &&
                     Game1.sceneryObjectRotationY[j] == Game1.sceneryObjectRotationY[i])
@@ -1890,12 +1890,12 @@ namespace Androids
                 {
                     specularPower = Game1.scenerySpecularPower[objectNum];
                     objectColour = Game1.sceneryObjectcolour[objectNum];
-                    emissiveColour = Lighting.objectEmmisiveColour[objectNum];
+                    emissiveColour = Lighting.objectEmissiveColour[objectNum];
                     alpha = Game1.sceneryAlpha[objectNum];
                 }
                 Game1.scenerySpecularPower[objectNum] = specularPower;
                 Game1.sceneryObjectcolour[objectNum] = objectColour;
-                Lighting.objectEmmisiveColour[objectNum] = emissiveColour;
+                Lighting.objectEmissiveColour[objectNum] = emissiveColour;
                 Game1.sceneryAlpha[objectNum] = alpha;
             }
         }
@@ -2085,7 +2085,7 @@ namespace Androids
                 Lighting.lightColour[3] = new Vector3(1);
                 for (byte i = 6; i <= 12; i++) { Lighting.lightColour[i] = new Vector3(1); }
                 Game1.sceneryObjectcolour[334] = new Vector3(1, 0, 0);
-                Lighting.objectEmmisiveColour[334] = new Vector3(1, 0, 0);
+                Lighting.objectEmissiveColour[334] = new Vector3(1, 0, 0);
                 Game1.sceneryObjectScale[125] = new Vector3(0);
                 Lighting.lightingPosition[4] = new Vector3(1900, 150, 3350);
                 Lighting.lightColour[4] = new Vector3(1);
@@ -2098,7 +2098,7 @@ namespace Androids
                 Game1.sceneryObjectUsed[316] = false;
 
                 for (short i = 312; i < 316; i++)
-                { Lighting.objectEmmisiveColour[i] = new Vector3(0, 1, 0); }
+                { Lighting.objectEmissiveColour[i] = new Vector3(0, 1, 0); }
 
                 Lighting.lightColour[2] = new Vector3(0.34f, 0.5f, 0.3f);
                 Lighting.lightColour[3] = new Vector3(0.5f, 0.17f, 0.17f);
@@ -2367,7 +2367,7 @@ namespace Androids
                     Game1.spriteBatch.DrawString(Game1.fontB, "STEEL OBJECT !", pos, Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
                 }
 
-                hss = Convert.ToString(Lighting.objectEmmisiveColour[objectNum]);
+                hss = Convert.ToString(Lighting.objectEmissiveColour[objectNum]);
                 pos = new Vector2(Game1.xCentre - 500, Game1.yCentre + 20);
                 Game1.spriteBatch.DrawString(Game1.fontB, "Emmisive Colour  " + hss, pos, Color.LawnGreen, 0, FontOrigin, 0.15f, SpriteEffects.None, 0.5f);
                 hss = Convert.ToString(repeatDistance);
