@@ -320,7 +320,7 @@ namespace Androids
         /// Additive colour blend (source colour plus inverse source colour) with normal alpha
         /// blending. It is used for smoke and flares, so dark texels come out transparent.
         /// </summary>
-        private BlendState velvatoBlend1 = new BlendState();
+        private BlendState smokeAndFlareBlend = new BlendState();
         
         public Game1()
         {
@@ -361,12 +361,12 @@ namespace Androids
         {
 
             //This blend state used to apply alpha values with transparent textures
-            velvatoBlend1.ColorSourceBlend = Blend.SourceColor;
-            velvatoBlend1.ColorDestinationBlend = Blend.InverseSourceColor;
-            velvatoBlend1.ColorBlendFunction = BlendFunction.Add;
-            velvatoBlend1.AlphaSourceBlend = Blend.SourceAlpha;
-            velvatoBlend1.AlphaDestinationBlend = Blend.InverseSourceAlpha;
-            velvatoBlend1.AlphaBlendFunction = BlendFunction.Add;
+            smokeAndFlareBlend.ColorSourceBlend = Blend.SourceColor;
+            smokeAndFlareBlend.ColorDestinationBlend = Blend.InverseSourceColor;
+            smokeAndFlareBlend.ColorBlendFunction = BlendFunction.Add;
+            smokeAndFlareBlend.AlphaSourceBlend = Blend.SourceAlpha;
+            smokeAndFlareBlend.AlphaDestinationBlend = Blend.InverseSourceAlpha;
+            smokeAndFlareBlend.AlphaBlendFunction = BlendFunction.Add;
             
 
             // Only the texture numbers marked here can be selected in the editor. A new texture
@@ -1489,7 +1489,7 @@ namespace Androids
                     DrawTheGlass();
                     DrawGlassShards();
                     DrawTheTransparentObjects2();
-                    GraphicsDevice.BlendState = velvatoBlend1;
+                    GraphicsDevice.BlendState = smokeAndFlareBlend;
                     DrawTheSmoke();
                     DrawGunFlares();
                     DrawBulletHoleSmoke();
