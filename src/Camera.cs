@@ -48,7 +48,7 @@ class Camera
     public static bool wallDetected = false;
     public static bool crouch = false;
     private static bool crouchInterlock = false;
-    public static bool[] camClipping = new bool[Game1.numData2 + 1];
+    public static bool[] camClipping = new bool[Game1.numSceneryObjects + 1];
     public static float camYspeed = 0;
     public static bool Ainterlock = false;
     public static bool airborne = false;

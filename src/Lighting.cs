@@ -10,15 +10,15 @@ class Lighting
     /// Per-object lighting slots, indexed by scenery object number; the +1 lets the last object
     /// number be used as an index. Slot 9 is the gun, and scenery objects start at 10.
     /// </summary>
-    public static Vector3[] lightingVector0 = new Vector3[Androids.Game1.numData2 + 1];
-    public static Vector3[] lightingVector1 = new Vector3[Androids.Game1.numData2 + 1];
-    public static Vector3[] lightingVector2 = new Vector3[Androids.Game1.numData2 + 1];
+    public static Vector3[] lightingVector0 = new Vector3[Androids.Game1.numSceneryObjects + 1];
+    public static Vector3[] lightingVector1 = new Vector3[Androids.Game1.numSceneryObjects + 1];
+    public static Vector3[] lightingVector2 = new Vector3[Androids.Game1.numSceneryObjects + 1];
 
-    public static Vector3[] lightingColour0 = new Vector3[Androids.Game1.numData2 + 1];
-    public static Vector3[] lightingColour1 = new Vector3[Androids.Game1.numData2 + 1];
-    public static Vector3[] lightingColour2 = new Vector3[Androids.Game1.numData2 + 1];
+    public static Vector3[] lightingColour0 = new Vector3[Androids.Game1.numSceneryObjects + 1];
+    public static Vector3[] lightingColour1 = new Vector3[Androids.Game1.numSceneryObjects + 1];
+    public static Vector3[] lightingColour2 = new Vector3[Androids.Game1.numSceneryObjects + 1];
 
-    public static Vector3[] objectEmissiveColour = new Vector3[Androids.Game1.numData2 + 1];
+    public static Vector3[] objectEmissiveColour = new Vector3[Androids.Game1.numSceneryObjects + 1];
 
     /// <summary>
     /// Per-robot lighting slots. Robots are indexed from 1, so element 0 is never written here.

@@ -62,10 +62,10 @@ namespace Androids
        
 
         /// <summary>
-        /// Scenery arrays are sized numData2 + 1, so object indices run from 1 to 350. Slots 1 to 9
+        /// Scenery arrays are sized numSceneryObjects + 1, so object indices run from 1 to 350. Slots 1 to 9
         /// hold editor objects and the player gun, and level scenery starts at index 10.
         /// </summary>
-        public static short numData2 = 350;
+        public static short numSceneryObjects = 350;
         public static byte numLaraBots = 100;
         public static Model[] sceneryModel = new Model[31];
         public static int[] loadModelnum = new int[31];
@@ -73,22 +73,22 @@ namespace Androids
         /// Each scenery object is one index spread across these parallel arrays. Anything that
         /// adds, removes or reorders objects has to update every array together.
         /// </summary>
-        public static Vector3[] sceneryObjectScale = new Vector3[numData2 + 1];
-        public static Vector3[] sceneryObjectPosition = new Vector3[numData2 + 1];
-        public static Vector3[] sceneryObjectcolour = new Vector3[numData2 + 1];
-        public static float[] sceneryObjectRotationY = new float[numData2 + 1];
-        public static bool[] sceneryObjectUsed = new bool[numData2 + 1];
-        public static byte[] sceneryModelNum = new byte[numData2 + 1];
-        public static byte[] sceneryTextureNum = new byte[numData2 + 1];
-        public static float[] sceneryAlpha = new float[numData2 + 1];
-        public static byte[] sceneryObjectType = new byte[numData2 + 1];
-        public static byte[] sceneryAdditionalData = new byte[numData2 + 1];
-        public static float[] scenerySpecularPower = new float[numData2 + 1];
+        public static Vector3[] sceneryObjectScale = new Vector3[numSceneryObjects + 1];
+        public static Vector3[] sceneryObjectPosition = new Vector3[numSceneryObjects + 1];
+        public static Vector3[] sceneryObjectcolour = new Vector3[numSceneryObjects + 1];
+        public static float[] sceneryObjectRotationY = new float[numSceneryObjects + 1];
+        public static bool[] sceneryObjectUsed = new bool[numSceneryObjects + 1];
+        public static byte[] sceneryModelNum = new byte[numSceneryObjects + 1];
+        public static byte[] sceneryTextureNum = new byte[numSceneryObjects + 1];
+        public static float[] sceneryAlpha = new float[numSceneryObjects + 1];
+        public static byte[] sceneryObjectType = new byte[numSceneryObjects + 1];
+        public static byte[] sceneryAdditionalData = new byte[numSceneryObjects + 1];
+        public static float[] scenerySpecularPower = new float[numSceneryObjects + 1];
         /// <summary>
         /// Draw order for transparent objects. Slots 1 to LevelEditor.maxNumTransObjects hold
         /// scenery indices, and slot 0 is not read.
         /// </summary>
-        public static short[] renderListTrans = new short[numData2 + 1];
+        public static short[] renderListTrans = new short[numSceneryObjects + 1];
         
 
 
@@ -262,7 +262,7 @@ namespace Androids
         /// When set for an object, DrawTheScenery also draws the next index with the same model and
         /// transform. That lets runs of consecutive objects share one matrix build.
         /// </summary>
-        public static bool[] objectRepeatDraw = new bool[numData2+1];
+        public static bool[] objectRepeatDraw = new bool[numSceneryObjects+1];
 
         public static float sceneryOverallScale = 0f;
 
